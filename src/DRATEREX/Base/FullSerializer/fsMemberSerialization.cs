@@ -1,0 +1,9 @@
+namespace DRATEREX.Base.FullSerializer
+{
+    public enum fsMemberSerialization
+    {
+        OptIn,
+        OptOut,
+        Default
+    }
+}

@@ -1,0 +1,12 @@
+namespace DRATEREX.Base.GameSettings
+{
+    public enum GarreBexettingsModuleType
+    {
+        NONE,
+        SFX,
+        MUSIC,
+        RESETIAP,
+        RESETGAME,
+        CUSTOM
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DRATEREX.Base
+{
+	public interface IDPBaseInitializable {
+		void Initialize();
+	}
+}

@@ -1,0 +1,9 @@
+namespace DRATEREX.Base.TestMode
+{
+	public enum DPBaseTestModeTierType
+	{
+		Production,
+		Preview,
+		Staging,
+	}
+}

@@ -1,0 +1,11 @@
+namespace DRATEREX.CrossPromotion
+{
+	public enum  AboutUsBlockType
+	{
+		None,
+		ConnectWithPandaBlock,
+		NewsletterBlock,
+		RateUsBlock,
+		LearnMoreAboutBlock,
+	}
+}

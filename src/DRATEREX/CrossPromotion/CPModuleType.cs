@@ -1,0 +1,11 @@
+namespace DRATEREX.CrossPromotion
+{
+    public enum CPModuleType
+    {
+        CPNews,
+        CPPromo,
+        CPAboutUs,
+        CPSettings,
+        CPMain
+    }
+}

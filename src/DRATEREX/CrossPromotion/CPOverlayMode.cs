@@ -1,0 +1,8 @@
+namespace DRATEREX.CrossPromotion
+{
+    public enum CPOverlayMode
+    {
+        FullCrossPromotion,
+        SettingPageOnly
+    }
+}

@@ -1,0 +1,9 @@
+namespace DRATEREX.CrossPromotion.Core
+{
+    public enum AnimationType
+    {
+        NONE,
+        IN,
+        OUT
+    }
+}

@@ -1,0 +1,9 @@
+namespace DRATEREX.CrossPromotion
+{
+    public enum CrossPromotionStatus
+    {
+        Hide = 1,
+
+        Show = 2
+    }
+}

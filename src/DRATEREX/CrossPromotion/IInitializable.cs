@@ -1,0 +1,7 @@
+namespace DRATEREX.CrossPromotion
+{
+    public interface IInitializable
+    {
+        void Initialize();
+    }
+}

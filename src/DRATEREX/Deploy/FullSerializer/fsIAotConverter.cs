@@ -1,0 +1,10 @@
+using System;
+
+namespace DRATEREX.Deploy.FullSerializer
+{
+	public interface fsIAotConverter
+	{
+		Type ModelType { get; }
+		fsAotVersionInfo VersionInfo { get; }
+	}
+}

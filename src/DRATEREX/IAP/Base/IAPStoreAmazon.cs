@@ -1,0 +1,19 @@
+using UnityEngine.Purchasing;
+using Store = UnityEngine.Purchasing.AppStore;
+
+namespace DRATEREX.IAP.Base
+{
+	public class IAPStoreAmazon : IAPStoreUnity
+	{
+		public override void Setup(System.Collections.Generic.List<IAPVendorData> itemsSold)
+		{
+			StandardPurchasingModule standardportPurchasingModule =
+				StandardPurchasingModule.Instance(Store.AmazonAppStore);
+
+			ConfigurationBuilder purchasingModuleBuilder =
+				ConfigurationBuilder.Instance(standardportPurchasingModule);
+
+			SetupBuilder(purchasingModuleBuilder, itemsSold);
+		}
+	}
+}

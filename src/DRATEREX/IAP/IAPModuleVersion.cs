@@ -1,0 +1,12 @@
+/*
+ * Version string of the IAP module; because it is a const, it is inlined into callers.
+ */
+using UnityEngine;
+
+namespace DRATEREX.IAP
+{	
+	public static class IAPModuleVersion
+	{
+		public const string IAPVersion = "4.0.9_13";
+	}
+}

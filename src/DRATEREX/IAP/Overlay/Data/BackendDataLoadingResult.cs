@@ -1,0 +1,14 @@
+namespace DRATEREX.IAP.Overlay.Data
+{
+	public class BackendDataLoadingResult
+	{
+		public readonly IAPBackendData BackendData = null;
+		public readonly LoadingError LoadingError = LoadingError.NONE;
+
+		public BackendDataLoadingResult(IAPBackendData backendData, LoadingError loadingError)
+		{
+			this.BackendData = backendData;
+			this.LoadingError = loadingError;
+		}
+	}
+}

@@ -1,0 +1,61 @@
+using DRATEREX.Base.Language;
+using DRATEREX.IAP.Overlay;
+using DRATEREX.IAP.Overlay.UI;
+using DRATEREX.IAP.Promises;
+using JetBrains.Annotations;
+
+namespace DRATEREX.IAP.Overlay.Unity
+{
+    [UsedImplicitly]
+    public class UnityTranslator : ITranslator
+    {
+        readonly System.Collections.Generic.Dictionary<string, Promise<string>> _waitingPromises =
+            new System.Collections.Generic.Dictionary<string, Promise<string>>();
+
+        bool _loadingModule;
+        bool _languageLoaded;
+
+
+        #region ITranslator
+
+        public IPromise<string> GetLocalizedText(string englishText)
+        {
+            var p = new Promise<string>();
+
+            if (_languageLoaded)
+            {
+                ResolvePromise(p, englishText);
+            }
+            else
+            {
+                _waitingPromises.Add(englishText, p);
+
+                if (!_loadingModule)
+                {
+                    DPBaseLanguageManager.Instance.LoadModuleLanguage("DPIAP",
+                        HandleOnModuleLanguageLoaded);
+                    _loadingModule = true;
+                }
+            }
+
+            return p;
+        }
+
+        void HandleOnModuleLanguageLoaded()
+        {
+            _languageLoaded = true;
+
+            foreach (var p in _waitingPromises)
+                ResolvePromise(p.Value, p.Key);
+            _waitingPromises.Clear();
+        }
+
+        static void ResolvePromise(IPendingPromise<string> promise, string englishText)
+        {
+            promise.Resolve(
+                DPBaseLanguageManager.Instance.GetModuleLocalizedText("DPIAP", englishText, false));
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace DRATEREX.Town.Core
+{
+    public class DataStatistics
+    {
+        private Queue<float> floatQueue;
+        private int queueLength;
+
+        public DataStatistics(int length)
+        {
+            queueLength = length;
+            floatQueue = new Queue<float>();
+        }
+
+        public void Append(float value)
+        {
+            if (floatQueue.Count >= queueLength)
+            {
+                floatQueue.Dequeue();
+            }
+            floatQueue.Enqueue(value);
+        }
+
+        public void Clear()
+        {
+            floatQueue.Clear();
+        }
+
+        public float Average()
+        {
+            float result = 0;
+            float num;
+            foreach (var elem in floatQueue)
+            {
+                num = (float)elem;
+                result += num;
+            }
+            result /= floatQueue.Count;
+            return result;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using DRATEREX.Town.Core;
+using SRF;
+using UnityEngine;
+using SovereignSource;
+
+namespace DRATEREX.Town.Street
+{
+    public class RadioSaveData : SaveData
+    {
+        public bool isOn;
+
+        public RadioSaveData(SaveData baseData)
+        {
+            this.UniqueId = baseData.UniqueId;
+        }
+    }
+}

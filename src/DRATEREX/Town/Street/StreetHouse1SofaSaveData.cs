@@ -1,0 +1,17 @@
+using DRATEREX.Town.Core;
+using UnityEngine;
+using DRATEREX.Town.Core.Velg;
+using EasyEditor;
+
+namespace DRATEREX.Town.Street
+{
+    public class StreetHouse1SofaSaveData : SaveData
+    {
+        public bool isOpen;
+
+        public StreetHouse1SofaSaveData(SaveData baseData)
+        {
+            this.UniqueId = baseData.UniqueId;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using DRATEREX.Town.Core;
+
+namespace DRATEREX.Town.Street
+{
+    public class StreetParkSpringMotor : StreetParkSpring
+    {
+
+    }
+}

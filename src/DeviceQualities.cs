@@ -1,0 +1,9 @@
+using UnityEngine;
+using DRATEREX.Base;
+
+public enum  DeviceQualities
+{
+	Lowest,
+	Low,
+	High
+}

@@ -1,0 +1,36 @@
+using DRATEREX.Town.Core;
+using UnityEngine;
+
+public class StoreLink : MonoBehaviour
+{
+	public string id;
+
+	public string game;
+
+	public void OnUnlocking()
+	{
+	}
+
+	public void OnUnlockingFailed()
+	{
+	}
+
+	public void OnUnlockingSucceeded()
+	{
+		DPApplicationLinkerManager.TryOpenAppstore(id);
+	}
+
+	public void GoToLink()
+	{
+		bool flag = false;
+		if (DPApplicationLinkerManager.HasApplicationInstalled(game))
+		{
+			flag = DPApplicationLinkerManager.TryOpenApplication(game, 0);
+		}
+
+		if (!flag)
+		{
+			Debug.Log("SHOWLOCK");
+		}
+	}
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public delegate void TDelegate( ); 
+public delegate void TDelegate<T>( T t ) ; 
