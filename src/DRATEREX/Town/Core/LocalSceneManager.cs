@@ -161,7 +161,6 @@ namespace DRATEREX.Town.Core
         {
             if( !initialized ) return;
 
-            CleanOrphanItems();
             //do not log it back to hierarchy after save.
             frontPlan.ReleaseAllDraggedItemDraggables();
             if( OnScenePreparingSave != null )
@@ -172,6 +171,7 @@ namespace DRATEREX.Town.Core
             SaveSceneDataToDatabase( saveDatabase );
             SaveDockDataToDatabase( saveDatabase );
             SaveOrphanDataToDatabase( saveDatabase );
+            CleanOrphanItems();
             SavePortalDataToDatabase( saveDatabase );
             SaveTimeStateToDatabase( saveDatabase );
 
@@ -320,6 +320,7 @@ namespace DRATEREX.Town.Core
                 if( item is ItemDraggable )
                     ItemDraggablePoolManager.Instance.ReturnItem( ( ItemDraggable )item );
             }
+            orphanItems.Clear();
         }
 
         public void NotifyAnimalTriggeredPortal( ActionAreaDoorPortal.PortalData portalData )

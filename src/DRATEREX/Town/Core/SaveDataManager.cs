@@ -311,7 +311,7 @@ namespace DRATEREX.Town.Core {
                     continue;
                 }
 
-                string url = TownApplicationLinkerHelper.GetAppURL(LinkerGameGlobalManager.GameName);
+                string url = TownApplicationLinkerHelper.GetAppURL(savedGame);
                 bool hasApp = DPApplicationLinkerManager.HasApplicationInstalled(url);
 
                 if (!hasApp) {

@@ -196,6 +196,7 @@ namespace DRATEREX.Town.Core
         private static void ResetGame()
         {
             Debug.Log("<==> reset game");
+            SaveDataManager.DeleteSaveData();
         }
 
         /// <summary>
