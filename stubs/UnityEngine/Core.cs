@@ -43,7 +43,7 @@ namespace UnityEngine
     {
         public static bool isPlaying => true;
         public static bool isEditor => false;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string persistentDataPath => EngineHost.DataPath;
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string version => "1.0";

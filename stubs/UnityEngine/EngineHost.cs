@@ -9,6 +9,9 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
+    // Built-in components that advance with game time (animations, sounds, particles).
+    internal interface ITicking { void Tick(float deltaTime); }
+
     public static class EngineHost
     {
         public static float FrameTime { get; set; } = 1f / 30f;
@@ -17,6 +20,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> sceneObjects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        static readonly List<Behaviour> tickers = new List<Behaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour owner, string method, float due, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
         static readonly List<(Object obj, float due)> pendingDestroy = new List<(Object, float)>();
@@ -62,6 +66,7 @@ namespace UnityEngine
                 for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime - Eps; fixedTime -= Time.fixedDeltaTime)
                     ForEachRunning(b => Call(b, "FixedUpdate"));
                 ForEachRunning(b => Call(b, "Update"));
+                foreach (Behaviour t in tickers.ToList()) if (t.enabledCalled) ((ITicking)t).Tick(Time.deltaTime);
                 ResumeCoroutines(false);
                 RunInvokes();
                 ForEachRunning(b => Call(b, "LateUpdate"));
@@ -73,6 +78,7 @@ namespace UnityEngine
                     DestroyNow(d.obj);
                 }
                 behaviours.RemoveAll(b => b.destroyed);
+                tickers.RemoveAll(b => b.destroyed);
                 coroutines.RemoveAll(c => c.done);
                 if (pendingLoad.HasValue && pendingLoad.Value.op.allowSceneActivation) LoadPendingScene();
             }
@@ -99,6 +105,7 @@ namespace UnityEngine
             foreach (GameObject g in sceneObjects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
             sceneObjects.Clear();
             behaviours.Clear();
+            tickers.Clear();
             coroutines.Clear();
             invokes.Clear();
             pendingDestroy.Clear();
@@ -110,6 +117,9 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.timeScale = 1f;
             Resources.Clear();
+            RemoteSettings.Clear();
+            Screen.width = 1920;
+            Screen.height = 1080;
             PlayerPrefs.Load();
         }
 
@@ -123,6 +133,7 @@ namespace UnityEngine
         internal static void Awoken(Behaviour b)
         {
             if (b is MonoBehaviour mb && b.go.inScene) behaviours.Add(mb);
+            if (b is ITicking && b.go.inScene) tickers.Add(b);
             Call(b, "Awake");
         }
 

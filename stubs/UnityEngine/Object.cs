@@ -80,6 +80,7 @@ namespace UnityEngine
             if (place.HasValue) { root.transform.localPosition = place.Value.pos; root.transform.localRotation = place.Value.rot; }
             if (parent != null) root.transform.SetParent(parent, worldStays && place == null);
             if (place.HasValue) { root.transform.position = place.Value.pos; root.transform.rotation = place.Value.rot; }
+            root.isAsset = false;
             EngineHost.Register(root);
             root.RefreshActive();
             return map[original];
@@ -91,15 +92,16 @@ namespace UnityEngine
     {
         internal static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            GameObject root = Build(src, map);
+            GameObject root = Build(src, map, true);
             foreach (var pair in map.ToList())
                 if (pair.Key is Component c) CopyFields(c, pair.Value, map);
             return root;
         }
 
-        static GameObject Build(GameObject src, Dictionary<Object, Object> map)
+        // The copy's root counts as an asset until it is finished, so nothing wakes half-copied.
+        static GameObject Build(GameObject src, Dictionary<Object, Object> map, bool root)
         {
-            var go = new GameObject(src.name, false) { layer = src.layer, tag = src.tag, activeSelfField = src.activeSelf };
+            var go = new GameObject(src.name, false) { layer = src.layer, tag = src.tag, activeSelfField = src.activeSelf, isAsset = root };
             map[src] = go;
             map[src.transform] = go.transform;
             foreach (Component c in src.components.Skip(1))
@@ -109,7 +111,7 @@ namespace UnityEngine
                 map[c] = copy;
             }
             foreach (Transform child in src.transform.children.ToList())
-                Build(child.gameObject, map).transform.SetParent(go.transform, false);
+                Build(child.gameObject, map, false).transform.SetParent(go.transform, false);
             return go;
         }
 
@@ -187,7 +189,7 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public bool CompareTag(string t) => tag == t;
         public bool activeSelf => activeSelfField;
-        public bool activeInHierarchy => activeSelfField && (transform.parent == null ? !isAsset && !destroyed : transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => activeSelfField && !isAsset && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {
