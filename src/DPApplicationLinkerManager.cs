@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using System.Runtime.InteropServices;
+using DRATEREX.Town.Core;
 
 public class DPApplicationLinkerManager {
 
@@ -48,6 +49,16 @@ public class DPApplicationLinkerManager {
     #elif UNITY_IOS
 	[DllImport ("__Internal")]
 	private static extern bool _CheckApplicationInstalled( string packageName );
+	#else
+    private static bool _HasPortal( out int sourceGameID, out int targetSceneID )
+    {
+        return NativeAppLinker.GetPortal( out sourceGameID, out targetSceneID );
+    }
+
+    private static bool _CheckApplicationInstalled( string packageName )
+    {
+        return NativeAppLinker.InstalledApps.Contains( packageName );
+    }
 	#endif
 
 
@@ -62,6 +73,11 @@ public class DPApplicationLinkerManager {
 
 	[DllImport ("__Internal")]
 	private static extern bool _TryOpenApplication( string packageName );
+	#else
+    private static bool _TryOpenApplication( string packageName )
+    {
+        return NativeAppLinker.TryOpenApp( packageName, 0 );
+    }
 
 	#endif
 
@@ -84,6 +100,11 @@ public class DPApplicationLinkerManager {
 
 	[DllImport ("__Internal")]
 	private static extern void _TryOpenAppstore( string appID );
+	#else
+    private static void _TryOpenAppstore( string appID )
+    {
+        NativeAppLinker.OpenStore( appID );
+    }
 
 	#endif
 
@@ -94,10 +115,15 @@ public class DPApplicationLinkerManager {
         return GetStorageHelper().CallStatic<string>( "getExternalStoragePath" );
     }
 
-    #else
+    #elif UNITY_IOS
 
     [DllImport ("__Internal")]
     private static extern string _GetSharedFolderPath( string groupIdentifier );
+    #else
+    private static string _GetSharedFolderPath( string groupIdentifier )
+    {
+        return Application.persistentDataPath;
+    }
 
     #endif
 
@@ -109,10 +135,15 @@ public class DPApplicationLinkerManager {
         return GetStorageHelper().CallStatic<bool>( "isExternalStoragePermissionGranted" );
     }
 
-    #else
+    #elif UNITY_IOS
 
     [DllImport ("__Internal")]
     private static extern bool _GetExternalStoragePermission();
+    #else
+    private static bool _GetExternalStoragePermission()
+    {
+        return NativeAppLinker.StoragePermissionGranted;
+    }
 
     #endif
 
@@ -124,10 +155,15 @@ public class DPApplicationLinkerManager {
         GetStorageHelper().CallStatic( "requestExternalStoragePermission" );
     }
 
-    #else
+    #elif UNITY_IOS
 
     [DllImport ("__Internal")]
     private static extern void _RequestExternalStoragePermission();
+    #else
+    private static void _RequestExternalStoragePermission()
+    {
+        NativeAppLinker.StoragePermissionGranted = true;
+    }
 
     #endif
 
@@ -140,10 +176,15 @@ public class DPApplicationLinkerManager {
         return GetStorageHelper().CallStatic<bool>( "shouldShowExternalStoragePermissionRationale" );
     }
 
-    #else
+    #elif UNITY_IOS
 
     [DllImport ("__Internal")]
     private static extern bool _ShouldShowExternalStoragePermissionRationale();
+    #else
+    private static bool _ShouldShowExternalStoragePermissionRationale()
+    {
+        return !NativeAppLinker.StoragePermissionGranted;
+    }
 
     #endif
 

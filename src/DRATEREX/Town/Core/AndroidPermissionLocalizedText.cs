@@ -26,7 +26,10 @@ namespace DRATEREX.Town.Core
             AndroidPermissionText permissionText = new AndroidPermissionText();
             if (!TryGetPermissionText(language, out permissionText))
             {
-                TryGetPermissionText(DPBaseLanguage.English, out permissionText);
+                if (!TryGetPermissionText(DPBaseLanguage.English, out permissionText))
+                {
+                    permissionText = new AndroidPermissionText();
+                }
             }
 
             return permissionText;

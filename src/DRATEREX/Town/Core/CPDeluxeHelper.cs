@@ -17,6 +17,7 @@ namespace DRATEREX.Town.Core
             CPController.HideCrossPromotionInstant();
 
             DRATEREX.CPDeluxe.CPDeluxe.Initialize();
+            DoAction(currentAction);
         }
 
         void ITownCPHelper.ChangeAction(CrosspromotionAction action)

@@ -36,7 +36,11 @@ namespace DRATEREX.Town.Core
 
         protected virtual void SkipAnimation(Action OnAnimationSkippingInProgress, Action OnAnimationSkipped)
         {
-
+            HandleOnShutterAnimatedIn(OnAnimationSkippingInProgress);
+            if (OnAnimationSkipped != null)
+            {
+                OnAnimationSkipped();
+            }
         }
 
         protected void HandleOnShutterAnimatedIn(Action OnShutterAnimatedIn)
@@ -66,12 +70,14 @@ namespace DRATEREX.Town.Core
         public virtual void StartAnimation()
         {
             isSkippable = true;
+            Invoke(nameof(EndAnimation), 1f);
         }
 
         public virtual void EndAnimation()
         {
             isSkippable = false;
             animatorLogo.AnimateIn();
+            CloseDoor();
         }
 
         protected virtual void CloseDoor()

@@ -4,15 +4,10 @@ using UnityEngine;
 
 namespace DRATEREX.Town.Core
 {
-    public class StartSceneLogoLocalizator : MonoBehaviour, IInitializeable
+    public partial class StartSceneLogoLocalizator : MonoBehaviour, IInitializeable
     {
         [SerializeField]
         private ImageLocalizerUI[] logoLocalizers; 
-
-        public void Initialize()
-        {
-            LocalizeLogos(DPBaseLanguageManager.Instance.Language);
-        }
 
         private void LocalizeLogos(DPBaseLanguage language)
         {

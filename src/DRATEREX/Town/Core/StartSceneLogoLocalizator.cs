@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace DRATEREX.Town.Core
 {
-    public class StartSceneLogoLocalizator : MonoBehaviour, IInitializeable
+    public partial class StartSceneLogoLocalizator : MonoBehaviour, IInitializeable
     {
         [Serializable]
         public class StartSceneLogoData
@@ -28,6 +28,7 @@ namespace DRATEREX.Town.Core
         {
             logoLanguage = DPBaseLanguageChecker.GetLanguage();
             ApplyLogo(logoLanguage);
+            LocalizeLogos(DPBaseLanguageManager.Instance.Language);
         }
 
         private void OnValidate()

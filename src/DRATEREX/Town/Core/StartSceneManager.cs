@@ -65,7 +65,7 @@ namespace DRATEREX.Town.Core
 
         private void InitializeCPHelper()
         {
-            cpHelper = new StartSceneCrosspromotionHelper();
+            cpHelper = cpHelperType == CPHelperType.CPDeluxe ? (ITownCPHelper)new CPDeluxeHelper() : new StartSceneCrosspromotionHelper();
         }
         
         private void OnDpFrameworkInitialized()

@@ -105,7 +105,7 @@ namespace DRATEREX.Town.Core
 			// Each frame subtracts the frame time from timer; e.g. at 60 fps about 60 frames pass
 			// before timer reaches zero and this loop and the next one end whatever their
 			// conditions say.
-			while (CrossPromotion.CPManager.IsAllModuleLoaded() && timer > 0.0f)
+			while (!CrossPromotion.CPManager.IsAllModuleLoaded() && timer > 0.0f)
 			{
 				timer -= Time.deltaTime;
 				yield return null;
@@ -146,6 +146,8 @@ namespace DRATEREX.Town.Core
 		/// </summary>
 		private void OnInitializeEnd()
 		{
+			if (DPStarter.Instance != null)
+				DPStarter.Instance.OnReleaseComplete -= OnInitializeEnd;
 			TownLoader.Resume();
 
 			// ok done
