@@ -143,7 +143,8 @@ namespace DRATEREX.Town.Core
 
 		private IEnumerator AnimateCover(float target)
 		{
-			yield return DOTween.To(value => Cover = value, Cover, target, ANIMATION_TIME).WaitForCompletion();
+			Tween tween = DOTween.To(value => Cover = value, Cover, target, ANIMATION_TIME);
+			yield return new WaitWhile(() => tween.IsActive());
 		}
 
 		private static void InitializeScene(string sceneName)
