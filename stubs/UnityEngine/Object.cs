@@ -116,7 +116,7 @@ namespace UnityEngine
         }
 
         internal static bool IsSerialized(FieldInfo f) =>
-            !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && !f.IsLiteral &&
+            !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsLiteral &&
             (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 
         internal static IEnumerable<FieldInfo> SerializedFields(Type t)
