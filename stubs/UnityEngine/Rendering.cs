@@ -172,6 +172,17 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
+    public static class GL
+    {
+        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor, float depth = 1f) { }
+    }
+
+    // Immediate-mode GUI: OnGUI is never called and no GUI events arrive, so no button is ever pressed.
+    public static class GUI
+    {
+        public static bool Button(Rect position, string text) => false;
+    }
+
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public sealed class Canvas : Behaviour
