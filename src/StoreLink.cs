@@ -1,4 +1,5 @@
 using DRATEREX.Town.Core;
+using DPParentsLock;
 using UnityEngine;
 
 public class StoreLink : MonoBehaviour
@@ -30,7 +31,7 @@ public class StoreLink : MonoBehaviour
 
 		if (!flag)
 		{
-			Debug.Log("SHOWLOCK");
+			DPParentsLockManager.Show(unlocked => { if (unlocked) OnUnlockingSucceeded(); else OnUnlockingFailed(); }, false, false);
 		}
 	}
 }
