@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using DRATEREX.Town.Core;
 
 public static class HierarchyHelper
 {

@@ -118,6 +118,7 @@ namespace ZenvoRix
 
 		void UpdateInputInfo () {
 			UpdateTouchInfoWithTouch ();
+			if (!Input.touchSupported) UpdateTouchInfoWithMouse ();
 		}
 
 		DPTouch FindTouchByFingerID (int fingerID) {

@@ -155,13 +155,26 @@ namespace UnityEngine
     // Sorting layers as the project's renderers name them (bottom to top); other names are added on top in order of first use.
     public struct SortingLayer
     {
-        static readonly List<string> layers = new List<string> { "Default", "Range_00", "Range_01", "Range_02", "Range_03", "Range_04" };
+        static readonly List<string> layers_ = new List<string> { "Default", "Range_00", "Range_01", "Range_02", "Range_03", "Range_04" };
         public static int NameToID(string name) => GetLayerValueFromName(name);
-        public static string IDToName(int id) => id >= 0 && id < layers.Count ? layers[id] : "";
+        public static string IDToName(int id) => id >= 0 && id < layers_.Count ? layers_[id] : "";
         public static int GetLayerValueFromName(string name)
         {
-            if (!layers.Contains(name)) layers.Add(name);
-            return layers.IndexOf(name);
+            if (!layers_.Contains(name)) layers_.Add(name);
+            return layers_.IndexOf(name);
+        }        public static int GetLayerValueFromID(int id) => id;
+        // Here a layer's id is its value (its place from the bottom).
+        public int id { get; private set; }
+        public string name => IDToName(id);
+        public int value => id;
+        public static SortingLayer[] layers
+        {
+            get
+            {
+                var all = new SortingLayer[layers_.Count];
+                for (int i = 0; i < all.Length; i++) all[i].id = i;
+                return all;
+            }
         }
     }
 

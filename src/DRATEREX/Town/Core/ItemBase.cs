@@ -1,0 +1,41 @@
+/*
+ * Base of the items of a scene: a dynamic saveable object drawn by a SortedRendererController,
+ * through which it is sorted among the other objects.
+ */
+using UnityEngine;
+
+namespace DRATEREX.Town.Core
+{
+    public abstract class ItemBase : SaveableObjectDynamic, ISortingProxy
+    {
+        [SerializeField] protected SortedRendererController sortedRendererController;
+
+        public override void Initialize()
+        {
+            base.Initialize();
+
+            if (sortedRendererController != null)
+            {
+                sortedRendererController.Initialize();
+            }
+        }
+
+        public void SetSortingLayerValueAndOrder(int sortingLayerValue, int sortingOrder)
+        {
+            if (sortedRendererController != null)
+            {
+                sortedRendererController.SetSortingLayerAndRelativeSortingOrder(sortingLayerValue, sortingOrder);
+            }
+        }
+
+        public int GetSortingLayerValue()
+        {
+            return sortedRendererController != null ? sortedRendererController.GetBottomSortingLayerValue() : 0;
+        }
+
+        public int GetOrderInLayer()
+        {
+            return sortedRendererController != null ? sortedRendererController.GetBottomOrderInLayer() : 0;
+        }
+    }
+}

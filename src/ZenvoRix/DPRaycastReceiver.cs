@@ -1,0 +1,120 @@
+/*
+ * Receives the touches that DPInput reports over this object's 2D collider. The first receiver to
+ * wake hooks DPInput. On touch down the touch's world point is cast against the 2D colliders, the
+ * front-most receiver hit (by the sorting proxy above its collider) gets OnTouch and is stored in
+ * the touch; on touch up that receiver gets OnRelease, and OnTouchAndRelease as well when the
+ * touch ends still over it.
+ */
+using UnityEngine;
+
+namespace ZenvoRix
+{
+	public class DPRaycastReceiver : MonoBehaviour
+	{
+		public delegate void TouchHandler(DPRaycastHit hit);
+
+		public event TouchHandler OnTouch;
+		public event TouchHandler OnRelease;
+		public event TouchHandler OnTouchAndRelease;
+
+		static DPInput hookedInput;
+
+		void Awake()
+		{
+			if (hookedInput != DPInput.Instance)
+			{
+				hookedInput = DPInput.Instance;
+				hookedInput.OnTouchDown += HandleOnTouchDown;
+				hookedInput.OnTouchUp += HandleOnTouchUp;
+			}
+		}
+
+		static void HandleOnTouchDown(DPTouch touch)
+		{
+			Camera camera = Camera.main;
+			if (touch.isOverUI || camera == null)
+			{
+				return;
+			}
+
+			Vector3 worldPosition = GetWorldPosition(camera, touch);
+			touch.raycastReceiver = FindReceiver(worldPosition);
+			if (touch.raycastReceiver != null)
+			{
+				touch.raycastReceiver.Trigger(touch.raycastReceiver.OnTouch, touch, camera, worldPosition);
+			}
+		}
+
+		static void HandleOnTouchUp(DPTouch touch)
+		{
+			DPRaycastReceiver receiver = touch.raycastReceiver;
+			Camera camera = Camera.main;
+			if (receiver == null || camera == null)
+			{
+				return;
+			}
+
+			Vector3 worldPosition = GetWorldPosition(camera, touch);
+			receiver.Trigger(receiver.OnRelease, touch, camera, worldPosition);
+			if (FindReceiver(worldPosition) == receiver)
+			{
+				receiver.Trigger(receiver.OnTouchAndRelease, touch, camera, worldPosition);
+			}
+		}
+
+		static Vector3 GetWorldPosition(Camera camera, DPTouch touch)
+		{
+			Vector3 worldPosition = camera.ScreenToWorldPoint(touch.touchPosition);
+			worldPosition.z = 0f;
+			return worldPosition;
+		}
+
+		static DPRaycastReceiver FindReceiver(Vector2 worldPosition)
+		{
+			DPRaycastReceiver front = null;
+			IDPRaycastReceiverSortingProxy frontProxy = null;
+			foreach (Collider2D collider in Physics2D.OverlapPointAll(worldPosition))
+			{
+				DPRaycastReceiver receiver = collider.GetComponent<DPRaycastReceiver>();
+				if (receiver == null || !receiver.isActiveAndEnabled)
+				{
+					continue;
+				}
+
+				IDPRaycastReceiverSortingProxy proxy = collider.GetComponentInParent<IDPRaycastReceiverSortingProxy>();
+				if (front == null || IsInFront(proxy, frontProxy))
+				{
+					front = receiver;
+					frontProxy = proxy;
+				}
+			}
+			return front;
+		}
+
+		static bool IsInFront(IDPRaycastReceiverSortingProxy a, IDPRaycastReceiverSortingProxy b)
+		{
+			if (a == null || b == null)
+			{
+				return false;
+			}
+			if (a.GetSortingLayerValue() != b.GetSortingLayerValue())
+			{
+				return a.GetSortingLayerValue() > b.GetSortingLayerValue();
+			}
+			return a.GetOrderInLayer() > b.GetOrderInLayer();
+		}
+
+		void Trigger(TouchHandler handler, DPTouch touch, Camera camera, Vector3 worldPosition)
+		{
+			if (handler != null)
+			{
+				DPRaycastHit hit = new DPRaycastHit();
+				hit.touch = touch;
+				hit.worldPosition = worldPosition;
+				hit.camera = camera;
+				hit.raycastReceiver = this;
+				handler(hit);
+			}
+		}
+	}
+}
