@@ -51,7 +51,11 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
-        public static void Quit() => Console.WriteLine("[quit]");
+        public static void Quit()
+        {
+            Console.WriteLine("[quit]");
+            EngineHost.Broadcast("OnApplicationQuit");
+        }
         public static void OpenURL(string url) => Console.WriteLine("[open url] " + url);
     }
 
@@ -59,8 +63,10 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     public abstract class PropertyAttribute : Attribute { public int order { get; set; } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
     public class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class | AttributeTargets.Struct, AllowMultiple = true)]
     public class SpaceAttribute : PropertyAttribute { public readonly float height; public SpaceAttribute() { height = 8; } public SpaceAttribute(float height) { this.height = height; } }
     public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -127,16 +133,11 @@ namespace UnityEngine
     }
     public class AsyncOperation : YieldInstruction
     {
-        internal Action onAllow;
-        bool allow = true;
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : allow ? 0.5f : 0.9f;
+        // Loading itself takes no time here; what remains is the activation at the end of a frame.
+        public float progress => isDone ? 1f : 0.9f;
         public int priority { get; set; }
-        public bool allowSceneActivation
-        {
-            get => allow;
-            set { bool was = allow; allow = value; if (value && !was) onAllow?.Invoke(); }
-        }
+        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
         internal void Complete() { isDone = true; completed?.Invoke(this); }
     }

@@ -147,6 +147,10 @@ namespace UnityEngine
         }
 
         internal static void Call(Object target, string name) => CallMessage(target, name, null);
+        internal static void Broadcast(string name)
+        {
+            foreach (MonoBehaviour b in behaviours.ToList()) if (!b.destroyed) Call(b, name);
+        }
         internal static void CallMessage(Object target, string name, object arg)
         {
             MethodInfo m = FindMethod(target.GetType(), name);

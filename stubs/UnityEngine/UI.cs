@@ -49,7 +49,7 @@ namespace UnityEngine.EventSystems
         public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
         public bool IsPointerOverGameObject(int pointerId)
         {
-            if (pointerId < 0) return Input.GetMouseButton(0) || Input.GetMouseButtonUp(0) ? GraphicRaycaster.Hit(Input.mousePosition) != null : false;
+            if (pointerId < 0) return GraphicRaycaster.Hit(Input.mousePosition) != null;
             return Input.touches.Any(t => t.fingerId == pointerId && GraphicRaycaster.Hit(t.position) != null);
         }
 
