@@ -101,6 +101,7 @@ namespace UnityEngine
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object waiting;
         internal float waitUntil;
+        internal int frame;
         internal bool done;
     }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }

@@ -197,7 +197,8 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.waiting = y;
-                co.waitUntil = y is WaitForSeconds w ? Time.time + w.seconds : Time.frameCount;
+                co.frame = Time.frameCount;
+                co.waitUntil = y is WaitForSeconds w ? Time.time + w.seconds : 0;
                 return;
             }
         }
@@ -210,10 +211,10 @@ namespace UnityEngine
                 if (co.owner.destroyed) { co.done = true; continue; }
                 object w = co.waiting;
                 bool ready = endOfFrame ? w is WaitForEndOfFrame
-                    : w is WaitForSeconds ? Time.time >= co.waitUntil - Eps
-                    : w is Coroutine c ? c.done
-                    : w is AsyncOperation op ? op.isDone
-                    : !(w is WaitForEndOfFrame) && Time.frameCount > co.waitUntil;
+                    : Time.frameCount > co.frame && (w is WaitForSeconds ? Time.time >= co.waitUntil - Eps
+                        : w is Coroutine c ? c.done
+                        : w is AsyncOperation op ? op.isDone
+                        : !(w is WaitForEndOfFrame));
                 if (ready) Run(co);
             }
         }

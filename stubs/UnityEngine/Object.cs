@@ -117,7 +117,16 @@ namespace UnityEngine
 
         internal static bool IsSerialized(FieldInfo f) =>
             !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsLiteral &&
-            (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+            (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && SerializableType(f.FieldType);
+
+        // Unity's rule: primitives, strings, enums, engine objects and structs, [Serializable] types, and arrays or lists of those.
+        internal static bool SerializableType(Type t)
+        {
+            if (t.IsArray) return t.GetArrayRank() == 1 && SerializableType(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return SerializableType(t.GetGenericArguments()[0]);
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsValueType && t.Namespace == "UnityEngine"
+                || t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t);
+        }
 
         internal static IEnumerable<FieldInfo> SerializedFields(Type t)
         {
@@ -150,9 +159,9 @@ namespace UnityEngine
                 foreach (object e in list) copy.Add(CopyValue(e, map, depth + 1));
                 return copy;
             }
-            if (t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType && (t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null))
+            if (t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
             {
-                object copy = t.IsValueType ? v : Activator.CreateInstance(t);
+                object copy = t.IsValueType ? v : Activator.CreateInstance(t, true);
                 foreach (FieldInfo f in SerializedFields(t)) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
                 return copy;
             }

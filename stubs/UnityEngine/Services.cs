@@ -23,7 +23,8 @@ namespace UnityEngine
         class UnityFields : DefaultContractResolver
         {
             protected override List<MemberInfo> GetSerializableMembers(Type t) =>
-                ObjectCopier.SerializedFields(t).Where(f => Serializable(f.FieldType)).Cast<MemberInfo>().ToList();
+                ObjectCopier.SerializedFields(t).Where(f => !HoldsObject(f.FieldType)).Cast<MemberInfo>().ToList();
+            static bool HoldsObject(Type t) => typeof(Object).IsAssignableFrom(t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : t);
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization ms)
             {
                 JsonProperty p = base.CreateProperty(member, ms);
@@ -39,13 +40,6 @@ namespace UnityEngine
                     c.OnDeserializedCallbacks.Add((o, _) => ((ISerializationCallbackReceiver)o).OnAfterDeserialize());
                 }
                 return c;
-            }
-            static bool Serializable(Type t)
-            {
-                if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
-                if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
-                return t.IsPrimitive || t.IsEnum || t == typeof(string) || t.Namespace == "UnityEngine" && t.IsValueType
-                    || !typeof(Object).IsAssignableFrom(t) && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false);
             }
         }
 
