@@ -161,17 +161,16 @@ namespace DRATEREX.Town.Core
         {
             if( !initialized ) return;
 
+            SaveDatabase saveDatabase = SaveDataManager.LoadData( false );
+            SaveOrphanDataToDatabase( saveDatabase );
+            CleanOrphanItems();
             //do not log it back to hierarchy after save.
             frontPlan.ReleaseAllDraggedItemDraggables();
             if( OnScenePreparingSave != null )
                 OnScenePreparingSave();
 
-            SaveDatabase saveDatabase = SaveDataManager.LoadData( false );
-
             SaveSceneDataToDatabase( saveDatabase );
             SaveDockDataToDatabase( saveDatabase );
-            SaveOrphanDataToDatabase( saveDatabase );
-            CleanOrphanItems();
             SavePortalDataToDatabase( saveDatabase );
             SaveTimeStateToDatabase( saveDatabase );
 
