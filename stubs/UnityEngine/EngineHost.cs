@@ -28,6 +28,7 @@ namespace UnityEngine
         internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         internal static (string name, LoadSceneMode mode, AsyncOperation op)? pendingLoad;
         internal static float levelLoadTime;
+        static Scene? buildingScene;
         static float fixedTime;
         const float Eps = 1e-4f;
 
@@ -125,7 +126,7 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
-            if (!go.inScene) { go.inScene = true; sceneObjects.Add(go); }
+            if (!go.inScene) { go.inScene = true; sceneObjects.Add(go); go.sceneField = buildingScene ?? SceneManager.GetActiveScene(); }
             foreach (Transform c in go.transform.children) Register(c.gameObject);
         }
         internal static int RootIndex(Transform t) => sceneObjects.Where(g => g.transform.parent == null).ToList().IndexOf(t.gameObject);
@@ -315,7 +316,9 @@ namespace UnityEngine
                 foreach (GameObject g in sceneObjects.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyNow(g);
             Scene scene = SceneManager.Loaded(name, index, mode);
             levelLoadTime = Time.time;
-            scenes[index].build?.Invoke();
+            buildingScene = scene;
+            try { scenes[index].build?.Invoke(); }
+            finally { buildingScene = null; }
             Console.WriteLine("[scene] " + name);
             op.Complete();
             SceneManager.FireLoaded(scene, mode);

@@ -37,7 +37,10 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+            if (go == null) return;
+            go = go.transform.root.gameObject;
+            go.keepOnLoad = true;
+            go.sceneField = new UnityEngine.SceneManagement.Scene { m_Name = "DontDestroyOnLoad", m_Index = -1 };
         }
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -178,6 +181,7 @@ namespace UnityEngine
         internal bool keepOnLoad;
         internal bool isAsset;
         internal bool wasActive, inScene;
+        internal UnityEngine.SceneManagement.Scene sceneField;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -194,6 +198,7 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
+        public UnityEngine.SceneManagement.Scene scene => transform.root.gameObject.sceneField;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
         public bool CompareTag(string t) => tag == t;
