@@ -56,6 +56,7 @@ namespace UnityEngine
         public Texture2D(int width, int height) { m_Width = width; m_Height = height; pixels = new Color32[width * height]; }
         Texture2D() : this(100, 100) { }
 
+        public bool Reinitialize(int width, int height) { m_Width = width; m_Height = height; pixels = new Color32[width * height]; return true; }
         public Color GetPixel(int x, int y) => pixels[y * m_Width + x];
         public void SetPixel(int x, int y, Color c) => pixels[y * m_Width + x] = c;
         // Nothing is drawn, so the screen reads back as black.
@@ -102,6 +103,26 @@ namespace UnityEngine
                 for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
             }
             s.Write(BigEndian((int)~crc), 0, 4);
+        }
+    }
+
+    // Reads the picture's size from a PNG or JPEG header; nothing is drawn, so the pixels stay blank.
+    public static class ImageConversion
+    {
+        public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable = false)
+        {
+            int w = 0, h = 0;
+            if (data.Length > 24 && data[0] == 137 && data[1] == 'P')
+            {
+                w = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+                h = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+            }
+            else if (data.Length > 4 && data[0] == 0xFF && data[1] == 0xD8)
+                for (int i = 2; i + 8 < data.Length && data[i] == 0xFF; i += 2 + (data[i + 2] << 8 | data[i + 3]))
+                    if (data[i + 1] >= 0xC0 && data[i + 1] <= 0xC3) { h = data[i + 5] << 8 | data[i + 6]; w = data[i + 7] << 8 | data[i + 8]; break; }
+            if (w <= 0 || h <= 0) return false;
+            tex.Reinitialize(w, h);
+            return true;
         }
     }
 
