@@ -27,7 +27,9 @@ namespace ZenvoRix
 			{
 				GameObject sourceObject = new GameObject(name + "_Source" + i);
 				sourceObject.transform.SetParent(transform, false);
-				sources.Add(sourceObject.AddComponent<AudioSource>());
+				AudioSource source = sourceObject.AddComponent<AudioSource>();
+				source.playOnAwake = false;
+				sources.Add(source);
 			}
 		}
 
