@@ -50,7 +50,7 @@ namespace DRATEREX.Town.Core
             {
                 // Every visual whose category matches is selected and the rest are unselected.
                 // With no match, all are unselected.
-                visuals[i].ToggleVisual(visuals[i].Category == category);
+                visuals[i].ToggleVisual(visuals[i].Category == category, withTween);
             }
         }
     }
@@ -128,12 +128,12 @@ namespace DRATEREX.Town.Core
             }
         }
 
-        public void ToggleVisual(bool selected)
+        public void ToggleVisual(bool selected, bool withTween = true)
         {
             // A selected button grows to 1.25 over 0.2 s; an unselected one returns to 1.
             buttonVisual.transform.DOScale(
                 Vector3.one * (selected ? 1.25f : 1f),
-                TOGGLE_VISUAL_TIME);
+                withTween ? TOGGLE_VISUAL_TIME : 0f);
 
             render.vectorGraphics = selected ? selectedVisual : unselectedVisual;
         }

@@ -137,7 +137,6 @@ namespace DRATEREX.Town.Core
 
         public void SetCostumeType(AnimalCostumeType newCostumeType, bool fake = false)
         {
-            usingFakeCostume = fake;
             // A fake costume keeps the costume that was set before it. For example, setting
             // costume A for real and then B as fake displays B, while GetAnimalCostumeType still
             // returns A.
@@ -145,10 +144,11 @@ namespace DRATEREX.Town.Core
             {
                 costumeBackup = newCostumeType;
             }
-            else
+            else if (!usingFakeCostume)
             {
                 costumeBackup = costumeType;
             }
+            usingFakeCostume = fake;
             costumeType = newCostumeType;
             SetCostumeParts();
         }
@@ -379,6 +379,10 @@ namespace DRATEREX.Town.Core
                                     ? AnimalPartsManager.GetSVG(animalType).DefaultHairType
                                     : hairType;
                 var hairData = AnimalPartsManager.Instance.GetHairData(hairTypeToUse);
+                if (hairData == null)
+                {
+                    return;
+                }
                 hairColor = AnimalPartsManager.GetHairColor(hairData.DefaultColor);
             }
             else

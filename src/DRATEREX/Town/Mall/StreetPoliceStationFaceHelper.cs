@@ -42,11 +42,11 @@ namespace DRATEREX.Town.Mall
                 head.vectorGraphics = animalSvg.GetBodyPart(AnimalPartType.Head);
                 var currentFaceIndex = -1;
                 var faceType = GetRandomAssetType(ref currentFaceIndex, faceTypes);
-                face.vectorGraphics = animalSvg.GetFace(AnimalFaceType.Normal);
+                face.vectorGraphics = animalSvg.GetFace(faceType);
             }
 
             var hairType = GetRandomAssetType(ref currentHairIndex, hairTypes);
-            if (hairType == AnimalHairType.Normal && animalSvg != null)
+            if (hairType == AnimalHairType.Default && animalSvg != null)
             {
                 hairType = animalSvg.DefaultHairType;
             }
