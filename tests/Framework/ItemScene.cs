@@ -7,8 +7,9 @@ using UnityEngine;
 using ZenvoRix;
 
 // A scene for the item framework tests, held as the engine's scene would hold it: a main camera,
-// a scene root owning its areas, and items with collider, touch receiver, drag and effect
-// manager. Touches go in through the engine host at the screen points of world positions.
+// a scene root owning its areas, and items with a collider (their touch receiver, drag and
+// effect manager come with them). Touches go in through the engine host at the screen points
+// of world positions.
 static class ItemScene
 {
     public static Camera Camera;
@@ -36,9 +37,6 @@ static class ItemScene
         GameObject go = SceneKit.Child(name, area != null ? area.transform : null);
         go.transform.position = new Vector3(x, y, 0f);
         go.Box(1f, 1f);
-        go.AddComponent<DPRaycastReceiver>();
-        go.AddComponent<DPDrag2D>();
-        go.AddComponent<EffectManager>();
         T item = go.AddComponent<T>().Set("itemId", itemId);
         if (area != null)
             area.PossessedObjects.Add(item);

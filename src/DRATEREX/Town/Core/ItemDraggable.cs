@@ -15,6 +15,7 @@ using ZenvoRix;
 
 namespace DRATEREX.Town.Core
 {
+    [RequireComponent(typeof(DPDrag2D), typeof(EffectManager))]
     public class ItemDraggable : ItemBase
     {
         public event Action<ItemDraggable> OnItemDragStart;
