@@ -279,9 +279,7 @@ namespace DRATEREX.Town.Core
 
         private void ReturnToDragStart(bool useTween)
         {
-            ActionArea area = dragStartArea;
-            dragStartArea = null;
-            if (area == null || !area.TriggerAction(this, useTween, dragStartPosition))
+            if (dragStartArea == null || !dragStartArea.TriggerAction(this, useTween, dragStartPosition))
             {
                 ItemTweener.ScaleDownItemDraggable(this);
             }
@@ -394,6 +392,7 @@ namespace DRATEREX.Town.Core
         {
             HandleOnDragEndSpecificActions();
             TryToAttach();
+            dragStartArea = null;
             ItemSoundManager.Instance.PlayGeneralDrop(transform);
             if (OnItemDragEnd != null)
             {
