@@ -28,6 +28,7 @@ namespace UnityEngine
         internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         internal static (string name, LoadSceneMode mode, AsyncOperation op)? pendingLoad;
         internal static float levelLoadTime;
+        static Scene? buildingScene;
         static float fixedTime;
         const float Eps = 1e-4f;
 
@@ -125,7 +126,7 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
-            if (!go.inScene) { go.inScene = true; sceneObjects.Add(go); }
+            if (!go.inScene) { go.inScene = true; sceneObjects.Add(go); go.sceneField = buildingScene ?? SceneManager.GetActiveScene(); }
             foreach (Transform c in go.transform.children) Register(c.gameObject);
         }
         internal static int RootIndex(Transform t) => sceneObjects.Where(g => g.transform.parent == null).ToList().IndexOf(t.gameObject);
@@ -147,6 +148,10 @@ namespace UnityEngine
         }
 
         internal static void Call(Object target, string name) => CallMessage(target, name, null);
+        internal static void Broadcast(string name)
+        {
+            foreach (MonoBehaviour b in behaviours.ToList()) if (!b.destroyed) Call(b, name);
+        }
         internal static void CallMessage(Object target, string name, object arg)
         {
             MethodInfo m = FindMethod(target.GetType(), name);
@@ -193,7 +198,8 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.waiting = y;
-                co.waitUntil = y is WaitForSeconds w ? Time.time + w.seconds : Time.frameCount;
+                co.frame = Time.frameCount;
+                co.waitUntil = y is WaitForSeconds w ? Time.time + w.seconds : 0;
                 return;
             }
         }
@@ -206,10 +212,10 @@ namespace UnityEngine
                 if (co.owner.destroyed) { co.done = true; continue; }
                 object w = co.waiting;
                 bool ready = endOfFrame ? w is WaitForEndOfFrame
-                    : w is WaitForSeconds ? Time.time >= co.waitUntil - Eps
-                    : w is Coroutine c ? c.done
-                    : w is AsyncOperation op ? op.isDone
-                    : !(w is WaitForEndOfFrame) && Time.frameCount > co.waitUntil;
+                    : Time.frameCount > co.frame && (w is WaitForSeconds ? Time.time >= co.waitUntil - Eps
+                        : w is Coroutine c ? c.done
+                        : w is AsyncOperation op ? op.isDone
+                        : !(w is WaitForEndOfFrame));
                 if (ready) Run(co);
             }
         }
@@ -310,7 +316,9 @@ namespace UnityEngine
                 foreach (GameObject g in sceneObjects.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyNow(g);
             Scene scene = SceneManager.Loaded(name, index, mode);
             levelLoadTime = Time.time;
-            scenes[index].build?.Invoke();
+            buildingScene = scene;
+            try { scenes[index].build?.Invoke(); }
+            finally { buildingScene = null; }
             Console.WriteLine("[scene] " + name);
             op.Complete();
             SceneManager.FireLoaded(scene, mode);
