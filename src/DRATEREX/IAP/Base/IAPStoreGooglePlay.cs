@@ -22,12 +22,10 @@ namespace DRATEREX.IAP.Base
 			ConfigurationBuilder purchasingModuleBuilder =
 				ConfigurationBuilder.Instance(standardportPurchasingModule);
 
-			SetupBuilder(purchasingModuleBuilder, itemsSold);
-			
 			string publicLVLKey = GetPublicLVLKey();
 			purchasingModuleBuilder.Configure<IGooglePlayConfiguration>().SetPublicKey(publicLVLKey);
 
-			UnityPurchasing.Initialize(this, purchasingModuleBuilder);
+			SetupBuilder(purchasingModuleBuilder, itemsSold);
 		}
 
 		protected override bool ValidateSubscription(UnityEngine.Purchasing.Security.IPurchaseReceipt productReceipt)

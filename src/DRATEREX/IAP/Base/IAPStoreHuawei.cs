@@ -113,7 +113,7 @@ namespace DRATEREX.IAP.Base
 
 				foreach (IAPVendorData cachedVendorData in cachedItems)
 				{
-					if(cachedVendorData.IsBought)
+					if(cachedVendorData.IsBought && _items.Any(x => x.ID == cachedVendorData.ID))
 					{
 						IAPVendorData currentVendorData =
 							_items.First(x => x.ID == cachedVendorData.ID);
@@ -150,6 +150,7 @@ namespace DRATEREX.IAP.Base
 			else
 			{
 				ShowLog("Error parsing price to float " + itemData.ID + " " + itemData.ItemPrice);
+				SetStorePurchasingState(true);
 				HandlePurchaseFailed();
 			}
 		}

@@ -32,6 +32,7 @@ namespace DRATEREX.IAP.Base
 
 		protected void SetupBuilder(ConfigurationBuilder builder, List<IAPVendorData> itemsSold)
 		{
+			initialVendorDatas = itemsSold;
 			AddItemsToBuilder(builder, itemsSold);
 			UnityPurchasing.Initialize(this, builder);
 		}
@@ -201,6 +202,11 @@ namespace DRATEREX.IAP.Base
 		protected void SendOnRestoringSucceeded(List<IAPVendorData> boughtProducts)
 		{
 			if (OnRestoringSucceeded != null) OnRestoringSucceeded(boughtProducts);
+		}
+
+		protected void SendOnRestoringFailed(RestoreIAPBaseError error)
+		{
+			if (OnRestoringFailed != null) OnRestoringFailed(error);
 		}
 
 		public virtual void OnInitialized(IStoreController controller, IExtensionProvider extensions)

@@ -37,7 +37,7 @@ namespace DRATEREX.IAP.Base
 		
 		private void OnRestoringUpdating(bool complete)
 		{
-			SendOnRestoringSucceeded(GetBoughtProducts());
+			if (complete) SendOnRestoringSucceeded(GetBoughtProducts()); else SendOnRestoringFailed(RestoreIAPBaseError.Unknown);
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace DRATEREX.IAP.Base
 
         public override void UpdatePreviousVersion()
         {
-            IAPItemDatabase dataDb = LoadObjectFromFile();
+            IAPItemDatabase0 dataDb = Parser1.LoadObjectFromFile();
             
             fsSerializer serializer = new fsSerializer();
             fsData serializedData;

@@ -131,8 +131,8 @@ namespace DRATEREX.IAP.Overlay
                              .Catch(exception =>
                              {
                                  DRATEREX.IAP.IAP.Logger.Log("Setup of IAP Base failed. Will retry in " + CheckInternetInterval + "s");
-                                 var ex = (SetupFailedException)exception;
-                                 InitializeIAPBaseError error = ex.Error;
+                                 var ex = exception as SetupFailedException;
+                                 InitializeIAPBaseError error = ex != null ? ex.Error : InitializeIAPBaseError.Unknown;
                                  _client.DoIAPBaseSetupFailed(error);
                                  _scheduler.WaitSeconds(CheckInternetInterval, SetupStore);
                              });
