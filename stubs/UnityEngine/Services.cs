@@ -33,6 +33,7 @@ namespace UnityEngine
             protected override JsonObjectContract CreateObjectContract(Type t)
             {
                 JsonObjectContract c = base.CreateObjectContract(t);
+                if (c.DefaultCreator == null && !t.IsAbstract) c.DefaultCreator = () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
                 if (typeof(ISerializationCallbackReceiver).IsAssignableFrom(t))
                 {
                     c.OnSerializingCallbacks.Add((o, _) => ((ISerializationCallbackReceiver)o).OnBeforeSerialize());
