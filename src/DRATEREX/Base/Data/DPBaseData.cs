@@ -1,37 +1,40 @@
 /*
- * Runtime core data of the framework, read from the build's runtime settings.
+ * The framework's runtime data. Every DPBaseData hands out the same runtime core data, so a value
+ * a module sets (such as its version) is seen by all readers for the rest of the run.
  */
-using DRATEREX.Deploy.Runtime;
+using System;
 
 namespace DRATEREX.Base.Data
 {
-	public class IAPInformationData
+	public class DPBaseData
 	{
-		public string version;
-		public string huaweiAppID;
-		public string huaweiCPID;
-		public string huaweiPublicPaymentKey;
-		public string huaweiPrivatePaymentKey;
+		private static readonly DPBaseRuntimeCoreData runtimeCoreData = new DPBaseRuntimeCoreData();
+
+		public DPBaseRuntimeCoreData GetRuntimeCoreData()
+		{
+			return runtimeCoreData;
+		}
 	}
 
+	[Serializable]
 	public class DPBaseRuntimeCoreData
 	{
-		public string platform;
 		public IAPInformationData iapInformationData = new IAPInformationData();
 	}
 
-	public class DPBaseData
+	/// <summary>
+	/// The IAP module's versions and A/B group, and the Huawei payment settings (empty unless the
+	/// build carries them).
+	/// </summary>
+	[Serializable]
+	public class IAPInformationData
 	{
-		public DPBaseRuntimeCoreData GetRuntimeCoreData()
-		{
-			DPBaseRuntimeCoreData data = new DPBaseRuntimeCoreData();
-			IRuntimeSettingsLoader loader = BuildChecker.Loader;
-			loader.GetValue(DPBaseRuntimeKeysData.platform, out data.platform);
-			loader.GetValue(DPBaseRuntimeKeysData.iapHuaweiAppID, out data.iapInformationData.huaweiAppID);
-			loader.GetValue(DPBaseRuntimeKeysData.iapHuaweiCPID, out data.iapInformationData.huaweiCPID);
-			loader.GetValue(DPBaseRuntimeKeysData.iapHuaweiPublicPaymentKey, out data.iapInformationData.huaweiPublicPaymentKey);
-			loader.GetValue(DPBaseRuntimeKeysData.iapHuaweiPrivatePaymentKey, out data.iapInformationData.huaweiPrivatePaymentKey);
-			return data;
-		}
+		public string version = string.Empty;
+		public string apiVersion = string.Empty;
+		public string abTesting = string.Empty;
+		public string huaweiCPID = string.Empty;
+		public string huaweiAppID = string.Empty;
+		public string huaweiPrivatePaymentKey = string.Empty;
+		public string huaweiPublicPaymentKey = string.Empty;
 	}
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
-using DRATEREX.Analytics;
 using DRATEREX.Base;
 using DRATEREX.Base.GameSettings;
 using DRATEREX.Base.IAP;
