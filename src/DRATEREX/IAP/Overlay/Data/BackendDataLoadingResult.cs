@@ -3,7 +3,7 @@ namespace DRATEREX.IAP.Overlay.Data
 	public class BackendDataLoadingResult
 	{
 		public readonly IAPBackendData BackendData = null;
-		public readonly LoadingError LoadingError = LoadingError.NONE;
+		public readonly LoadingError LoadingError = LoadingError.None;
 
 		public BackendDataLoadingResult(IAPBackendData backendData, LoadingError loadingError)
 		{

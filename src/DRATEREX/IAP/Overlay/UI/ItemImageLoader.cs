@@ -117,6 +117,7 @@ namespace DRATEREX.IAP.Overlay.UI
                                     Logger.Log("Loading sprite from disk failed with following error : " + x.Message + "\n" + x.StackTrace);
                                     // After two seconds a failed disk load is retried through the
                                     // web path.
+                                    _loadingFromDiskImages.Remove(client.ImageURL);
                                     _scheduler.WaitSeconds(TimeBeforeReload, () => { RetryLoadImageFor(client, Source.Web); });
                                 });
                     }
