@@ -1,6 +1,5 @@
 // Stand-in for libraries and framework parts whose namespaces the game imports without using any of their types.
 namespace DRATEREX.Abtest { internal static class NamespaceMarker { } }
-namespace DRATEREX.Analytics { internal static class NamespaceMarker { } }
 namespace DRATEREX.Base.Module.iOSAppTrackAuthorization { internal static class NamespaceMarker { } }
 namespace DRATEREX.Base.RemoteConfig { internal static class NamespaceMarker { } }
 namespace DRATEREX.Base.SaveLoadService { internal static class NamespaceMarker { } }
