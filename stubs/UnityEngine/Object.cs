@@ -105,6 +105,7 @@ namespace UnityEngine
         static GameObject Build(GameObject src, Dictionary<Object, Object> map, bool root)
         {
             var go = new GameObject(src.name, false) { layer = src.layer, tag = src.tag, activeSelfField = src.activeSelf, isAsset = root };
+            if (src.transform is RectTransform) go.AddComponent<RectTransform>();
             map[src] = go;
             map[src.transform] = go.transform;
             foreach (Component c in src.components.Skip(1))
