@@ -1,7 +1,9 @@
 /*
- * Screen state for the overlay: covered while the parental gate shows, and its orientation.
+ * Screen state for the overlay: covered while the parental gate or a framework module's screen
+ * shows, and its orientation.
  */
 using DPParentsLock;
+using DRATEREX.Base;
 using DRATEREX.IAP.Overlay.UI;
 
 namespace DRATEREX.IAP.Overlay.Unity
@@ -10,7 +12,7 @@ namespace DRATEREX.IAP.Overlay.Unity
     {
         public bool IsScreenCovered()
         {
-            return DPParentsLockManager.IsActiveAndVisible;
+            return DPParentsLockManager.IsActiveAndVisible || DPBase.IsOnScreen;
         }
 
         public bool IsLandscape()
