@@ -44,7 +44,7 @@ namespace UnityEngine
         public static bool isPlaying => true;
         public static bool isEditor => false;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static string persistentDataPath => EngineHost.DataPath;
+        public static string persistentDataPath => System.IO.Directory.CreateDirectory(EngineHost.DataPath).FullName;
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string version => "1.0";
         public static string identifier => "com.draterex.town";

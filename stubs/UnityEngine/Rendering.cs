@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -174,15 +175,22 @@ namespace UnityEngine
     }
 
     // Sorting layers as the project's renderers name them (bottom to top); other names are added on top in order of first use.
+    // A layer's id is its place in this list, so id and value agree.
     public struct SortingLayer
     {
-        static readonly List<string> layers = new List<string> { "Default", "Range_00", "Range_01", "Range_02", "Range_03", "Range_04" };
+        static readonly List<string> names = new List<string> { "Default", "Range_00", "Range_01", "Range_02", "Range_03", "Range_04" };
+        int index;
+        public int id => index;
+        public string name => names[index];
+        public int value => index;
+        public static SortingLayer[] layers => names.Select((n, i) => new SortingLayer { index = i }).ToArray();
         public static int NameToID(string name) => GetLayerValueFromName(name);
-        public static string IDToName(int id) => id >= 0 && id < layers.Count ? layers[id] : "";
+        public static string IDToName(int id) => id >= 0 && id < names.Count ? names[id] : "";
+        public static int GetLayerValueFromID(int id) => id >= 0 && id < names.Count ? id : 0;
         public static int GetLayerValueFromName(string name)
         {
-            if (!layers.Contains(name)) layers.Add(name);
-            return layers.IndexOf(name);
+            if (!names.Contains(name)) names.Add(name);
+            return names.IndexOf(name);
         }
     }
 
