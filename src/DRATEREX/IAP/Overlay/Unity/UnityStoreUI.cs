@@ -57,7 +57,7 @@ namespace DRATEREX.IAP.Overlay.Unity
         public void Initialize()
         {
             _originalCameraDepth = _camera.depth;
-            CloseButton = GetComponentInChildren<CloseButton>();
+            CloseButton = GetComponentInChildren<CloseButton>(true);
             RestoreButton = GetComponentInChildren<RestoreButton>(true);
             _noInternetIndicator = GetComponentInChildren<NoInternetIndicator>(true);
 

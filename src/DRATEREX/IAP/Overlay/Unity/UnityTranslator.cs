@@ -9,8 +9,8 @@ namespace DRATEREX.IAP.Overlay.Unity
     [UsedImplicitly]
     public class UnityTranslator : ITranslator
     {
-        readonly System.Collections.Generic.Dictionary<string, Promise<string>> _waitingPromises =
-            new System.Collections.Generic.Dictionary<string, Promise<string>>();
+        readonly System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, Promise<string>>> _waitingPromises =
+            new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, Promise<string>>>();
 
         bool _loadingModule;
         bool _languageLoaded;
@@ -28,7 +28,7 @@ namespace DRATEREX.IAP.Overlay.Unity
             }
             else
             {
-                _waitingPromises.Add(englishText, p);
+                _waitingPromises.Add(new System.Collections.Generic.KeyValuePair<string, Promise<string>>(englishText, p));
 
                 if (!_loadingModule)
                 {
