@@ -161,17 +161,16 @@ namespace DRATEREX.Town.Core
         {
             if( !initialized ) return;
 
+            SaveDatabase saveDatabase = SaveDataManager.LoadData( false );
+            SaveOrphanDataToDatabase( saveDatabase );
             CleanOrphanItems();
             //do not log it back to hierarchy after save.
             frontPlan.ReleaseAllDraggedItemDraggables();
             if( OnScenePreparingSave != null )
                 OnScenePreparingSave();
 
-            SaveDatabase saveDatabase = SaveDataManager.LoadData( false );
-
             SaveSceneDataToDatabase( saveDatabase );
             SaveDockDataToDatabase( saveDatabase );
-            SaveOrphanDataToDatabase( saveDatabase );
             SavePortalDataToDatabase( saveDatabase );
             SaveTimeStateToDatabase( saveDatabase );
 
@@ -320,6 +319,7 @@ namespace DRATEREX.Town.Core
                 if( item is ItemDraggable )
                     ItemDraggablePoolManager.Instance.ReturnItem( ( ItemDraggable )item );
             }
+            orphanItems.Clear();
         }
 
         public void NotifyAnimalTriggeredPortal( ActionAreaDoorPortal.PortalData portalData )
