@@ -1,9 +1,11 @@
 /*
  * A character of the town: an item that is dragged around, sits down in slots (it stands again
- * when it leaves them) and holds items in its two hand slots. Its look is built by AnimalVisual and
- * its limbs are placed by AnimalLimpManager. A secret animal starts hidden until it is released;
- * whether it is still hidden is kept per animal type in SecretAnimalDictionary, which is cleared
- * with the save data. Every drag start and end of any animal raises OnAnimalDragToggled.
+ * when it leaves them) and holds items in its two hand slots. Wherever it is attached it takes
+ * the state of that area, so an animal switched off while held somewhere is usable again. Its
+ * look is built by AnimalVisual and its limbs are placed by AnimalLimpManager. A secret animal
+ * starts hidden until it is released; whether it is still hidden is kept per animal type in
+ * SecretAnimalDictionary, which is cleared with the save data. Every drag start and end of any
+ * animal raises OnAnimalDragToggled.
  */
 using System;
 using System.Collections.Generic;
@@ -91,6 +93,7 @@ namespace DRATEREX.Town.Core
         {
             base.OnAttachedToArea(area);
 
+            ToggleObject(area.CurrentState, true);
             animalLimpManager.SetPose(area is ActionAreaAttachSlot ? AnimalLimpManager.AnimalPose.Sit : AnimalLimpManager.AnimalPose.Normal);
         }
 
