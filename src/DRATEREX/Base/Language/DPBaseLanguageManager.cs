@@ -3,6 +3,7 @@
  * saved once it has been chosen.
  */
 using UnityEngine;
+using DRATEREX.Base.Language.Services;
 
 namespace DRATEREX.Base.Language
 {

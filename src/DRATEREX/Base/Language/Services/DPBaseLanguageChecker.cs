@@ -3,7 +3,7 @@
  */
 using System.Globalization;
 
-namespace DRATEREX.Base.Language
+namespace DRATEREX.Base.Language.Services
 {
 	public static class DPBaseLanguageChecker
 	{
