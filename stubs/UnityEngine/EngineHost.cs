@@ -147,6 +147,16 @@ namespace UnityEngine
             return methods[(type, name)] = m;
         }
 
+        /// <summary>The app gains or loses focus (OnApplicationFocus), or is paused and resumed (OnApplicationPause).</summary>
+        public static void Focus(bool focus)
+        {
+            foreach (MonoBehaviour b in behaviours.ToList()) if (!b.destroyed) CallMessage(b, "OnApplicationFocus", focus);
+        }
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour b in behaviours.ToList()) if (!b.destroyed) CallMessage(b, "OnApplicationPause", paused);
+        }
+
         internal static void Call(Object target, string name) => CallMessage(target, name, null);
         internal static void Broadcast(string name)
         {
