@@ -1,8 +1,8 @@
 /*
  * The dock the player drags animals out of into the scene. Its category buttons choose which of
  * the animals lying in its areas are shown (adult animals, adult humans, children or all); the
- * shown ones stand in a row from the start of their area, the others are hidden. The row closes
- * up whenever an animal leaves or arrives.
+ * shown ones stand in a row to the right of their area's position, the others are hidden. The row
+ * closes up whenever an animal leaves or arrives.
  */
 using UnityEngine;
 
