@@ -1,10 +1,10 @@
 /*
  * The IAP module as DPBase sees it (key DPIAP) and the framework as the IAP module sees it.
  * LoadAndInitializeModule starts IAP with a connector to the build's store and the Unity platform
- * services. The backend data the module asks for is the "iapData" text the framework ships with.
+ * services. The backend data the module asks for is the "iapData" text the framework serves, empty
+ * when it has none (the module then reports it cannot reach its server).
  */
 using DRATEREX.IAP;
-using DRATEREX.IAP.Exceptions;
 using DRATEREX.IAP.Overlay.Data;
 using DRATEREX.IAP.Overlay.Unity;
 using DRATEREX.IAP.Promises;
@@ -74,10 +74,7 @@ namespace DRATEREX.Base.IAP
 		{
 			var promise = new Promise<string>();
 			TextAsset data = Resources.Load<TextAsset>(DPModulesDataServicesKeys.iapData);
-			if (data != null)
-				promise.Resolve(data.text);
-			else
-				promise.Reject(new DataFetchingException());
+			promise.Resolve(data != null ? data.text : string.Empty);
 			return promise;
 		}
 
