@@ -27,7 +27,7 @@ static class IAPTestWorld
     // The billing service of the device: a paying one for this test, the stand-in's unpaid one otherwise.
     public static void SetBilling(IBillingService billing) => Billing.SetValue(null, billing ?? Unpaid);
 
-    // The first scene's IAPManager, then the DPIAP module as DPBase starts it, on backend data selling the products.
+    // The DPIAP module as DPBase starts it, on backend data selling the products, and the game's IAPManager.
     public static void StartModule(params string[] productIds)
     {
         typeof(IAPModule).GetField("_iapInputProcessor", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -41,7 +41,7 @@ static class IAPTestWorld
                     Description = new { Text = "" }, BuyButtonData = new { LabelData = new { Text = "" } }, Sticker = new { LabelData = new { Text = "" } } } }
             })
         }));
-        _ = IAPManager.Instance;
         new DPIAPModuleProxy().LoadAndInitializeModule();
+        _ = IAPManager.Instance;
     }
 }

@@ -16,6 +16,8 @@ namespace DRATEREX.Base.IAP
 {
 	public class DPIAPModuleProxy : IDPBaseModuleProxy, IDPBaseProxy
 	{
+		private static IAPBaseConnector connector;
+
 		private bool isModuleOnScreen;
 
 		/// <summary>
@@ -23,11 +25,20 @@ namespace DRATEREX.Base.IAP
 		/// </summary>
 		public static bool IsModuleLoaded { get; private set; }
 
+		/// <summary>
+		/// True once the started module's store is set up.
+		/// </summary>
+		public static bool IsStoreSetUp
+		{
+			get { return connector != null && connector.IsSetup; }
+		}
+
 		#region IDPBaseModuleProxy
 
 		public void LoadAndInitializeModule()
 		{
-			IAPModule.Initialize(this, new IAPBaseConnector(), new UnityPlatformProvider());
+			connector = new IAPBaseConnector();
+			IAPModule.Initialize(this, connector, new UnityPlatformProvider());
 			IsModuleLoaded = true;
 		}
 

@@ -4,7 +4,8 @@
  * IAPItem assets of the current game. A purchase the module reports is recorded under the item's
  * PlayerPrefs key, and for a bundle under the keys of the items it includes; an item also counts as
  * bought when the module owns it or a bundle that includes it. The manager lives in the first scene
- * (or is loaded from its prefab on first use) and survives scene loads.
+ * (or is loaded from its prefab on first use) and survives scene loads; made after the module's
+ * store was set up, it starts with the shop loaded.
  */
 using System;
 using System.Linq;
@@ -62,6 +63,7 @@ namespace DRATEREX.Town.Core
 
 			instance = this;
 			DontDestroyOnLoad(gameObject);
+			isShopLoading = !DPIAPModuleProxy.IsStoreSetUp;
 			IAPModule.Listener = this;
 		}
 
