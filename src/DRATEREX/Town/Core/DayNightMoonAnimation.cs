@@ -17,6 +17,16 @@ namespace DRATEREX.Town.Core
         private void OnDestroy()
         {
             KillSequence();
+
+            if (rotateInvoke != null)
+            {
+                InvokeHelper.CancelInvoke(rotateInvoke);
+            }
+
+            if (blinkInvoke != null)
+            {
+                InvokeHelper.CancelInvoke(blinkInvoke);
+            }
         }
 
         private void KillSequence()

@@ -30,6 +30,16 @@ namespace DRATEREX.Town.Core
             {
                 borderRotateTween.Kill();
             }
+
+            if (borderRotateInvoke != null)
+            {
+                InvokeHelper.CancelInvoke(borderRotateInvoke);
+            }
+
+            if (bodyAnimationInvoke != null)
+            {
+                InvokeHelper.CancelInvoke(bodyAnimationInvoke);
+            }
         }
 
         public void Initialize()

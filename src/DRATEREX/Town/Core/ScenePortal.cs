@@ -30,7 +30,9 @@ namespace DRATEREX.Town.Core
         }
 
         [EasyEditor.Inspector]
-        public void TryAddDoorAreaID() {}
+        public void TryAddDoorAreaID() {
+            uidHelper.TryAddDoorFlag(UniqueDataID, LocationTypeHelper.GetCurrentLocationId(), GetSceneIDWithSuffix(TargetSceneID), name);
+        }
 
         private string TryGetTargetSceneAreaID() {
             string tempAreaID = string.Empty;

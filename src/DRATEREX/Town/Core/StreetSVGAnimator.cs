@@ -119,7 +119,7 @@ namespace DRATEREX.Town.Core {
         /// <summary>Stops the animation.</summary>
         public void Stop() {
             currentLoop = 0;
-            progress = direction ? 0 : 1;
+            progress = direction ? 0 : Duration;
             if (_isPlaying) {
                 FireStopEvent();
             }

@@ -58,6 +58,7 @@ namespace DRATEREX.Town.Core {
             if (initialized) {
                 return;
             }
+            initialized = true;
 
             var hour = System.DateTime.Now.Hour;
 			var minute = System.DateTime.Now.Minute;

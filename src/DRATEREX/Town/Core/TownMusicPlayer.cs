@@ -21,7 +21,7 @@ namespace DRATEREX.Town.Core
         
         protected abstract IMusicPlayer Instantiate();
 
-        public static IMusicPlayer IMusicPlayerInsance { get; private set; }
+        public static IMusicPlayer IMusicPlayerInsance { get; internal set; }
 
         void IMusicPlayer.Instantiate()
         {

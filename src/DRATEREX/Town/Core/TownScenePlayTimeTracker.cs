@@ -29,7 +29,6 @@ namespace DRATEREX.Town.Core {
             int mm = t % 60;
             t /= 60;
             int h = t % 24;
-            t /= 60;
             int d = t / 24;
             return d + "d_" + h + "h_" + mm + "m_" + s + "s";
         }

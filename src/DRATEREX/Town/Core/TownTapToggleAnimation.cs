@@ -38,7 +38,7 @@ namespace DRATEREX.Town.Core {
         private void ToggleDirection() {
             direction = !direction;
             animator.direction = direction;
-            animator.progress = direction ? 0 : 1;
+            animator.progress = direction ? 0 : animator.Duration;
             animator.Play();
         }
 

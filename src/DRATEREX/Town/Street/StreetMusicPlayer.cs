@@ -39,11 +39,13 @@ namespace DRATEREX.Town.Street
 				_instance.Initialize ();
 				DontDestroyOnLoad (_instance);
 			}
+			TownMusicPlayer.IMusicPlayerInsance = _instance;
 		}
 
 		public void Initialize ()
 		{
 			soundPlayer = GetComponent<SoundPlayer> ();
+			soundPlayer.Initialize ();
 
 			TownLoader.OnLoadingAnimationInStart -= this.OnLoadingAnimationInStart;
 			TownLoader.OnLoadingAnimationInStart += this.OnLoadingAnimationInStart;
