@@ -1,6 +1,7 @@
 /*
  * Base of the items of a scene: a dynamic saveable object drawn by a SortedRendererController,
- * through which it is sorted among the other objects.
+ * through which it is sorted among the other objects. Initializing it makes it one of the scene's
+ * active items (LocalSceneManager), draggable on the scene's drag plane.
  */
 using UnityEngine;
 
@@ -17,6 +18,12 @@ namespace DRATEREX.Town.Core
             if (sortedRendererController != null)
             {
                 sortedRendererController.Initialize();
+            }
+
+            LocalSceneManager localSceneManager = FindObjectOfType<LocalSceneManager>();
+            if (localSceneManager != null)
+            {
+                localSceneManager.NotifyItemActivated(this);
             }
         }
 

@@ -5,7 +5,8 @@
  * on release it tries to attach: first to an area under that point that accepts it, then to one
  * below it (it falls there), and else it goes back to the area and spot the drag started from.
  * Each step has an overridable hook and an event. The item's EffectManager wraps and unwraps it;
- * wrapping hides its renderers and, with its children, what lies in its own areas.
+ * wrapping hides its renderers and, with its children, what lies in its own areas. An orphan item
+ * (one the scene keeps aside) stops being one when it attaches to an area.
  */
 using System;
 using System.Collections.Generic;
@@ -318,6 +319,12 @@ namespace DRATEREX.Town.Core
             if (hand != null)
             {
                 HandleOnAttachedToAnimalHand(hand.Animal);
+            }
+
+            LocalSceneManager localSceneManager = FindObjectOfType<LocalSceneManager>();
+            if (localSceneManager != null)
+            {
+                localSceneManager.NotifyCancelledOrphanItem(this);
             }
         }
 

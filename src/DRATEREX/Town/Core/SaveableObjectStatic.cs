@@ -9,6 +9,7 @@ namespace DRATEREX.Town.Core
     public class SaveableObjectStatic : SaveableObject
     {
         [SerializeField] private bool markedForSaving;
+        [SerializeField] protected SceneUidHelper uidHelper;
 
         public bool MarkedForSaving()
         {

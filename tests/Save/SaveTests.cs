@@ -1,0 +1,128 @@
+using System.IO;
+using System.Linq;
+using DRATEREX.Base.GameSettings;
+using DRATEREX.Town.Core;
+using DRATEREX.Town.Street;
+using UnityEngine;
+using Xunit;
+
+public class SaveTests
+{
+    public SaveTests() => SaveWorld.Reset();
+
+    [Fact]
+    public void FirstStartBuildsTheMainSceneFromTheDefaultData()
+    {
+        SaveWorld.Load(SaveWorld.Street);
+
+        Assert.Equal(new[] { 10701, 10703, 1002 }, SaveWorld.Floor.Select(item => ((ItemDraggable)item).ItemId));
+        ItemScene.AssertAt(new Vector2(-4f, -2f), SaveWorld.Find<ItemDraggable>(10701));
+        ItemScene.AssertAt(new Vector2(0f, -2f), SaveWorld.Find<Animal>(1002));
+        Animal cat = SaveWorld.Find<Animal>(1005);
+        Assert.IsType<AnimalDock>(cat.Parent);
+        Assert.Equal(AnimalType.Cat, cat.AnimalVisual.GetAnimalType());
+    }
+
+    [Fact]
+    public void MovedItemAndAnimalAreWhereTheyWereLeftOnReturn()
+    {
+        SaveWorld.Load(SaveWorld.Street);
+        ItemScene.Drag(new Vector2(-4f, -2f), new Vector2(-7f, -2f));
+        ItemScene.Drag(new Vector2(0f, -2f), new Vector2(7f, -2f));
+
+        SaveWorld.Load(SaveWorld.House);
+        Assert.Null(SaveWorld.Find<ItemDraggable>(10701));
+        SaveWorld.Load(SaveWorld.Street);
+
+        ItemScene.AssertAt(new Vector2(-7f, -2f), SaveWorld.Find<ItemDraggable>(10701));
+        ItemScene.AssertAt(new Vector2(7f, -2f), SaveWorld.Find<Animal>(1002));
+    }
+
+    [Fact]
+    public void QuitAndRestartLoadsTheSaveFile()
+    {
+        SaveWorld.Load(SaveWorld.Street);
+        ItemScene.Drag(new Vector2(-4f, -2f), new Vector2(-7f, -2f));
+
+        Application.Quit();
+        SaveWorld.Reset(restart: true);
+        SaveWorld.Load(SaveWorld.Street);
+
+        Assert.True(File.Exists(SaveWorld.SavePath));
+        ItemScene.AssertAt(new Vector2(-7f, -2f), SaveWorld.Find<ItemDraggable>(10701));
+    }
+
+    [Fact]
+    public void ItemCarriedThroughADoorArrivesInTheTargetScene()
+    {
+        SaveWorld.Load(SaveWorld.Street);
+        Animal cow = SaveWorld.Find<Animal>(1002);
+        ItemScene.Drag(new Vector2(4f, -2f), new Vector2(1.5f, 0f));
+        Assert.Equal(cow, SaveWorld.Find<ItemDraggable>(10703).Parent);
+
+        // What a scene door does with an animal put in front of it (ScenePortal.SwitchScene).
+        LocalSceneManager.Instance.NotifyAnimalTriggeredPortal(new ActionAreaDoorPortal.PortalData { targetAnimal = cow, targetSceneId = SaveWorld.House, targetSceneAreaID = "static_HOUSE1DOOR" });
+        SaveWorld.Load(SaveWorld.House);
+
+        cow = SaveWorld.Find<Animal>(1002);
+        Assert.IsType<ActionAreaDoorPortal>(cow.CurrentArea);
+        Assert.Equal(cow, SaveWorld.Find<ItemDraggable>(10703).Parent);
+        SaveWorld.Load(SaveWorld.Street);
+        Assert.Equal(new[] { 10701 }, SaveWorld.Floor.Select(item => ((ItemDraggable)item).ItemId));
+    }
+
+    [Fact]
+    public void OrphanItemIsKeptUntilItIsPlacedInItsScene()
+    {
+        SaveWorld.Load(SaveWorld.Street);
+        ItemScene.Drag(new Vector2(-4f, -2f), new Vector2(-7f, -2f));
+        OrphanTest orphanTest = SceneKit.Add<OrphanTest>("OrphanTest");
+        orphanTest.item = SaveWorld.Find<ItemDraggable>(10701);
+        orphanTest.ReturnItem();
+
+        SaveWorld.Load(SaveWorld.House);
+        Assert.Contains("10000CAR00001", SaveDataManager.LoadData().OrphanItems["Street"].Keys);
+        SaveWorld.Load(SaveWorld.Street);
+
+        ItemScene.AssertAt(new Vector2(-4f, -2f), SaveWorld.Find<ItemDraggable>(10701));
+        Assert.Empty(SaveDataManager.LoadData().OrphanItems["Street"]);
+    }
+
+    [Fact]
+    public void ResetGameDeletesTheSaveAndTheNextLoadUsesTheDefaults()
+    {
+        SaveWorld.Load(SaveWorld.Street);
+        ItemScene.Drag(new Vector2(-4f, -2f), new Vector2(-7f, -2f));
+        SaveWorld.Load(SaveWorld.Start);
+        Assert.True(File.Exists(SaveWorld.SavePath));
+
+        TownGameSettings.Setup();
+        GarreBexettingsController.ChangeModuleStatus(GarreBexettingsModuleType.RESETGAME, true);
+        Assert.False(File.Exists(SaveWorld.SavePath));
+        SaveWorld.Load(SaveWorld.Street);
+
+        ItemScene.AssertAt(new Vector2(-4f, -2f), SaveWorld.Find<ItemDraggable>(10701));
+    }
+
+    [Fact]
+    public void DataChangedByAnotherGameIsReloadedOnResume()
+    {
+        SaveWorld.Load(SaveWorld.Street);
+        EngineHost.Focus(false);
+
+        // Another town game moves the car in the shared save file while this one is away.
+        object loaded;
+        DataStorage.LoadObjectFromFile(SaveWorld.SavePath, typeof(SaveDatabase), out loaded);
+        SaveDatabase database = (SaveDatabase)loaded;
+        ItemSaveData car = (ItemSaveData)database.ItemData[SaveWorld.Street]["10000CAR00001"];
+        car.Position.position = car.LocalPosition.localPosition = new Vector3(-6f, -2f, 0f);
+        DataStorage.StoreObjectToFile(database, SaveWorld.SavePath);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "savedatamodifier.json"), "Mall_End");
+
+        EngineHost.Focus(true);
+        EngineHost.Advance(0.2f);
+        SaveWorld.WhileLoading();
+
+        ItemScene.AssertAt(new Vector2(-6f, -2f), SaveWorld.Find<ItemDraggable>(10701));
+    }
+}
