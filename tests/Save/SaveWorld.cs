@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using DRATEREX.Town.Core;
 using UnityEngine;
-using ZenvoRix;
 
 // The street game's scenes for the save tests, held as the engine's scenes would hold them: the
 // main street (Street1) and House1 with its door, each with its scene manager, floor, animal dock,
