@@ -3,6 +3,7 @@ using DRATEREX.Town.Core;
 using SVGImporter;
 using UnityEngine;
 using Xunit;
+using ZenvoRix;
 
 public class AnimalTests
 {
@@ -42,6 +43,27 @@ public class AnimalTests
 	{
 		ActionAreaAnimalHandSlot hand = ItemScene.Area<ActionAreaAnimalHandSlot>(name, x, 2f, 1f, 1f, animal);
 		return hand.Set("handSide", side).Set("acceptedSizes", ItemDraggableSize.ItemSmall | ItemDraggableSize.ItemBig);
+	}
+
+	// The dock's category buttons, one per category in a row from (0, 4), each sliding in from above.
+	public static AnimalCategoryButton CategoryButtons()
+	{
+		AnimalCategoryButton buttons = SceneKit.Add<AnimalCategoryButton>("CategoryButton");
+		var visuals = new List<CategoryButtonVisual>();
+		foreach (AnimalCategory category in new[] { AnimalCategory.All, AnimalCategory.AnimalAdult, AnimalCategory.HumanAdult, AnimalCategory.Child })
+		{
+			float x = 1.5f * visuals.Count;
+			GameObject button = SceneKit.Child(category + "Button", buttons.transform, x, 6f);
+			button.Box(1f, 1f);
+			button.AddComponent<DPRaycastReceiver>();
+			visuals.Add(new CategoryButtonVisual().Set("category", category).Set("buttonVisual", button.transform)
+				.Set("showReference", SceneKit.Child("Shown", buttons.transform, x, 4f).transform)
+				.Set("hideReference", SceneKit.Child("Hidden", buttons.transform, x, 6f).transform)
+				.Set("render", button.AddComponent<SVGRenderer>())
+				.Set("selectedVisual", ScriptableObject.CreateInstance<SVGAsset>())
+				.Set("unselectedVisual", ScriptableObject.CreateInstance<SVGAsset>()));
+		}
+		return buttons.Set("visuals", visuals.ToArray());
 	}
 
 	public static SVGRenderer Part(Animal animal, string part) => animal.transform.Find("Visual/" + part).GetComponent<SVGRenderer>();
@@ -127,5 +149,85 @@ public class AnimalTests
 
 		Assert.Empty(bear.RightHandArea.PossessedObjects);
 		Assert.Equal(floor, cup.CurrentArea);
+	}
+
+	[Fact]
+	public void DockShowsTheChosenCategoryAndAnAnimalDraggedOutStaysThereAfterSaving()
+	{
+		SaveWorld.Reset();
+		SaveWorld.Load(SaveWorld.Street);
+		Animal cat = SaveWorld.Find<Animal>(1005);
+		ActionAreaAttach dockArea = Object.FindObjectOfType<AnimalDock>().GetSaveableAreas()[0];
+
+		ItemScene.Press(new Vector2(4.5f, 4f));
+		ItemScene.Release(new Vector2(4.5f, 4f));
+		Assert.Equal(ObjectState.InActiveAndHiding, cat.CurrentState);
+		ItemScene.Press(new Vector2(1.5f, 4f));
+		ItemScene.Release(new Vector2(1.5f, 4f));
+		EngineHost.Advance(0.3f);
+		Assert.Equal(ObjectState.Active, cat.CurrentState);
+		Assert.Equal(1.25f, GameObject.Find("AnimalAdultButton").transform.localScale.x, 3);
+
+		ItemScene.Drag(new Vector2(-6f, 4f), new Vector2(6f, -2f));
+		SaveWorld.Load(SaveWorld.House);
+		SaveWorld.Load(SaveWorld.Street);
+
+		cat = SaveWorld.Find<Animal>(1005);
+		Assert.Contains(cat, SaveWorld.Floor);
+		ItemScene.AssertAt(new Vector2(6f, -2f), cat);
+		Assert.Empty(Object.FindObjectOfType<AnimalDock>().GetSaveableAreas()[0].PossessedObjects);
+	}
+
+	[Fact]
+	public void HiddenSecretAnimalKnocksAndJumpsOutWhenReleased()
+	{
+		SaveWorld.Reset();
+		Animal monster = null;
+		SecretAnimalHolder holder = null;
+		EffectController knock = null;
+		EngineHost.RegisterScene("Street1", () =>
+		{
+			SaveWorld.Build(false);
+			LocalSceneManager manager = Object.FindObjectOfType<LocalSceneManager>();
+			SoundList list = SceneKit.Add<SoundList>("MonsterSounds", SceneKit.Add<SoundPlayer>("Sounds").transform);
+			list.sounds = new[] { ItemScene.Sound("General_Monster_Knock"), ItemScene.Sound("General_Monster_Hiding"), ItemScene.Sound("General_Monster_Unlock") };
+			manager.Set("soundPlayer", list.GetComponentInParent<SoundPlayer>());
+
+			// A wardrobe on the floor, with the monster hidden inside and the release button on top.
+			ActionAreaAttach floor = manager.GetSaveableAreas()[0];
+			SaveableObjectStatic wardrobe = SceneKit.Add<SaveableObjectStatic>("Wardrobe", floor.transform, 6f, 1f).Set("uniqueDataID", "static_WARDROBE");
+			ActionAreaAttachSlot inside = ItemScene.Area<ActionAreaAttachSlot>("Inside", 0f, 1f, 1f, 2f, wardrobe.transform);
+			wardrobe.Set("ownedAreas", new List<ActionArea> { inside });
+			floor.PossessedObjects.Add(wardrobe);
+			monster = Make("Monster", AnimalType.Monster01, inside, 6f, 0f).Set("uniqueDataID", "MONSTER01").Set("isSecretAnimal", true).Set("isHidden", true);
+			GameObject button = SceneKit.Child("ReleaseButton", wardrobe.transform, 0f, 3.5f);
+			button.Box(1f, 1f);
+			holder = SceneKit.Add<SecretAnimalHolder>("Holder", wardrobe.transform)
+				.Set("holdAnimalArea", inside)
+				.Set("jumpOutPoint", SceneKit.Child("JumpOut", wardrobe.transform, 0f, -1f).transform)
+				.Set("knockEffect", knock = SceneKit.Add<EffectController>("Knock", wardrobe.transform))
+				.Set("releaseButton", button.AddComponent<DPRaycastReceiver>());
+		});
+		SaveWorld.Load(SaveWorld.Street);
+		SoundPlayer sounds = LocalSceneManager.Instance.SoundPlayer;
+
+		EngineHost.Advance(2.2f);
+		Assert.True(monster.IsHidden);
+		Assert.Equal(ObjectState.InActive, monster.CurrentState);
+		Assert.True(knock.IsPlaying);
+		Assert.True(sounds.IsSoundPlaying("General_Monster_Knock"));
+
+		ItemScene.Press(new Vector2(6f, 2.5f));
+		ItemScene.Release(new Vector2(6f, 2.5f));
+		EngineHost.Advance(0.8f);
+		Assert.False(monster.IsHidden);
+		Assert.False(Animal.SecretAnimalDictionary[AnimalType.Monster01]);
+		Assert.True(sounds.IsSoundPlaying("General_Monster_Unlock"));
+		EngineHost.Advance(2.5f);
+
+		Assert.Equal(LocalSceneManager.Instance.GetSaveableAreas()[0], monster.CurrentArea);
+		Assert.Equal(ObjectState.Active, monster.CurrentState);
+		ItemScene.AssertAt(new Vector2(6f, -2f), monster);
+		Assert.Null(holder.secretAnimal);
 	}
 }

@@ -49,7 +49,7 @@ static class SaveWorld
         pool.Set("itemPrefabs", prefabs).Initialize();
     }
 
-    static void Build(bool house)
+    public static void Build(bool house)
     {
         Camera camera = SceneKit.Add<Camera>("Main Camera");
         camera.tag = "MainCamera";
@@ -67,7 +67,7 @@ static class SaveWorld
         }
 
         AnimalDock dock = SceneKit.Add<AnimalDock>("AnimalDock").Set("uniqueDataID", "static_ANIMALDOCK")
-            .Set("categoryButton", SceneKit.Add<AnimalCategoryButton>("CategoryButton").Set("visuals", new CategoryButtonVisual[0]));
+            .Set("categoryButton", AnimalTests.CategoryButtons());
         dock.Set("ownedAreas", new List<ActionArea> { ItemScene.Area<ActionAreaAttach>("DockArea", -6f, 4f, 8f, 2f, dock.transform) });
 
         manager.Set("ownedAreas", new List<ActionArea> { floor })
