@@ -3,7 +3,7 @@
  * OtherSeaWaterArea, and sets it solid again on drag start and in Initialize. After a drop, after
  * a state toggle and 0.2 s after Initialize, a raycast just below the raycast point collects
  * areas, and each eligible one is checked by name. The check runs only while the overlay's
- * GameObject is inactive and the item is not wrapped.
+ * GameObject is active and the item is not wrapped.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -69,7 +69,7 @@ namespace DRATEREX.Town.Holiday
 
 		private void CheckHooverArea()
 		{
-			if (seaSVG.gameObject.activeSelf)
+			if (!seaSVG.gameObject.activeSelf)
 			{
 				return;
 			}

@@ -157,9 +157,9 @@ namespace DRATEREX.Town.Holiday
 			{
 				originalPosition = myTransform.parent.Find("StopAttachPosition");
 			}
-			// Distance from this object, not the plane, to the stop point. It is used as the
+			// Distance from the plane to the stop point. It is used as the
 			// return duration, giving a return of about one unit per second.
-			float distance = Vector2.Distance(originalPosition.position, transform.position);
+			float distance = Vector2.Distance(originalPosition.position, myTransform.position);
 
 			if (gameObject.activeInHierarchy)
 			{

@@ -25,6 +25,10 @@ namespace DRATEREX.Town.Holiday
 		{
 			base.OnItemHovering(itemDraggable);
 			ItemHolidayMountainIceHockeyStick stick = itemDraggable as ItemHolidayMountainIceHockeyStick;
+			if (stick == null)
+			{
+				return;
+			}
 			Vector2 strength = stick.GetStrength();
 			// A swing weaker than 0.4 is replaced by a push of 0.4 pointing from the stick toward
 			// this area, so a resting stick still nudges the puck.

@@ -108,6 +108,7 @@ namespace DRATEREX.Town.Holiday
 				IEnumerator invoke = InvokeHelper.Invoke<StreetSVGAnimator>(PlayBubbleAnimation, animation, Random.Range(0.5f, 2f));
 				if (invokeDic.ContainsKey(key))
 				{
+					InvokeHelper.CancelInvoke(invokeDic[key]);
 					invokeDic[key] = invoke;
 				}
 				else

@@ -4,6 +4,7 @@
  * animal found there through its checking area is caught into catchArea, unless it is being
  * dragged or is not left of the catch point. A net in a left hand is mirrored around y.
  */
+using System.Collections.Generic;
 using DRATEREX.Town.Core;
 using ZenvoRix;
 using UnityEngine;
@@ -73,7 +74,7 @@ namespace DRATEREX.Town.Holiday
 
 		private void CheckWildAnimalArea()
 		{
-			if (SortedRaycaster.RaycastForwardUnsorted(catchPoint.position, raycastMask, out var areas))
+			if (SortedRaycaster.RaycastForwardUnsorted(catchPoint.position, raycastMask, out List<ActionArea> areas))
 			{
 				foreach (ActionArea area in areas)
 				{

@@ -36,6 +36,7 @@ namespace DRATEREX.Town.Mall
 
         public override void ToggleObject(ObjectState state, bool withChildren)
         {
+            base.ToggleObject(state, withChildren);
             if (bForceDisplayAreaState)
             {
                 if (!IsWrapped() && state != ObjectState.InActiveAndHiding)

@@ -124,6 +124,7 @@ namespace DRATEREX.Town.Mall
             if (sleepInvoke != null)
             {
                 this.StopIEnumerator(sleepInvoke);
+                sleepInvoke = null;
             }
 
             SetFace(sleep ? ItemPetFaceType.Sleeping : ItemPetFaceType.Normal);
@@ -159,6 +160,7 @@ namespace DRATEREX.Town.Mall
             if (settings == null)
             {
                 Debug.LogError(" SetPetVisualSettings  setting is null  ");
+                return;
             }
 
             var color1 = PetVisualManager.GetPetColor(settings.Color1);
@@ -208,6 +210,7 @@ namespace DRATEREX.Town.Mall
             if (sleepInvoke != null)
             {
                 this.StopIEnumerator(sleepInvoke);
+                sleepInvoke = null;
             }
 
             if (isSleeping && sleepInvoke == null)
