@@ -90,4 +90,52 @@ public class ForestTests
 		Assert.True(bubbles >= 2);
 		Assert.Equal((water.color * 1.5f).ToString(), animations[0].GetComponent<SVGRenderer>().color.ToString());
 	}
+
+	[Fact]
+	public void NetHeldByAnAnimalCatchesUpToThreeWildAnimals()
+	{
+		ItemHolidayButterflyNet net = null;
+		HolidayButterflyArea catchArea = null;
+		var butterflies = new List<ItemWildAnimal>();
+		Scene(floor =>
+		{
+			net = ItemScene.Item<ItemHolidayButterflyNet>("Net", 30405, floor, -7f, -2f);
+			catchArea = ItemScene.Area<HolidayButterflyArea>("NetBag", 0.5f, 1f, 0.6f, 0.6f, net.transform);
+			net.Set("catchPoint", catchArea.transform).Set("catchArea", catchArea).Set("ownedAreas", new List<ActionArea> { catchArea });
+			SaveableObjectStatic bush = SceneKit.Add<SaveableObjectStatic>("Bush", floor.transform, 2f, 3f).Set("uniqueDataID", "static_BUSH");
+			ActionAreaAttach flowers = ItemScene.Area<ActionAreaAttach>("Flowers", 0f, 0f, 4f, 1f, bush.transform);
+			bush.Set("ownedAreas", new List<ActionArea> { flowers });
+			floor.PossessedObjects.Add(bush);
+			for (int i = 0; i < 4; i++)
+				butterflies.Add(WildAnimal("Butterfly" + i, WildAnimalTypes.Butterfly1, flowers, 1.6f + 0.1f * i, 1f));
+		});
+
+		ItemScene.Drag(new Vector2(-7f, -2f), new Vector2(1.5f, 0f));
+		EngineHost.Advance(0.5f);
+
+		Assert.Equal(3, catchArea.PossessedObjects.Count);
+		Assert.Single(butterflies.FindAll(butterfly => butterfly.CurrentArea != catchArea));
+		Assert.Equal(SaveWorld.Find<Animal>(1002).RightHandArea, net.CurrentArea);
+	}
+
+	[Fact]
+	public void WildAnimalHeldAndTappedPlaysAnActiveClipWithItsSound()
+	{
+		ItemWildAnimal cockatoo = null;
+		Scene(floor => cockatoo = WildAnimal("Cockatoo", WildAnimalTypes.Cockatoo, floor, -7f, -2f));
+		StreetSVGAnimator clips = cockatoo.GetComponentInChildren<StreetSVGAnimator>();
+
+		ItemScene.Drag(new Vector2(-7f, -2f), new Vector2(1.5f, 0f));
+		ItemScene.Press(new Vector2(1.5f, 0f));
+		ItemScene.Release(new Vector2(1.5f, 0f));
+		EngineHost.Step();
+
+		Assert.Equal(SaveWorld.Find<Animal>(1002).RightHandArea, cockatoo.CurrentArea);
+		WildAnimalManager.WildAnimalData data = WildAnimalManager.GetWildAnimalData(WildAnimalTypes.Cockatoo);
+		Assert.Equal(data.activeAnimations[0].SVGList, clips.Frames);
+		Assert.True(clips.isPlaying);
+		Assert.True(ItemSoundManager.Instance.IsSoundPlaying("Woods_Bird"));
+		EngineHost.Advance(0.5f);
+		Assert.False(clips.isPlaying);
+	}
 }
