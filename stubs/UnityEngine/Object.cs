@@ -37,7 +37,10 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+            if (go == null) return;
+            go = go.transform.root.gameObject;
+            go.keepOnLoad = true;
+            go.sceneField = new UnityEngine.SceneManagement.Scene { m_Name = "DontDestroyOnLoad", m_Index = -1 };
         }
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -116,8 +119,17 @@ namespace UnityEngine
         }
 
         internal static bool IsSerialized(FieldInfo f) =>
-            !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && !f.IsLiteral &&
-            (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+            !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsLiteral &&
+            (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && SerializableType(f.FieldType);
+
+        // Unity's rule: primitives, strings, enums, engine objects and structs, [Serializable] types, and arrays or lists of those.
+        internal static bool SerializableType(Type t)
+        {
+            if (t.IsArray) return t.GetArrayRank() == 1 && SerializableType(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return SerializableType(t.GetGenericArguments()[0]);
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsValueType && t.Namespace == "UnityEngine"
+                || t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t);
+        }
 
         internal static IEnumerable<FieldInfo> SerializedFields(Type t)
         {
@@ -150,9 +162,9 @@ namespace UnityEngine
                 foreach (object e in list) copy.Add(CopyValue(e, map, depth + 1));
                 return copy;
             }
-            if (t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType && (t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null))
+            if (t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
             {
-                object copy = t.IsValueType ? v : Activator.CreateInstance(t);
+                object copy = t.IsValueType ? v : Activator.CreateInstance(t, true);
                 foreach (FieldInfo f in SerializedFields(t)) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
                 return copy;
             }
@@ -169,6 +181,7 @@ namespace UnityEngine
         internal bool keepOnLoad;
         internal bool isAsset;
         internal bool wasActive, inScene;
+        internal UnityEngine.SceneManagement.Scene sceneField;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -185,6 +198,7 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
+        public UnityEngine.SceneManagement.Scene scene => transform.root.gameObject.sceneField;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
         public bool CompareTag(string t) => tag == t;
