@@ -173,6 +173,8 @@ namespace DRATEREX.Town.Street
                            else
                            {
                                mPlantGrowManage.ReleaseSeed(mPlantSeed);
+                               mPlantSeed = null;
+                               mRePickPlantSeed = true;
                            }
                        }
                        

@@ -141,6 +141,7 @@ namespace DRATEREX.Town.Street
             if (area.name.Equals("DigArea"))
             {
                 mDigAnimation.Play("PlantShovelDig");
+                PlaySound();
                 mDrag.enabled = false;
                 StartCoroutine(DelayShowPlantSlot(area, mDigAnimation["PlantShovelDig"].length));
             }

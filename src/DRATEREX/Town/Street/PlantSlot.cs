@@ -128,7 +128,7 @@ namespace DRATEREX.Town.Street
         {
             if (mPlantSeed == null) return false;
             
-            return currentState <= PlantSlotStateEnum.HasSeed && plantManage.CanSeed(mPlantSeed.PlantSeedType);
+            return currentState <= PlantSlotStateEnum.HasSeed && plantManage.CanSeed(mPlantSeed.PlantSeedType, false);
         }
 
         public Transform GetSeedParent()
@@ -292,7 +292,7 @@ namespace DRATEREX.Town.Street
             {
                 itemDrag = plantManage.GetFlowerItem((ItemFlower)item, currentPlantType);
             }
-            else if (currentSeedType == PlantSeedTypeEnum.Fertilizer)
+            else if (currentSeedType == PlantSeedTypeEnum.VeggieSeed)
             {
                 itemDrag = plantManage.GetVeggie((ItemConsumable) item, currentPlantType);
             }
@@ -386,7 +386,7 @@ namespace DRATEREX.Town.Street
             {
                 mItemGenerator = flowerItemGenerator;
             }
-            else if (currentSeedType == PlantSeedTypeEnum.Fertilizer)
+            else if (currentSeedType == PlantSeedTypeEnum.VeggieSeed)
             {
                 mItemGenerator = veggieItemGenerator;
             }

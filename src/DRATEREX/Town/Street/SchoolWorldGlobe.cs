@@ -31,8 +31,9 @@ namespace DRATEREX.Town.Street
         /// <summary>
         /// Removes the touch handler so the receiver stops calling into a destroyed globe.
         /// </summary>
-        void OnDestroy()
+        protected override void OnDestroy()
         {
+            base.OnDestroy();
             mReceiver.OnTouch -= PlayAnimation;
         }
         void PlayAnimation(DPRaycastHit touch)

@@ -29,6 +29,15 @@ namespace DRATEREX.Town.Street
             }
         }
 
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            if (EffectManager != null)
+            {
+                EffectManager.OnWrapEffectToggled -= OnWrapEffectToggled;
+            }
+        }
+
         private void OnWrapEffectToggled(bool isWrapped)
         {
             if(isWrapped)
