@@ -8,6 +8,8 @@ namespace DRATEREX.Base.Data
 	public class IAPInformationData
 	{
 		public string version;
+		public string apiVersion;
+		public string abTesting;
 		public string huaweiAppID;
 		public string huaweiCPID;
 		public string huaweiPublicPaymentKey;

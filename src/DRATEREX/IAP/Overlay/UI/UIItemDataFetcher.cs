@@ -34,7 +34,7 @@ namespace DRATEREX.IAP.Overlay.UI
                     uiItems[i].Show();
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Log("An error happened when trying to fetch IAP data in one of the ui item. \n" + e.Message + "\n" + e.StackTrace);
                 throw new DataFetchingException();
@@ -147,6 +147,11 @@ namespace DRATEREX.IAP.Overlay.UI
             item.Sticker.StickerData = accessPointConfigData.Sticker;
             // A bought item is greyed out, and Purchase then ignores its clicks.
             item.GreyedOut = data.IsBought;
+            if (!string.IsNullOrEmpty(accessPointConfigData.VideoPath))
+            {
+                item.ShowVideoButton();
+                item.VideoButton.Click = () => playVideo(item, accessPointConfigData.VideoPath);
+            }
         }
 
         private static int IAPItemsPlacementSortingMethod(BackendItemData itemA, BackendItemData itemB, string accessPoint)
