@@ -1,12 +1,14 @@
 /*
  * Base of the blackboard tools (crayons and eraser). A tool takes up its data when it starts and
- * drops it when destroyed, and a tap on it enables it for painting or cancels it again. enable is
- * true while the tool is the one picked.
+ * drops it when destroyed, and a tap on its collider (through its raycast receiver) enables it for
+ * painting or cancels it again. enable is true while the tool is the one picked.
  */
 using UnityEngine;
+using ZenvoRix;
 
 namespace DRATEREX.Town.Street
 {
+    [RequireComponent(typeof(DPRaycastReceiver))]
     public class BlackboardItem : MonoBehaviour
     {
         [SerializeField] private BlackboardItemTypeEnum blackboardItemType;
@@ -15,6 +17,8 @@ namespace DRATEREX.Town.Street
         [SerializeField] private string soundName;
 
         protected bool enable;
+
+        private DPRaycastReceiver receiver;
 
         public BlackboardItemTypeEnum BlackboardItemType
         {
@@ -36,6 +40,12 @@ namespace DRATEREX.Town.Street
             get { return soundName; }
         }
 
+        private void Awake()
+        {
+            receiver = GetComponent<DPRaycastReceiver>();
+            receiver.OnTouchAndRelease += OnTap;
+        }
+
         private void Start()
         {
             InitData();
@@ -43,13 +53,11 @@ namespace DRATEREX.Town.Street
 
         private void OnDestroy()
         {
+            receiver.OnTouchAndRelease -= OnTap;
             CleanData();
         }
 
-        /// <summary>
-        /// Tap on the tool, wired to its raycast receiver.
-        /// </summary>
-        public void OnTap()
+        private void OnTap(DPRaycastHit hit)
         {
             if (enable)
             {
