@@ -54,6 +54,7 @@ namespace DRATEREX.Town.Street
 
         private void PlayAnimation()
         {
+            LocalSceneManager.Instance.SoundPlayer.Stop(soundID);
             soundID = LocalSceneManager.Instance.SoundPlayer.Play("Rollerskate", transform);
             animation[clipName].speed = 1f;
         }

@@ -19,7 +19,7 @@ namespace DRATEREX.Town.Street
 
             if(moveOutTween != null)
             {
-                moveOutTween.Kill(true);
+                moveOutTween.Kill();
             }
         }
 

@@ -39,7 +39,7 @@ namespace DRATEREX.Town.Street {
             base.OnItemHovering(item);
 
             WateringCan mWatering = item as WateringCan;
-            if (mWatering != null && !mWatering.IsWrapped() && mWatering.CurrentState == WaterStateEnum.Empty)
+            if (mWatering != null && !mWatering.IsWrapped() && mWatering.CurrentState == ObjectState.Active)
             {
                 addTime = 0;
                 canCheck = true;

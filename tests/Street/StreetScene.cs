@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using DRATEREX.Town.Core;
+using SVGImporter;
+using UnityEngine;
+using ZenvoRix;
+
+// Parts of the street scenes as the scene holds them: hidden looks, effects, drawn items and
+// touch receivers wired to the handlers the scene names.
+static class StreetScene
+{
+    public static GameObject Hidden(string name, Component parent)
+    {
+        GameObject go = SceneKit.Child(name, parent.transform);
+        go.SetActive(false);
+        return go;
+    }
+
+    public static EffectController Effect(Component parent, out GameObject shown)
+    {
+        shown = Hidden("Particles", parent);
+        return SceneKit.Add<EffectController>("Effect", parent.transform).Set("effects", new[] { shown });
+    }
+
+    // An item drawn by one renderer at an order, so that what lies in its areas sorts in front.
+    public static T Drawn<T>(T item, int order = 0) where T : ItemBase
+    {
+        SVGRenderer body = SceneKit.Add<SVGRenderer>("Body", item.transform);
+        body.sortingOrder = order;
+        return item.Set("sortedRendererController", SceneKit.Add<SortedRendererController>("Renderers", item.transform).Set("renderers", new List<SVGRenderer> { body }));
+    }
+
+    // A collider that takes taps, handed to a handler as the scene's receiver event does.
+    public static GameObject Tappable(Component owner, float width, float height, DPRaycastReceiver.TouchHandler onTap)
+    {
+        GameObject go = owner.gameObject;
+        if (go.GetComponent<Collider2D>() == null)
+            go.Box(width, height);
+        DPRaycastReceiver receiver = go.GetComponent<DPRaycastReceiver>() ?? go.AddComponent<DPRaycastReceiver>();
+        receiver.OnTouchAndRelease += onTap;
+        return go;
+    }
+
+    public static void Tap(Vector2 world)
+    {
+        ItemScene.Press(world);
+        ItemScene.Release(world);
+    }
+}
