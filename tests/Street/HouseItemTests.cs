@@ -31,6 +31,17 @@ public class HouseItemTests
 
     static bool Playing(string sound) => ItemSoundManager.Instance.IsSoundPlaying(sound);
 
+    internal static StreetSVGAnimator Animator(string name, Component parent)
+    {
+        GameObject go = SceneKit.Child(name, parent.transform);
+        go.AddComponent<SVGRenderer>();
+        StreetSVGAnimator animator = go.AddComponent<StreetSVGAnimator>();
+        animator.playOnAwake = false;
+        animator.wrapMode = DRATEREX.Town.Core.WrapMode.LOOP;
+        animator.Frames = new[] { ScriptableObject.CreateInstance<SVGAsset>(), ScriptableObject.CreateInstance<SVGAsset>() };
+        return animator;
+    }
+
     [Fact]
     public void AlarmClockRingsShortlyAfterADragForItsSoundsLength()
     {
@@ -178,5 +189,26 @@ public class HouseItemTests
         Assert.Equal(0f, model.localEulerAngles.z, 1);
         Assert.False(grains.activeSelf);
         Assert.False(Playing("Pepper"));
+    }
+
+    [Fact]
+    public void RobotWavesBlinksAndSoundsWhenDragged()
+    {
+        var robot = ItemScene.Item<StreetHouse1Robot>("Robot", 10120, floor, 0f, -3f);
+        StreetSVGAnimator left = Animator("LeftHand", robot), right = Animator("RightHand", robot);
+        SVGFrameAnimator eyes = SceneKit.Add<SVGFrameAnimator>("Eyes", robot.transform);
+        var blink = new SVGFrameAnimatorHelper.FrameSequence { frames = new[] { 2, 1 }, frameTime = 1f };
+        robot.Set("leftHand", left).Set("rightHand", right)
+            .Set("eyes", eyes.gameObject.AddComponent<SVGFrameAnimatorHelper>().Set("frameAnimator", eyes).Set("sequences", new[] { blink }))
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Robot") });
+        ItemScene.Start(floor);
+
+        ItemScene.Press(new Vector2(0f, -3f));
+        ItemScene.MoveTo(new Vector2(0f, -3f), new Vector2(0f, 1f));
+
+        Assert.True(left.isPlaying);
+        Assert.True(right.isPlaying);
+        Assert.Equal(2, eyes.frameIndex);
+        Assert.True(Playing("Robot"));
     }
 }

@@ -75,4 +75,20 @@ public class SchoolTests
         paper.ApplySaveData(saved);
         Assert.Same(first, sheet.vectorGraphics);
     }
+
+    [Fact]
+    public void TouchedGlobeTurnsWithItsSound()
+    {
+        var globe = ItemScene.Item<SchoolWorldGlobe>("Globe", 10403, floor, 0f, -3f);
+        StreetSVGAnimator turning = HouseItemTests.Animator("Earth", globe);
+        globe.Set("mAnimator", turning).Set("mReceiver", globe.GetComponent<ZenvoRix.DPRaycastReceiver>()).Set("tapSound", "Globe")
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Globe") });
+        ItemScene.Start(floor);
+
+        ItemScene.Press(new Vector2(0f, -3f));
+        EngineHost.Step();
+
+        Assert.True(turning.isPlaying);
+        Assert.True(ItemSoundManager.Instance.IsSoundPlaying("Globe"));
+    }
 }
