@@ -55,6 +55,24 @@ public class StreetItemTests
     }
 
     [Fact]
+    public void UmbrellaOpensWhileHeldAndClosesWhenLetGo()
+    {
+        AnimalTests.Make("Cat", AnimalType.Cat, floor, 0f, -3f);
+        Umbrella umbrella = ItemScene.Item<Umbrella>("Umbrella", 10604, floor, -6f, -3f);
+        StreetSVGAnimator canopy = HouseItemTests.Animator("Canopy", umbrella);
+        canopy.wrapMode = DRATEREX.Town.Core.WrapMode.ONCE;
+        umbrella.Set("animation", canopy).Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Umbrella") });
+        ItemScene.Start(floor);
+
+        ItemScene.Drag(new Vector2(-6f, -3f), new Vector2(1.5f, -1f));
+
+        Assert.Equal(1f, canopy.NormalizedProgress);
+        Assert.True(ItemSoundManager.Instance.IsSoundPlaying("Umbrella"));
+        ItemScene.Drag(new Vector2(1.8f, -0.8f), new Vector2(-6f, -3f));
+        Assert.Equal(0f, canopy.NormalizedProgress);
+    }
+
+    [Fact]
     public void ToothbrushInTheHolderCannotBeClicked()
     {
         ActionAreaAttachSlot holder = ItemScene.Area<ActionAreaAttachSlot>("Holder", 5f, 2f, 1f, 1f);
