@@ -71,6 +71,9 @@ namespace UnityEngine
                 ResumeCoroutines(false);
                 RunInvokes();
                 ForEachRunning(b => Call(b, "LateUpdate"));
+                // Rendering draws nothing; the scripts on each enabled camera hear that it rendered.
+                foreach (Camera c in Camera.allCameras)
+                    foreach (MonoBehaviour b in c.GetComponents<MonoBehaviour>()) if (b.enabledCalled) Call(b, "OnPostRender");
                 ResumeCoroutines(true);
 
                 foreach (var d in pendingDestroy.Where(d => d.due <= Time.time + Eps).ToList())

@@ -3,6 +3,7 @@ using DRATEREX.Town.Core;
 using DRATEREX.Town.Street;
 using UnityEngine;
 using Xunit;
+using ZenvoRix;
 
 // The park: ducks on the pond, the fountain, the frog, the pizza box, the playground and the vending machine.
 public class ParkTests
@@ -16,7 +17,7 @@ public class ParkTests
         ducks = new StreetParkDuck[2];
         for (int i = 0; i < ducks.Length; i++)
         {
-            ducks[i] = SceneKit.Add<StreetParkDuck>("Duck" + i, group.transform, i - 0.5f, 0f);
+            ducks[i] = i == 0 ? SceneKit.Add<StreetParkMotherDuck>("MotherDuck", group.transform, -0.5f, 0f) : SceneKit.Add<StreetParkDuck>("Duck" + i, group.transform, i - 0.5f, 0f);
             ducks[i].Set("model", SceneKit.Child("Model", ducks[i].transform).transform)
                 .Set("normalVisual", SceneKit.Child("Normal", ducks[i].transform))
                 .Set("eatingVisual", SceneKit.Child("Eating", ducks[i].transform))
@@ -69,6 +70,7 @@ public class ParkTests
     [Fact]
     public void TappedDucksJumpOneAfterAnotherAndSwimOn()
     {
+        SoundPlayer sounds = StreetScene.SceneSounds("Duck", "DuckDelayed");
         StreetParkDuckGroupArea group = Ducks(20f, out StreetParkDuck[] ducks, out _);
         StreetScene.Tappable(group, 3f, 2f, hit => group.OnClick());
         ItemScene.Start(group);
@@ -81,6 +83,7 @@ public class ParkTests
         Assert.True(Model(ducks[0]).localPosition.y > 0.5f);
         Assert.Equal(0f, Model(ducks[1]).localPosition.y);
         Assert.False(ducks[0].IsCanChangeState);
+        Assert.True(sounds.IsSoundPlaying("Duck") && sounds.IsSoundPlaying("DuckDelayed"));
         Assert.Equal(swimmedTo, group.transform.position);
         EngineHost.Advance(0.7f);
         Assert.True(ducks[0].IsCanChangeState && ducks[1].IsCanChangeState);
@@ -134,6 +137,207 @@ public class ParkTests
         ItemScene.Drag(new Vector2(0f, -2.8f), new Vector2(5f, -3f));
         pizza.EffectManager.ToggleWrap(true);
         Assert.True(pizza.IsWrapped());
+    }
+
+    static float Angle(Transform t) => Mathf.DeltaAngle(0f, t.localEulerAngles.z);
+
+    static StreetParkFountainWater Spout(StreetParkFountain fountain, float x)
+    {
+        StreetParkFountainWater water = SceneKit.Add<StreetParkFountainWater>("Water", fountain.transform, x, 1f);
+        StreetSVGAnimator start = StreetScene.Animator("Start", water), end = StreetScene.Animator("End", water);
+        start.OnComplete.AddListener(a => water.PlayStartAnimationEnd());
+        end.OnComplete.AddListener(a => water.PlayEndAnimationEnd());
+        return water.Set("startAnimaton", start).Set("loopAnimation", HouseItemTests.Animator("Loop", water)).Set("endAnimation", end);
+    }
+
+    [Fact]
+    public void TapStartsOrEndsTheNearestFountainSpoutWithItsSound()
+    {
+        SoundPlayer sounds = StreetScene.SceneSounds("Fountain");
+        StreetParkFountain fountain = SceneKit.Add<StreetParkFountain>("Fountain");
+        StreetParkFountainWater left = Spout(fountain, -2f), right = Spout(fountain, 2f);
+        StreetScene.Tappable(fountain.Set("waters", new[] { left, right }), 6f, 3f, hit => fountain.OnTouch(hit));
+
+        StreetScene.Tap(new Vector2(1.5f, 0f));
+
+        Assert.Equal(StreetParkFountainWater.FountainWaterState.start, right.waterState);
+        Assert.True(sounds.IsSoundPlaying("Fountain"));
+        EngineHost.Advance(0.3f);
+        Assert.Equal(StreetParkFountainWater.FountainWaterState.loop, right.waterState);
+        Assert.Equal(StreetParkFountainWater.FountainWaterState.stopped, left.waterState);
+        StreetScene.Tap(new Vector2(1.5f, 0f));
+        Assert.Equal(StreetParkFountainWater.FountainWaterState.end, right.waterState);
+        Assert.False(sounds.IsSoundPlaying("Fountain"));
+        EngineHost.Advance(0.3f);
+        Assert.Equal(StreetParkFountainWater.FountainWaterState.stopped, right.waterState);
+    }
+
+    [Fact]
+    public void FrogBlinksAndPlaysItsClickAnimationWhenTapped()
+    {
+        SoundPlayer sounds = StreetScene.SceneSounds("Frog");
+        ActionArea pond = ItemScene.Area<ActionArea>("Pond", 0f, 0f, 6f, 2f);
+        StreetParkFrog frog = SceneKit.Add<StreetParkFrog>("Frog", pond.transform, 2f, 0f);
+        StreetSVGAnimator click = StreetScene.Animator("Click", frog), blink = StreetScene.Animator("Blink", frog);
+        frog.Set("click", click).Set("blink", blink).Set("lookAround", StreetScene.Animator("LookAround", frog));
+        StreetScene.Tappable(frog, 1f, 1f, hit => frog.PlayClickAnimation());
+        int blinks = 0;
+        blink.OnComplete.AddListener(a => blinks++);
+        ItemScene.Start(pond);
+
+        EngineHost.Advance(8f);
+
+        Assert.True(blinks >= 2);
+        StreetScene.Tap(new Vector2(2f, 0f));
+        Assert.True(click.gameObject.activeSelf && click.isPlaying);
+        Assert.False(blink.gameObject.activeSelf);
+        Assert.True(sounds.IsSoundPlaying("Frog"));
+    }
+
+    [Fact]
+    public void SeesawTiltsToTheTakenSeatAndRocksWithTwo()
+    {
+        StreetScene.SceneSounds("Seesaw1", "Seesaw2");
+        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        Animal cat = AnimalTests.Make("Cat", AnimalType.Cat, floor, -8f, -3f);
+        AnimalTests.Make("Pig", AnimalType.Pig, floor, 8f, -3f);
+        StreetParkSeesaw seesaw = SceneKit.Add<StreetParkSeesaw>("Seesaw", null, 0f, 1f);
+        Transform body = SceneKit.Child("Body", seesaw.transform).transform;
+        ActionAreaAttachSlot left = ItemScene.Area<ActionAreaAttachSlot>("SeatLeft", -3f, 0.5f, 1.5f, 1f, body);
+        ActionAreaAttachSlot right = ItemScene.Area<ActionAreaAttachSlot>("SeatRight", 3f, 0.5f, 1.5f, 1f, body);
+        floor.PossessedObjects.Add(seesaw.Set("seesawBody", body).Set("ownedAreas", new List<ActionArea> { left, right }));
+        ItemScene.Start(floor);
+
+        ItemScene.Drag(new Vector2(-8f, -3f), left.transform.position);
+
+        Assert.Equal(AnimalFaceType.Happy, cat.AnimalVisual.GetAnimalFaceType());
+        EngineHost.Advance(1.5f);
+        Assert.Equal(12f, Angle(body), 1);
+        Assert.Equal(-12f, Angle(left.transform), 1);
+        ItemScene.Drag(new Vector2(8f, -3f), right.transform.position);
+        float lowest = 0f, highest = 0f;
+        for (int i = 0; i < 60; i++)
+        {
+            EngineHost.Step();
+            lowest = Mathf.Min(lowest, Angle(body));
+            highest = Mathf.Max(highest, Angle(body));
+        }
+        Assert.True(lowest < -11f && highest > 11f);
+    }
+
+    [Fact]
+    public void SlideCarriesAnAnimalDownIntoTheLinkArea()
+    {
+        SoundPlayer sounds = StreetScene.SceneSounds("Slide");
+        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        Animal cat = AnimalTests.Make("Cat", AnimalType.Cat, floor, -8f, -3f);
+        StreetParkSlide slide = SceneKit.Add<StreetParkSlide>("Slide");
+        ActionAreaAttachSlot top = ItemScene.Area<ActionAreaAttachSlot>("Top", -2f, 3f, 1.5f, 1.5f, slide.transform);
+        ActionAreaLink landing = ItemScene.Area<ActionAreaLink>("Landing", 5f, -3f, 2f, 2f, slide.transform).Set("linkedArea", floor);
+        Transform end = SceneKit.Child("End", slide.transform, 3f, 0f).transform, exit = SceneKit.Child("Exit", slide.transform, 4f, -1f).transform;
+        floor.PossessedObjects.Add(slide.Set("slideEndPoint", end).Set("slideExitPoint", exit).Set("slideItemEndPoint", end).Set("slideItemExitPoint", exit)
+            .Set("ownedAreas", new List<ActionArea> { top, landing }));
+        ItemScene.Start(floor);
+
+        ItemScene.Drag(new Vector2(-8f, -3f), new Vector2(-2f, 3f));
+
+        Assert.True(sounds.IsSoundPlaying("Slide"));
+        Assert.True(cat.transform.position.x > -2f);
+        EngineHost.Advance(2.5f);
+        Assert.Equal(floor, cat.CurrentArea);
+        Assert.InRange(cat.transform.position.x, 4f, 6f);
+        Assert.False(top.IsSlotTaken());
+        Assert.False(sounds.IsSoundPlaying("Slide"));
+    }
+
+    [Fact]
+    public void SpringAirplaneBouncesAndSpinsItsPropellerWhileRidden()
+    {
+        SoundPlayer sounds = StreetScene.SceneSounds("SpringRider");
+        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        AnimalTests.Make("Pig", AnimalType.Pig, floor, -8f, -3f);
+        StreetParkSpringAirplane plane = SceneKit.Add<StreetParkSpringAirplane>("Airplane");
+        Transform seat = SceneKit.Child("Seat", plane.transform, 0f, 1f).transform, propeller = SceneKit.Child("Propeller", plane.transform, 1f, 1.5f).transform;
+        ActionAreaAttachSlot saddle = ItemScene.Area<ActionAreaAttachSlot>("Saddle", 0f, 0.5f, 1.5f, 1f, seat);
+        SpriteRenderer spring = SceneKit.Add<SpriteRenderer>("Spring", plane.transform);
+        spring.sprite = Sprite.Create(new Texture2D(100, 100), new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f));
+        floor.PossessedObjects.Add(plane.Set("seatTransform", seat).Set("springTransform", spring.transform).Set("airscrewTransform", propeller)
+            .Set("ownedAreas", new List<ActionArea> { saddle }));
+        ItemScene.Start(floor);
+
+        ItemScene.Drag(new Vector2(-8f, -3f), new Vector2(0f, 1.5f));
+        float lowest = 1f, turned = 0f;
+        for (int i = 0; i < 30; i++)
+        {
+            EngineHost.Step();
+            lowest = Mathf.Min(lowest, seat.localPosition.y);
+            turned = Mathf.Max(turned, Mathf.Abs(Angle(propeller)));
+        }
+
+        Assert.True(lowest < 0.6f);
+        Assert.True(spring.transform.localScale.y < 1f);
+        Assert.True(turned > 90f);
+        Assert.True(sounds.IsSoundPlaying("SpringRider"));
+        ItemScene.Drag(saddle.transform.position, new Vector2(-8f, -3f));
+        EngineHost.Advance(2f);
+        Assert.Equal(1f, seat.localPosition.y, 3);
+        Assert.Equal(0f, Angle(propeller), 1);
+        Assert.False(sounds.IsSoundPlaying("SpringRider"));
+    }
+
+    [Fact]
+    public void SkateRidesWithAnAnimalAndStopsAtTheMiddleWithoutLeavingItsSound()
+    {
+        SoundPlayer sounds = StreetScene.SceneSounds("Rollerskate");
+        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        Animal cat = AnimalTests.Make("Cat", AnimalType.Cat, floor, -8f, -3f);
+        StreetParkSkate skate = ItemScene.Area<StreetParkSkate>("Skate", 0f, 1f, 1.5f, 1f);
+        Animation ride = SceneKit.Add<Animation>("Ride", skate.transform);
+        ride.clip = new AnimationClip { name = "Ride", wrapMode = UnityEngine.WrapMode.Loop };
+        skate.Set("animation", ride);
+        ItemScene.Start(floor, skate);
+        Assert.Equal(0f, ride["Ride"].speed);
+
+        ItemScene.Drag(new Vector2(-8f, -3f), new Vector2(0f, 1f));
+
+        Assert.Equal(1f, ride["Ride"].speed);
+        Assert.True(sounds.IsSoundPlaying("Rollerskate"));
+        Assert.Equal(AnimalFaceType.Happy, cat.AnimalVisual.GetAnimalFaceType());
+        ItemScene.Drag(new Vector2(0f, 1f), new Vector2(-8f, -3f));
+        ItemScene.Drag(new Vector2(-8f, -3f), new Vector2(0f, 1f));
+        ItemScene.Drag(new Vector2(0f, 1f), new Vector2(-8f, -3f));
+        Assert.Equal(1f, ride["Ride"].speed);
+        skate.PlayToMiddle();
+        Assert.Equal(0f, ride["Ride"].speed);
+        Assert.False(sounds.IsSoundPlaying("Rollerskate"));
+    }
+
+    [Fact]
+    public void VendingMachineStoresADroppedItemAndGivesItOut()
+    {
+        SoundPlayer sounds = StreetScene.SceneSounds("VendingMachine");
+        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        StreetParkVendingMachineArea machine = ItemScene.Area<StreetParkVendingMachineArea>("VendingMachine", 5f, 2f, 2f, 2f);
+        Transform shelf = SceneKit.Child("Shelf0", machine.transform, 0f, 0.5f).transform;
+        machine.Set("duration", 1f).Set("targetActionArea", floor).Set("exitPoint", SceneKit.Child("Exit", machine.transform, 0f, -1.5f).transform)
+            .Set("positionPoints", new[] { shelf, SceneKit.Child("Shelf1", machine.transform, 0f, -0.5f).transform })
+            .Set("cloudEffect", StreetScene.Effect(machine, out GameObject cloud));
+        StreetScene.Tappable(SceneKit.Child("Button", machine.transform, 1.6f, 0f).transform, 0.5f, 0.5f, hit => machine.DropItem());
+        ItemDraggable drink = ItemScene.Item<ItemDraggable>("Drink", 10503, floor, 0f, -3f);
+        ItemScene.Start(floor, machine);
+
+        ItemScene.Drag(new Vector2(0f, -3f), new Vector2(5f, 2f));
+
+        Assert.Equal(machine, drink.CurrentArea);
+        Assert.Equal(ObjectState.InActive, drink.CurrentState);
+        ItemScene.AssertAt(shelf.position, drink);
+        StreetScene.Tap(new Vector2(6.6f, 2f));
+        Assert.True(cloud.activeSelf);
+        Assert.True(sounds.IsSoundPlaying("VendingMachine"));
+        EngineHost.Advance(1.5f);
+        Assert.Equal(floor, drink.CurrentArea);
+        Assert.Equal(ObjectState.Active, drink.CurrentState);
+        Assert.False(cloud.activeSelf);
     }
 
     static StreetParkPizzaBox PizzaBox(ActionAreaAttach floor, float x, out ActionAreaAttach inside, out GameObject opened)

@@ -4,6 +4,7 @@ using DRATEREX.Town.Street;
 using SVGImporter;
 using UnityEngine;
 using Xunit;
+using ZenvoRix;
 
 // Street items on the floor of a room: violin, school lab slot, watering can, weigher, car,
 // umbrella and toothbrush holder.
@@ -32,6 +33,64 @@ public class StreetItemTests
         Assert.True(ItemSoundManager.Instance.IsSoundPlaying("Violin"));
         ItemScene.Drag(new Vector2(1.8f, -0.8f), new Vector2(-6f, -3f));
         Assert.False(notes.activeSelf);
+    }
+
+    [Fact]
+    public void LabSlotFillsAnEmptyCupWithColourAndSpillsABlot()
+    {
+        SoundPlayer sounds = StreetScene.SceneSounds("School_LiquidMachine");
+        StreetSchoolLabSlot slot = ItemScene.Area<StreetSchoolLabSlot>("LabSlot", 5f, 1f, 1f, 1f);
+        StreetScene.Tappable(SceneKit.Child("MachineButton", null, 7f, 1f).transform, 1f, 1f, hit =>
+        {
+            slot.SetColor(Color.red);
+            slot.SetDrinkEffect(DrinkSpecialEffectType.Heart);
+            slot.TryFillCup();
+        });
+        ItemDrinkable cup = ItemScene.Item<ItemDrinkable>("Cup", 10106, floor, 0f, -3f);
+        SVGRenderer liquid = SceneKit.Add<SVGRenderer>("Liquid", cup.transform);
+        cup.Set("liquid", liquid);
+        ItemBlot blotPrefab = ItemScene.Item<ItemBlot>("Blot", (int)SharedType.ItemBlot, null, 0f, 0f);
+        blotPrefab.Set("visual", SceneKit.Add<SVGRenderer>("Visual", blotPrefab.transform)).gameObject.SetActive(false);
+        SceneKit.Add<ItemDraggablePoolManager>("Pool").Set("itemPrefabs", new List<ItemDraggable> { blotPrefab });
+        ItemScene.Start(floor, slot);
+
+        ItemScene.Drag(new Vector2(0f, -3f), new Vector2(5f, 1f));
+        StreetScene.Tap(new Vector2(7f, 1f));
+
+        Assert.False(cup.IsEmpty);
+        Assert.Equal(Color.red, liquid.color);
+        Assert.Equal(DrinkSpecialEffectType.Heart, cup.EffectType);
+        Assert.True(sounds.IsSoundPlaying("School_LiquidMachine"));
+        EngineHost.Advance(1.5f);
+        ItemBlot blot = System.Array.Find(Object.FindObjectsOfType<ItemBlot>(), b => b.gameObject.activeInHierarchy);
+        Assert.Equal(floor, blot.CurrentArea);
+        Assert.Equal(Color.red, blot.GetComponentInChildren<SVGRenderer>().color);
+    }
+
+    [Fact]
+    public void WeigherArrowShowsHowManyItemsLieOnIt()
+    {
+        SoundPlayer sounds = StreetScene.SceneSounds("WeighingScale");
+        WeigherMachine weigher = ItemScene.Area<WeigherMachine>("Weigher", 0f, 0f, 2f, 1f);
+        Transform arrow = SceneKit.Child("Arrow", null, 0f, 2f).transform;
+        weigher.Set("soundPlayerHelper", SceneKit.Add<SoundPlayerHelper>("ScaleSound", weigher.transform)).Set("arrow", arrow)
+            .Set("oneItemRotation", -30f).Set("twoItemRotation", -60f).Set("threeItemRotation", -90f).Set("duration", 0.4f);
+        ItemScene.Item<ItemDraggable>("Apple", 10301, floor, -6f, -3f);
+        ItemScene.Item<ItemDraggable>("Pear", 10302, floor, 6f, -3f);
+        ItemScene.Start(floor, weigher);
+
+        float Arrow(Vector2 from, Vector2 to)
+        {
+            ItemScene.Drag(from, to);
+            EngineHost.Advance(0.5f);
+            return Mathf.DeltaAngle(0f, arrow.localEulerAngles.z);
+        }
+
+        Assert.Equal(-30f, Arrow(new Vector2(-6f, -3f), new Vector2(-0.5f, 0f)), 1);
+        Assert.True(sounds.IsSoundPlaying("WeighingScale"));
+        Assert.Equal(-60f, Arrow(new Vector2(6f, -3f), new Vector2(0.5f, 0f)), 1);
+        Assert.Equal(-30f, Arrow(new Vector2(-0.5f, 0f), new Vector2(-6f, -3f)), 1);
+        Assert.Equal(Vector3.zero, weigher.transform.localPosition);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using DRATEREX.Town.Core;
 using SVGImporter;
 using UnityEngine;
@@ -38,6 +39,30 @@ static class StreetScene
         DPRaycastReceiver receiver = go.GetComponent<DPRaycastReceiver>() ?? go.AddComponent<DPRaycastReceiver>();
         receiver.OnTouchAndRelease += onTap;
         return go;
+    }
+
+    // The scene manager as the scene holds it (its camera controller, front and drag planes, empty
+    // item lists) with the scene's sound player, which holds the named (looping) sounds.
+    public static SoundPlayer SceneSounds(params string[] names)
+    {
+        SoundPlayer player = SceneKit.Add<SoundPlayer>("SoundPlayer");
+        SoundList list = SceneKit.Add<SoundList>("Sounds", player.transform);
+        list.sounds = names.Select(n => { SoundInfo sound = ItemScene.Sound(n); sound.loop = true; return sound; }).ToArray();
+        list.poolSize = 8;
+        player.Initialize();
+        SceneKit.Add<LocalSceneManager>("LocalSceneManager").Set("soundPlayer", player)
+            .Set("activeItems", new List<ItemBase>()).Set("orphanItems", new List<ItemDraggable>())
+            .Set("cameraController", SceneKit.Add<CameraController>("CameraController").Set("mainCamera", ItemScene.Camera))
+            .Set("frontPlan", SceneKit.Add<ItemDraggableFrontPlan>("FrontPlan")).Set("dragPlane", SceneKit.Add<DPPlane>("DragPlane"));
+        return player;
+    }
+
+    // A frame animation of two blank frames that plays once.
+    public static StreetSVGAnimator Animator(string name, Component parent)
+    {
+        StreetSVGAnimator animator = HouseItemTests.Animator(name, parent);
+        animator.wrapMode = DRATEREX.Town.Core.WrapMode.ONCE;
+        return animator;
     }
 
     public static void Tap(Vector2 world)
