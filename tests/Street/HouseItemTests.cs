@@ -211,4 +211,29 @@ public class HouseItemTests
         Assert.Equal(2, eyes.frameIndex);
         Assert.True(Playing("Robot"));
     }
+
+    [Fact]
+    public void ChristmasTreeSoundsWhenAStarIsHungButNotForPresentsBelow()
+    {
+        GardenTests.SceneManager();
+        var tree = ItemScene.Item<StreetHouse1XmasTree>("XmasTree", 10160, floor, 0f, -3f);
+        var areas = new List<ActionArea> { ItemScene.Area<ActionAreaAttachSlot>("Top", 0f, 5f, 1f, 1f, tree.transform) };
+        for (int i = 0; i < 4; i++)
+            areas.Add(ItemScene.Area<ActionAreaAttachSlot>("Ball" + i, i * 2 - 3f, 3.5f, 1f, 1f, tree.transform));
+        areas.Add(ItemScene.Area<ActionAreaAttach>("Bottom", 0f, 2f, 3f, 1f, tree.transform));
+        var star = ItemScene.Item<ItemDraggable>("Star", 10161, floor, -5f, -3f);
+        var ball = ItemScene.Item<ItemDraggable>("Ball", 10162, floor, 5f, -3f);
+        tree.Set("ownedAreas", areas).Set("stars", new[] { star }).Set("balls", new[] { ball })
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("ChristmasStar"), ItemScene.Sound("ChristmasBall") });
+        ItemScene.Start(floor);
+        LocalSceneManager.Instance.OnSceneInitialized();
+
+        ItemScene.Drag(new Vector2(5f, -3f), new Vector2(0f, -1f));
+        Assert.Equal(areas[5], ball.CurrentArea);
+        Assert.False(Playing("ChristmasBall"));
+        ItemScene.Drag(new Vector2(-5f, -3f), new Vector2(0f, 2f));
+
+        Assert.Equal(areas[0], star.CurrentArea);
+        Assert.True(Playing("ChristmasStar"));
+    }
 }
