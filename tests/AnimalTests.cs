@@ -8,41 +8,7 @@ public class AnimalTests
 {
 	public AnimalTests() => ItemScene.Reset();
 
-	static readonly string[] parts = { "Head", "FrontHair", "BackHair", "LeftHand", "RightHand", "LeftLeg", "RightLeg", "Body", "Face", "LeftHandCloth", "RightHandCloth", "LeftLegCloth", "RightLegCloth", "BodyCloth", "FaceMask" };
-
-	// An animal as its prefab holds it: look, limbs, two hand slots and the secret effect.
-	public static Animal Make(string name, AnimalType type, ActionAreaAttach area, float x, float y)
-	{
-		Animal animal = ItemScene.Item<Animal>(name, 1000 + (int)type, area, x, y).Set("size", ItemDraggableSize.Animal);
-		animal.GetComponent<BoxCollider2D>().size = new Vector2(2f, 3f);
-		Transform t = animal.transform;
-		AnimalVisual visual = SceneKit.Add<AnimalVisual>("Visual", t).Set("animalType", type);
-		foreach (string part in parts)
-			visual.Set(char.ToLower(part[0]) + part.Substring(1), SceneKit.Add<SVGRenderer>(part, visual.transform));
-		visual.Set("glassAttachPointTransform", SceneKit.Child("Glasses", t).transform)
-			.Set("hatAttachPointTransform", SceneKit.Child("Hat", t).transform)
-			.Set("mouthAttachPointTransform", SceneKit.Child("Mouth", t).transform);
-		AnimalLimpManager limbs = SceneKit.Add<AnimalLimpManager>("Limbs", t)
-			.Set("limbs", new List<Transform> { Part(animal, "LeftHand").transform, Part(animal, "RightHand").transform })
-			.Set("poseSettings", new List<AnimalLimpManager.PoseSetting>
-			{
-				new AnimalLimpManager.PoseSetting { pose = AnimalLimpManager.AnimalPose.Normal, limbAngles = new List<float> { 0f, 0f } },
-				new AnimalLimpManager.PoseSetting { pose = AnimalLimpManager.AnimalPose.Sit, limbAngles = new List<float> { 30f, -30f } }
-			});
-		visual.Set("limpManager", limbs);
-		ActionAreaAnimalHandSlot right = Hand(t, "RightHandSlot", AnimalHandSide.Right, 1.5f);
-		ActionAreaAnimalHandSlot left = Hand(t, "LeftHandSlot", AnimalHandSide.Left, -1.5f);
-		return animal.Set("animalVisual", visual).Set("animalLimpManager", limbs)
-			.Set("rightHandArea", right).Set("leftHandArea", left)
-			.Set("ownedAreas", new List<ActionArea> { right, left })
-			.Set("secretAnimalEffect", SceneKit.Add<EffectController>("SecretEffect", t));
-	}
-
-	static ActionAreaAnimalHandSlot Hand(Transform animal, string name, AnimalHandSide side, float x)
-	{
-		ActionAreaAnimalHandSlot hand = ItemScene.Area<ActionAreaAnimalHandSlot>(name, x, 2f, 1f, 1f, animal);
-		return hand.Set("handSide", side).Set("acceptedSizes", ItemDraggableSize.ItemSmall | ItemDraggableSize.ItemBig);
-	}
+	public static Animal Make(string name, AnimalType type, ActionAreaAttach area, float x, float y) => Scenes.Animal(name, type, area, x, y);
 
 	public static SVGRenderer Part(Animal animal, string part) => animal.transform.Find("Visual/" + part).GetComponent<SVGRenderer>();
 

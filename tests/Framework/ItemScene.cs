@@ -26,22 +26,10 @@ static class ItemScene
     }
 
     public static T Area<T>(string name, float x, float y, float width, float height, Transform parent = null) where T : ActionArea
-    {
-        GameObject go = SceneKit.Child(name, parent, x, y);
-        go.Box(width, height);
-        return go.AddComponent<T>();
-    }
+        => Scenes.Area<T>(name, x, y, width, height, parent);
 
     public static T Item<T>(string name, int itemId, ActionAreaAttach area, float x, float y) where T : ItemDraggable
-    {
-        GameObject go = SceneKit.Child(name, area != null ? area.transform : null);
-        go.transform.position = new Vector3(x, y, 0f);
-        go.Box(1f, 1f);
-        T item = go.AddComponent<T>().Set("itemId", itemId);
-        if (area != null)
-            area.PossessedObjects.Add(item);
-        return item;
-    }
+        => Scenes.Item<T>(name, itemId, area, x, y);
 
     // The scene root initializes its hierarchy and the item sounds, as the scene manager does.
     public static SaveableObjectStatic Start(params ActionArea[] areas)

@@ -33,49 +33,13 @@ static class SaveWorld
         EngineHost.RegisterScene("Street1", () => Build(false));
         EngineHost.RegisterScene("House1", () => Build(true));
 
-        ItemDraggablePoolManager pool = SceneKit.Add<ItemDraggablePoolManager>("ItemDraggablePoolManager");
-        var prefabs = new List<ItemDraggable>
-        {
-            ItemScene.Item<ItemDraggable>("Car", 10701, null, 0f, 0f),
-            ItemScene.Item<ItemDraggable>("Ball", 10703, null, 0f, 0f),
-            AnimalTests.Make("Cow", AnimalType.Cow, null, 0f, 0f),
-            AnimalTests.Make("Cat", AnimalType.Cat, null, 0f, 0f)
-        };
-        foreach (ItemDraggable prefab in prefabs)
-        {
-            prefab.transform.SetParent(pool.transform, false);
-            prefab.gameObject.SetActive(false);
-        }
-        pool.Set("itemPrefabs", prefabs).Initialize();
+        Scenes.ItemPool().Initialize();
     }
 
     static void Build(bool house)
     {
-        Camera camera = SceneKit.Add<Camera>("Main Camera");
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0f, 0f, -10f);
-        ItemScene.Camera = camera;
-
-        LocalSceneManager manager = SceneKit.Add<LocalSceneManager>("SceneManager");
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -2f, 30f, 2f, manager.transform);
-        if (house)
-        {
-            SaveableObjectStatic door = SceneKit.Add<SaveableObjectStatic>("Door", floor.transform, 6f, 0f).Set("uniqueDataID", "static_HOUSE1DOOR");
-            ActionAreaDoorPortal doorArea = ItemScene.Area<ActionAreaDoorPortal>("DoorArea", 6f, -2f, 2f, 2f, door.transform);
-            door.Set("ownedAreas", new List<ActionArea> { doorArea });
-            floor.PossessedObjects.Add(door);
-        }
-
-        AnimalDock dock = SceneKit.Add<AnimalDock>("AnimalDock").Set("uniqueDataID", "static_ANIMALDOCK")
-            .Set("categoryButton", SceneKit.Add<AnimalCategoryButton>("CategoryButton").Set("visuals", new CategoryButtonVisual[0]));
-        dock.Set("ownedAreas", new List<ActionArea> { ItemScene.Area<ActionAreaAttach>("DockArea", -6f, 4f, 8f, 2f, dock.transform) });
-
-        manager.Set("ownedAreas", new List<ActionArea> { floor })
-            .Set("animalDock", dock)
-            .Set("sceneBuilder", SceneKit.Add<SceneBuilder>("SceneBuilder").Set("animalDock", dock))
-            .Set("frontPlan", SceneKit.Add<ItemDraggableFrontPlan>("FrontPlan"))
-            .Set("cameraController", SceneKit.Add<CameraController>("CameraController").Set("mainCamera", camera))
-            .Set("dragPlane", SceneKit.Add<DPPlane>("DragPlane"));
+        Scenes.GameScene(house);
+        ItemScene.Camera = Camera.main;
     }
 
     public static void Load(int sceneId)

@@ -1,6 +1,6 @@
 /*
  * The shared framework's entry point: launches its utilities (language, test mode, settings) and
- * every module proxy found in the game (one per module key), once a run, then raises
+ * every module proxy found in the game (one per module key), once, then raises
  * OnUtilitiesAndModulesLaunched. IsOnScreen tells whether a module shows its own screen.
  */
 using System;
@@ -35,14 +35,14 @@ namespace DRATEREX.Base
 
 		public static bool IsOnScreen
 		{
-			get { return modules.Any(module => module.IsModuleOnScreen()); }
+			get { return instance != null && instance.modules.Any(module => module.IsModuleOnScreen()); }
 		}
 
 		public DPBaseRuntimeCoreData RuntimeCoreData { get { return runtimeCoreData; } }
 
 		private readonly DPBaseRuntimeCoreData runtimeCoreData = new DPBaseData().GetRuntimeCoreData();
-		private static readonly List<IDPBaseModuleProxy> modules = new List<IDPBaseModuleProxy>();
-		private static bool launched;
+		private readonly List<IDPBaseModuleProxy> modules = new List<IDPBaseModuleProxy>();
+		private bool launched;
 
 		public IDPBaseModuleProxy GetModule(string key)
 		{
