@@ -102,6 +102,12 @@ public static class Scenes
 		return pool.Set("itemPrefabs", prefabs);
 	}
 
+	/// <summary>A sound with one blank clip of that name.</summary>
+	public static SoundInfo Sound(string name)
+	{
+		return new SoundInfo { name = name, audioClips = new[] { AudioClip.Create(name, 44100, 1, 44100, false) } };
+	}
+
 	public static Camera MainCamera()
 	{
 		Camera camera = SceneKit.Add<Camera>("Main Camera");
@@ -132,8 +138,9 @@ public static class Scenes
 		root.SetActive(false);
 		Transform scene = root.transform;
 
-		StartSceneSoundHelper soundHelper = SceneKit.Add<StartSceneSoundHelper>("SoundHelper", scene)
-			.Set("soundPlayer", SceneKit.Add<SoundPlayer>("Sounds", scene));
+		SoundPlayer sounds = SceneKit.Add<SoundPlayer>("Sounds", scene);
+		SceneKit.Add<SoundList>("StartSounds", sounds.transform).sounds = new[] { Sound(StartSceneGlobalValues.SoundLogo), Sound(StartSceneGlobalValues.SoundPlayButton) };
+		StartSceneSoundHelper soundHelper = SceneKit.Add<StartSceneSoundHelper>("SoundHelper", scene).Set("soundPlayer", sounds);
 
 		GameObject button = SceneKit.Child("PlayButton", scene, 0f, -2f);
 		StartScenePlayButton playButton = button.AddComponent<StartScenePlayButton>()

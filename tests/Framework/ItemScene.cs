@@ -43,10 +43,7 @@ static class ItemScene
         return root;
     }
 
-    public static SoundInfo Sound(string name)
-    {
-        return new SoundInfo { name = name, audioClips = new[] { AudioClip.Create(name, 44100, 1, 44100, false) } };
-    }
+    public static SoundInfo Sound(string name) => Scenes.Sound(name);
 
     public static void AssertAt(Vector2 expected, Component item)
     {
