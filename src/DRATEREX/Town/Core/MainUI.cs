@@ -1,5 +1,7 @@
 /*
- * The game's overlay buttons, kept across scenes: Show slides them in, Hide takes them out.
+ * The game's overlay buttons, kept across scenes: Show slides them in, Hide takes them out. They
+ * share the overlay's sound player. The home button (tap once to wobble, again to confirm) takes
+ * the game back to its start scene; there it stays out.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,9 +10,13 @@ namespace DRATEREX.Town.Core
 {
 	public class MainUI : MonoBehaviour
 	{
+		private const string START_SCENE = "start";
+
 		private static MainUI instance;
 
 		[SerializeField] private List<MainUIButton> buttons = new List<MainUIButton>();
+		[SerializeField] private MainUIButton homeButton;
+		[SerializeField] private ZenvoRix.SoundPlayer soundPlayer;
 
 		public static MainUI Instance
 		{
@@ -26,8 +32,12 @@ namespace DRATEREX.Town.Core
 		{
 			instance = this;
 			DontDestroyOnLoad(gameObject);
+			if (soundPlayer != null)
+				soundPlayer.Initialize();
 			foreach (MainUIButton button in buttons)
 				button.Initialize();
+			if (homeButton != null)
+				homeButton.OnButtonConfirmed += LoadStartScene;
 		}
 
 		public void Show()
@@ -35,7 +45,7 @@ namespace DRATEREX.Town.Core
 			foreach (MainUIButton button in buttons)
 			{
 				button.Reset();
-				button.Toggle(true);
+				button.Toggle(button != homeButton || TownLoader.CurrentSceneName != START_SCENE);
 			}
 		}
 
@@ -43,6 +53,11 @@ namespace DRATEREX.Town.Core
 		{
 			foreach (MainUIButton button in buttons)
 				button.Toggle(false);
+		}
+
+		private void LoadStartScene()
+		{
+			TownLoader.LoadSceneWithId((int)LinkerGameGlobalManager.GameName);
 		}
 	}
 }
