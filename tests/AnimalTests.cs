@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using DRATEREX.Town.Core;
+using SVGImporter;
+using UnityEngine;
+using Xunit;
+
+public class AnimalTests
+{
+	public AnimalTests() => ItemScene.Reset();
+
+	static readonly string[] parts = { "Head", "FrontHair", "BackHair", "LeftHand", "RightHand", "LeftLeg", "RightLeg", "Body", "Face", "LeftHandCloth", "RightHandCloth", "LeftLegCloth", "RightLegCloth", "BodyCloth", "FaceMask" };
+
+	// An animal as its prefab holds it: look, limbs, two hand slots and the secret effect.
+	public static Animal Make(string name, AnimalType type, ActionAreaAttach area, float x, float y)
+	{
+		Animal animal = ItemScene.Item<Animal>(name, 1000 + (int)type, area, x, y).Set("size", ItemDraggableSize.Animal);
+		animal.GetComponent<BoxCollider2D>().size = new Vector2(2f, 3f);
+		Transform t = animal.transform;
+		AnimalVisual visual = SceneKit.Add<AnimalVisual>("Visual", t).Set("animalType", type);
+		foreach (string part in parts)
+			visual.Set(char.ToLower(part[0]) + part.Substring(1), SceneKit.Add<SVGRenderer>(part, visual.transform));
+		visual.Set("glassAttachPointTransform", SceneKit.Child("Glasses", t).transform)
+			.Set("hatAttachPointTransform", SceneKit.Child("Hat", t).transform)
+			.Set("mouthAttachPointTransform", SceneKit.Child("Mouth", t).transform);
+		AnimalLimpManager limbs = SceneKit.Add<AnimalLimpManager>("Limbs", t)
+			.Set("limbs", new List<Transform> { Part(animal, "LeftHand").transform, Part(animal, "RightHand").transform })
+			.Set("poseSettings", new List<AnimalLimpManager.PoseSetting>
+			{
+				new AnimalLimpManager.PoseSetting { pose = AnimalLimpManager.AnimalPose.Normal, limbAngles = new List<float> { 0f, 0f } },
+				new AnimalLimpManager.PoseSetting { pose = AnimalLimpManager.AnimalPose.Sit, limbAngles = new List<float> { 30f, -30f } }
+			});
+		visual.Set("limpManager", limbs);
+		ActionAreaAnimalHandSlot right = Hand(t, "RightHandSlot", AnimalHandSide.Right, 1.5f);
+		ActionAreaAnimalHandSlot left = Hand(t, "LeftHandSlot", AnimalHandSide.Left, -1.5f);
+		return animal.Set("animalVisual", visual).Set("animalLimpManager", limbs)
+			.Set("rightHandArea", right).Set("leftHandArea", left)
+			.Set("ownedAreas", new List<ActionArea> { right, left })
+			.Set("secretAnimalEffect", SceneKit.Add<EffectController>("SecretEffect", t));
+	}
+
+	static ActionAreaAnimalHandSlot Hand(Transform animal, string name, AnimalHandSide side, float x)
+	{
+		ActionAreaAnimalHandSlot hand = ItemScene.Area<ActionAreaAnimalHandSlot>(name, x, 2f, 1f, 1f, animal);
+		return hand.Set("handSide", side).Set("acceptedSizes", ItemDraggableSize.ItemSmall | ItemDraggableSize.ItemBig);
+	}
+
+	public static SVGRenderer Part(Animal animal, string part) => animal.transform.Find("Visual/" + part).GetComponent<SVGRenderer>();
+
+	[Fact]
+	public void AnimalShowsItsPartsHairColourAndCostume()
+	{
+		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		Animal cow = Make("Cow", AnimalType.Cow, floor, 0f, -3f);
+		cow.AnimalVisual.Set("hairType", AnimalHairType.HairStyle3).Set("hairColorType", AnimalHairColorType.Blue).Set("costumeType", AnimalCostumeType.Costume5);
+
+		ItemScene.Start(floor);
+
+		AnimalSVGs svg = AnimalPartsManager.GetSVG(AnimalType.Cow);
+		AnimalHairData hair = AnimalPartsManager.Instance.GetHairData(AnimalHairType.HairStyle3);
+		Assert.Same(svg.GetBodyPart(AnimalPartType.Head), Part(cow, "Head").vectorGraphics);
+		Assert.Same(svg.GetBodyPart(AnimalPartType.Leg), Part(cow, "LeftLeg").vectorGraphics);
+		Assert.Same(svg.GetFace(AnimalFaceType.Normal), Part(cow, "Face").vectorGraphics);
+		Assert.Same(hair.FrontHairSVG, Part(cow, "FrontHair").vectorGraphics);
+		Assert.Same(hair.BackHairSVG, Part(cow, "BackHair").vectorGraphics);
+		Color blue = AnimalPartsManager.GetHairColor(AnimalHairColorType.Blue), shown = Part(cow, "FrontHair").color;
+		Assert.Equal(blue.r, shown.r, 3);
+		Assert.Equal(blue.b, shown.b, 3);
+		Assert.Same(AnimalPartsManager.GetCostume(AnimalCostumeType.Costume5).GetBodyPart(AnimalPartType.Body), Part(cow, "BodyCloth").vectorGraphics);
+		Assert.NotNull(Part(cow, "BodyCloth").vectorGraphics);
+	}
+
+	[Fact]
+	public void FaceChangesReturnsAfterItsTimeAndBlinks()
+	{
+		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		Animal cat = Make("Cat", AnimalType.Cat, floor, 0f, -3f);
+		ItemScene.Start(floor);
+		var faces = new List<AnimalFaceType>();
+		cat.AnimalVisual.OnFaceTypeChanged += faces.Add;
+
+		cat.AnimalVisual.SetFace(AnimalFaceType.Happy, 1f);
+
+		Assert.Same(AnimalPartsManager.GetSVG(AnimalType.Cat).GetFace(AnimalFaceType.Happy), Part(cat, "Face").vectorGraphics);
+		EngineHost.Advance(1.1f);
+		Assert.Equal(AnimalFaceType.Normal, cat.AnimalVisual.GetAnimalFaceType());
+		EngineHost.Advance(4.4f);
+		Assert.Equal(new[] { AnimalFaceType.Happy, AnimalFaceType.Normal, AnimalFaceType.Sleeping, AnimalFaceType.Normal }, faces);
+	}
+
+	[Fact]
+	public void AnimalSitsOnASeatAndStandsWhenDraggedAway()
+	{
+		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		ActionAreaAttachSlot chair = ItemScene.Area<ActionAreaAttachSlot>("Chair", 6f, 3f, 2f, 1f);
+		Animal pig = Make("Pig", AnimalType.Pig, floor, 0f, -3f);
+		ItemScene.Start(floor, chair);
+
+		ItemScene.Drag(new Vector2(0f, -3f), new Vector2(6f, 3f));
+
+		Assert.Equal(chair, pig.CurrentArea);
+		Assert.Equal(AnimalLimpManager.AnimalPose.Sit, pig.AnimalLimpManager.CurrentPose);
+		Assert.Equal(30f, Part(pig, "LeftHand").transform.localEulerAngles.z, 2);
+
+		ItemScene.Drag(new Vector2(6f, 3f), new Vector2(-4f, -3f));
+
+		Assert.False(chair.IsSlotTaken());
+		Assert.Equal(floor, pig.CurrentArea);
+		Assert.Equal(AnimalLimpManager.AnimalPose.Normal, pig.AnimalLimpManager.CurrentPose);
+		Assert.Equal(0f, Part(pig, "LeftHand").transform.localEulerAngles.z, 2);
+	}
+
+	[Fact]
+	public void ItemDroppedInAHandIsHeldUntilDraggedAway()
+	{
+		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		Animal bear = Make("Bear", AnimalType.Bear, floor, 0f, -3f);
+		ItemDraggable cup = ItemScene.Item<ItemDraggable>("Cup", 10106, floor, -6f, -3f);
+		ItemScene.Start(floor);
+
+		ItemScene.Drag(new Vector2(-6f, -3f), new Vector2(1.5f, -1f));
+
+		Assert.Equal(new SaveableObject[] { cup }, bear.RightHandArea.PossessedObjects);
+		Assert.Equal(bear, cup.Parent);
+		Assert.True(cup.transform.IsChildOf(bear.transform));
+
+		ItemScene.Drag(new Vector2(1.5f, -1f), new Vector2(-6f, -3f));
+
+		Assert.Empty(bear.RightHandArea.PossessedObjects);
+		Assert.Equal(floor, cup.CurrentArea);
+	}
+}
