@@ -1,6 +1,7 @@
 /*
  * A saveable object placed in the scene itself (a static id, never pooled). Its own record is
- * saved only when it is marked for saving; its hierarchy always is.
+ * saved only when it is marked for saving; its hierarchy always is. RefreshStaticID (an editor
+ * tool) gives it an id from the scene's uid store when it has none valid there, or when forced.
  */
 using UnityEngine;
 
@@ -21,6 +22,15 @@ namespace DRATEREX.Town.Core
             SaveData data = new SaveData();
             data.UniqueId = uniqueDataID;
             return data;
+        }
+
+        public virtual void RefreshStaticID(bool forceOverwrite)
+        {
+            int sceneId = LocationTypeHelper.GetCurrentLocationId();
+            if (forceOverwrite || !uidHelper.IsUidValid(sceneId, uniqueDataID))
+            {
+                uniqueDataID = uidHelper.GetUid(sceneId);
+            }
         }
     }
 }
