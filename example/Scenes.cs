@@ -83,6 +83,27 @@ public static class Scenes
 		return hand.Set("handSide", side).Set("acceptedSizes", ItemDraggableSize.ItemSmall | ItemDraggableSize.ItemBig);
 	}
 
+	/// <summary>The animal dock's category buttons, one per category in a row from (0, 4), each sliding in from above.</summary>
+	private static AnimalCategoryButton CategoryButtons()
+	{
+		AnimalCategoryButton buttons = SceneKit.Add<AnimalCategoryButton>("CategoryButton");
+		var visuals = new List<CategoryButtonVisual>();
+		foreach (AnimalCategory category in new[] { AnimalCategory.All, AnimalCategory.AnimalAdult, AnimalCategory.HumanAdult, AnimalCategory.Child })
+		{
+			float x = 1.5f * visuals.Count;
+			GameObject button = SceneKit.Child(category + "Button", buttons.transform, x, 6f);
+			button.Box(1f, 1f);
+			button.AddComponent<DPRaycastReceiver>();
+			visuals.Add(new CategoryButtonVisual().Set("category", category).Set("buttonVisual", button.transform)
+				.Set("showReference", SceneKit.Child("Shown", buttons.transform, x, 4f).transform)
+				.Set("hideReference", SceneKit.Child("Hidden", buttons.transform, x, 6f).transform)
+				.Set("render", button.AddComponent<SVGRenderer>())
+				.Set("selectedVisual", ScriptableObject.CreateInstance<SVGAsset>())
+				.Set("unselectedVisual", ScriptableObject.CreateInstance<SVGAsset>()));
+		}
+		return buttons.Set("visuals", visuals.ToArray());
+	}
+
 	/// <summary>The item pool kept across scenes, holding the items and animals the save data names.</summary>
 	public static ItemDraggablePoolManager ItemPool()
 	{
@@ -187,7 +208,7 @@ public static class Scenes
 		}
 
 		AnimalDock dock = SceneKit.Add<AnimalDock>("AnimalDock").Set("uniqueDataID", "static_ANIMALDOCK")
-			.Set("categoryButton", SceneKit.Add<AnimalCategoryButton>("CategoryButton").Set("visuals", new CategoryButtonVisual[0]));
+			.Set("categoryButton", CategoryButtons());
 		dock.Set("ownedAreas", new List<ActionArea> { Area<ActionAreaAttach>("DockArea", -6f, 4f, 8f, 2f, dock.transform) });
 
 		manager.Set("ownedAreas", new List<ActionArea> { floor })
