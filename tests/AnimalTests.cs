@@ -3,46 +3,13 @@ using DRATEREX.Town.Core;
 using SVGImporter;
 using UnityEngine;
 using Xunit;
+using ZenvoRix;
 
 public class AnimalTests
 {
 	public AnimalTests() => ItemScene.Reset();
 
-	static readonly string[] parts = { "Head", "FrontHair", "BackHair", "LeftHand", "RightHand", "LeftLeg", "RightLeg", "Body", "Face", "LeftHandCloth", "RightHandCloth", "LeftLegCloth", "RightLegCloth", "BodyCloth", "FaceMask" };
-
-	// An animal as its prefab holds it: look, limbs, two hand slots and the secret effect.
-	public static Animal Make(string name, AnimalType type, ActionAreaAttach area, float x, float y)
-	{
-		Animal animal = ItemScene.Item<Animal>(name, 1000 + (int)type, area, x, y).Set("size", ItemDraggableSize.Animal);
-		animal.GetComponent<BoxCollider2D>().size = new Vector2(2f, 3f);
-		Transform t = animal.transform;
-		AnimalVisual visual = SceneKit.Add<AnimalVisual>("Visual", t).Set("animalType", type);
-		foreach (string part in parts)
-			visual.Set(char.ToLower(part[0]) + part.Substring(1), SceneKit.Add<SVGRenderer>(part, visual.transform));
-		visual.Set("glassAttachPointTransform", SceneKit.Child("Glasses", t).transform)
-			.Set("hatAttachPointTransform", SceneKit.Child("Hat", t).transform)
-			.Set("mouthAttachPointTransform", SceneKit.Child("Mouth", t).transform);
-		AnimalLimpManager limbs = SceneKit.Add<AnimalLimpManager>("Limbs", t)
-			.Set("limbs", new List<Transform> { Part(animal, "LeftHand").transform, Part(animal, "RightHand").transform })
-			.Set("poseSettings", new List<AnimalLimpManager.PoseSetting>
-			{
-				new AnimalLimpManager.PoseSetting { pose = AnimalLimpManager.AnimalPose.Normal, limbAngles = new List<float> { 0f, 0f } },
-				new AnimalLimpManager.PoseSetting { pose = AnimalLimpManager.AnimalPose.Sit, limbAngles = new List<float> { 30f, -30f } }
-			});
-		visual.Set("limpManager", limbs);
-		ActionAreaAnimalHandSlot right = Hand(t, "RightHandSlot", AnimalHandSide.Right, 1.5f);
-		ActionAreaAnimalHandSlot left = Hand(t, "LeftHandSlot", AnimalHandSide.Left, -1.5f);
-		return animal.Set("animalVisual", visual).Set("animalLimpManager", limbs)
-			.Set("rightHandArea", right).Set("leftHandArea", left)
-			.Set("ownedAreas", new List<ActionArea> { right, left })
-			.Set("secretAnimalEffect", SceneKit.Add<EffectController>("SecretEffect", t));
-	}
-
-	static ActionAreaAnimalHandSlot Hand(Transform animal, string name, AnimalHandSide side, float x)
-	{
-		ActionAreaAnimalHandSlot hand = ItemScene.Area<ActionAreaAnimalHandSlot>(name, x, 2f, 1f, 1f, animal);
-		return hand.Set("handSide", side).Set("acceptedSizes", ItemDraggableSize.ItemSmall | ItemDraggableSize.ItemBig);
-	}
+	public static Animal Make(string name, AnimalType type, ActionAreaAttach area, float x, float y) => Scenes.Animal(name, type, area, x, y);
 
 	public static SVGRenderer Part(Animal animal, string part) => animal.transform.Find("Visual/" + part).GetComponent<SVGRenderer>();
 
@@ -127,5 +94,86 @@ public class AnimalTests
 
 		Assert.Empty(bear.RightHandArea.PossessedObjects);
 		Assert.Equal(floor, cup.CurrentArea);
+	}
+
+	[Fact]
+	public void DockShowsTheChosenCategoryAndAnAnimalDraggedOutStaysThereAfterSaving()
+	{
+		SaveWorld.Reset();
+		SaveWorld.Load(SaveWorld.Street);
+		Animal cat = SaveWorld.Find<Animal>(1005);
+		ActionAreaAttach dockArea = Object.FindObjectOfType<AnimalDock>().GetSaveableAreas()[0];
+
+		ItemScene.Press(new Vector2(4.5f, 4f));
+		ItemScene.Release(new Vector2(4.5f, 4f));
+		Assert.Equal(ObjectState.InActiveAndHiding, cat.CurrentState);
+		ItemScene.Press(new Vector2(1.5f, 4f));
+		ItemScene.Release(new Vector2(1.5f, 4f));
+		EngineHost.Advance(0.3f);
+		Assert.Equal(ObjectState.Active, cat.CurrentState);
+		Assert.Equal(1.25f, GameObject.Find("AnimalAdultButton").transform.localScale.x, 3);
+
+		ItemScene.Drag(new Vector2(-6f, 4f), new Vector2(6f, -2f));
+		SaveWorld.Load(SaveWorld.House);
+		SaveWorld.Load(SaveWorld.Street);
+
+		cat = SaveWorld.Find<Animal>(1005);
+		Assert.Contains(cat, SaveWorld.Floor);
+		ItemScene.AssertAt(new Vector2(6f, -2f), cat);
+		Assert.Empty(Object.FindObjectOfType<AnimalDock>().GetSaveableAreas()[0].PossessedObjects);
+	}
+
+	[Fact]
+	public void HiddenSecretAnimalKnocksAndJumpsOutWhenReleased()
+	{
+		SaveWorld.Reset();
+		Animal monster = null;
+		SecretAnimalHolder holder = null;
+		EffectController knock = null;
+		EngineHost.RegisterScene("Street1", () =>
+		{
+			Scenes.GameScene(false);
+			ItemScene.Camera = Camera.main;
+			LocalSceneManager manager = Object.FindObjectOfType<LocalSceneManager>();
+			SoundList list = SceneKit.Add<SoundList>("MonsterSounds", SceneKit.Add<SoundPlayer>("Sounds").transform);
+			list.sounds = new[] { ItemScene.Sound("General_Monster_Knock"), ItemScene.Sound("General_Monster_Hiding"), ItemScene.Sound("General_Monster_Unlock") };
+			manager.Set("soundPlayer", list.GetComponentInParent<SoundPlayer>());
+
+			// A wardrobe on the floor, with the monster hidden inside and the release button on top.
+			ActionAreaAttach floor = manager.GetSaveableAreas()[0];
+			SaveableObjectStatic wardrobe = SceneKit.Add<SaveableObjectStatic>("Wardrobe", floor.transform, 6f, 1f).Set("uniqueDataID", "static_WARDROBE");
+			ActionAreaAttachSlot inside = ItemScene.Area<ActionAreaAttachSlot>("Inside", 0f, 1f, 1f, 2f, wardrobe.transform);
+			wardrobe.Set("ownedAreas", new List<ActionArea> { inside });
+			floor.PossessedObjects.Add(wardrobe);
+			monster = Make("Monster", AnimalType.Monster01, inside, 6f, 0f).Set("uniqueDataID", "MONSTER01").Set("isSecretAnimal", true).Set("isHidden", true);
+			GameObject button = SceneKit.Child("ReleaseButton", wardrobe.transform, 0f, 3.5f);
+			button.Box(1f, 1f);
+			holder = SceneKit.Add<SecretAnimalHolder>("Holder", wardrobe.transform)
+				.Set("holdAnimalArea", inside)
+				.Set("jumpOutPoint", SceneKit.Child("JumpOut", wardrobe.transform, 0f, -1f).transform)
+				.Set("knockEffect", knock = SceneKit.Add<EffectController>("Knock", wardrobe.transform))
+				.Set("releaseButton", button.AddComponent<DPRaycastReceiver>());
+		});
+		SaveWorld.Load(SaveWorld.Street);
+		SoundPlayer sounds = LocalSceneManager.Instance.SoundPlayer;
+
+		EngineHost.Advance(2.2f);
+		Assert.True(monster.IsHidden);
+		Assert.Equal(ObjectState.InActive, monster.CurrentState);
+		Assert.True(knock.IsPlaying);
+		Assert.True(sounds.IsSoundPlaying("General_Monster_Knock"));
+
+		ItemScene.Press(new Vector2(6f, 2.5f));
+		ItemScene.Release(new Vector2(6f, 2.5f));
+		EngineHost.Advance(0.8f);
+		Assert.False(monster.IsHidden);
+		Assert.False(Animal.SecretAnimalDictionary[AnimalType.Monster01]);
+		Assert.True(sounds.IsSoundPlaying("General_Monster_Unlock"));
+		EngineHost.Advance(2.5f);
+
+		Assert.Equal(LocalSceneManager.Instance.GetSaveableAreas()[0], monster.CurrentArea);
+		Assert.Equal(ObjectState.Active, monster.CurrentState);
+		ItemScene.AssertAt(new Vector2(6f, -2f), monster);
+		Assert.Null(holder.secretAnimal);
 	}
 }
