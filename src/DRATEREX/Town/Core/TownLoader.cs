@@ -1,7 +1,8 @@
 /*
  * Moves the game from scene to scene by scene id (game + scene, e.g. 10700 is the street). A load
  * plays the loading animation in, lets the global manager save the scene it leaves, loads the new
- * scene, initializes it (LocalSceneManager and its IInitializeable parts), then plays the loading
+ * scene, initializes it (LocalSceneManager, which initializes the parts of the saved objects, and
+ * the IInitializeable parts outside them), then plays the loading
  * animation out. Pause holds the loader before the animation out, PauseLoadWhiteScene holds it
  * behind the white screen before the switch.
  */
@@ -156,7 +157,7 @@ namespace DRATEREX.Town.Core
 			localSceneManager.Initialize();
 			foreach (MonoBehaviour behaviour in FindObjectsOfType<MonoBehaviour>().Where(behaviour => behaviour.gameObject.scene.name == sceneName))
 			{
-				if (behaviour is IInitializeable && !(behaviour is SaveableObject))
+				if (behaviour is IInitializeable && behaviour.GetComponentInParent<SaveableObject>(true) == null)
 					((IInitializeable)behaviour).Initialize();
 			}
 		}
