@@ -27,9 +27,10 @@ public static class Program
 				case "tap": EngineHost.Tap(new Vector2(n[1], n[2])); EngineHost.Advance(1f); break;
 				case "drag": EngineHost.Drag(new Vector2(n[1], n[2]), new Vector2(n[3], n[4])); EngineHost.Advance(1f); break;
 				case "wait": EngineHost.Advance(n[1]); break;
-				case "quit": return;
+				case "quit": Application.Quit(); return;
 				default: Console.WriteLine("commands: tap X Y | drag X1 Y1 X2 Y2 | wait SECONDS | quit"); break;
 			}
 		}
+		Application.Quit();
 	}
 }
