@@ -203,4 +203,25 @@ public class GardenTests
         Assert.False(veggies.activeSelf);
         Assert.True(undug.activeSelf);
     }
+
+    [Fact]
+    public void WateringCanHeldOverTheSlotWatersItsSeed()
+    {
+        ItemScene.Area<WaterPlantHoverArea>("WaterPlantHoverArea", 0f, 1.5f, 2f, 2f, slot.transform).mPlantSlot = slot;
+        ActionAreaAttach floor = GameObject.Find("Floor").GetComponent<ActionAreaAttach>();
+        WateringCan can = ItemScene.Item<WateringCan>("WateringCan", 10133, floor, 5f, -4f);
+        can.Set("model", SceneKit.Child("Model", can.transform).transform);
+        garden.Initialize();
+        Load(PlantSeedTypeEnum.FlowerSeed, PlantTypeEnum.Plant01, PlantSlotStateEnum.HasSeed);
+        ItemScene.Start(floor);
+
+        ItemScene.Press(new Vector2(5f, -4f));
+        ItemScene.MoveTo(new Vector2(5f, -4f), new Vector2(0f, 1.5f));
+        EngineHost.Step();
+
+        Assert.Equal(PlantSlotStateEnum.HasSmallPlant_1, slot.CurrentPlantState);
+        ItemScene.Release(new Vector2(0f, 1.5f));
+        EngineHost.Advance(2f);
+        Assert.Equal(PlantSlotStateEnum.HasSmallPlant_1, slot.CurrentPlantState);
+    }
 }

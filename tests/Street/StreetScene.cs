@@ -41,8 +41,7 @@ static class StreetScene
         return go;
     }
 
-    // The scene manager as the scene holds it (its camera controller, front and drag planes, empty
-    // item lists) with the scene's sound player, which holds the named (looping) sounds.
+    // The scene manager with the scene's sound player, which holds the named (looping) sounds.
     public static SoundPlayer SceneSounds(params string[] names)
     {
         SoundPlayer player = SceneKit.Add<SoundPlayer>("SoundPlayer");
@@ -50,10 +49,7 @@ static class StreetScene
         list.sounds = names.Select(n => { SoundInfo sound = ItemScene.Sound(n); sound.loop = true; return sound; }).ToArray();
         list.poolSize = 8;
         player.Initialize();
-        SceneKit.Add<LocalSceneManager>("LocalSceneManager").Set("soundPlayer", player)
-            .Set("activeItems", new List<ItemBase>()).Set("orphanItems", new List<ItemDraggable>())
-            .Set("cameraController", SceneKit.Add<CameraController>("CameraController").Set("mainCamera", ItemScene.Camera))
-            .Set("frontPlan", SceneKit.Add<ItemDraggableFrontPlan>("FrontPlan")).Set("dragPlane", SceneKit.Add<DPPlane>("DragPlane"));
+        GardenTests.SceneManager(player);
         return player;
     }
 
