@@ -36,7 +36,7 @@ static class SaveWorld
         Scenes.ItemPool().Initialize();
     }
 
-    static void Build(bool house)
+    public static void Build(bool house)
     {
         Scenes.GameScene(house);
         ItemScene.Camera = Camera.main;
