@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DRATEREX.Town.Core;
 using DRATEREX.Town.Holiday;
+using DRATEREX.Town.Street;
 using SVGImporter;
 using UnityEngine;
 using Xunit;
@@ -8,16 +9,6 @@ using Xunit;
 public class BeachTests
 {
 	public BeachTests() => ItemScene.Reset();
-
-	public static StreetSVGAnimator Animator(string name, Transform parent, int frames)
-	{
-		var animator = SceneKit.Add<StreetSVGAnimator>(name, parent).Set("playOnAwake", false);
-		var assets = new SVGAsset[frames];
-		for (int i = 0; i < frames; i++)
-			assets[i] = ScriptableObject.CreateInstance<SVGAsset>();
-		animator.Frames = assets;
-		return animator;
-	}
 
 	[Fact]
 	public void ConchDroppedInTheSeaShowsTheSeaThrough()
@@ -43,15 +34,14 @@ public class BeachTests
 	{
 		ActionAreaAttach beach = ItemScene.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
 		BeachDriftBottleMap map = ItemScene.Item<BeachDriftBottleMap>("Map", 30102, beach, 2f, -3f);
-		StreetSVGAnimator animation = Animator("MapAnimation", map.transform, 6);
+		StreetSVGAnimator animation = StreetScene.Animator("MapAnimation", map);
 		EffectController effect = SceneKit.Add<EffectController>("Sparkle", map.transform);
 		map.Set("mapAnimation", animation).Set("effect", effect).Set("openSoundName", "MapOpen").Set("closeSoundName", "MapClose")
 			.Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("MapOpen"), ItemScene.Sound("MapClose") });
 		ItemScene.Start(beach);
 		BoxCollider2D box = map.GetComponent<BoxCollider2D>();
 
-		ItemScene.Press(new Vector2(2f, -3f));
-		ItemScene.Release(new Vector2(2f, -3f));
+		StreetScene.Tap(new Vector2(2f, -3f));
 
 		Assert.True(map.IsOpen);
 		Assert.True(animation.direction && animation.isPlaying);
@@ -59,8 +49,7 @@ public class BeachTests
 		Assert.True(effect.IsPlaying);
 		Assert.True(ItemSoundManager.Instance.IsSoundPlaying("MapOpen"));
 
-		ItemScene.Press(new Vector2(2f, -3f));
-		ItemScene.Release(new Vector2(2f, -3f));
+		StreetScene.Tap(new Vector2(2f, -3f));
 
 		Assert.False(map.IsOpen || animation.direction);
 		Assert.Equal(new Vector2(1f, 1.2f), box.size);
@@ -76,19 +65,13 @@ public class BeachTests
 		EffectController effect = SceneKit.Add<EffectController>("Waves", megaphone.transform);
 		megaphone.Set("effect", effect).Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Megaphone") });
 		ItemScene.Start(beach);
-		void Tap()
-		{
-			ItemScene.Press(new Vector2(2f, -3f));
-			ItemScene.Release(new Vector2(2f, -3f));
-		}
-
-		Tap();
+		StreetScene.Tap(new Vector2(2f, -3f));
 		Assert.True(effect.IsPlaying);
 		Assert.True(ItemSoundManager.Instance.IsSoundPlaying("Megaphone"));
-		Tap();
+		StreetScene.Tap(new Vector2(2f, -3f));
 		Assert.True(effect.IsPlaying);
 		EngineHost.Advance(1.1f);
-		Tap();
+		StreetScene.Tap(new Vector2(2f, -3f));
 		Assert.False(effect.IsPlaying);
 	}
 
@@ -143,5 +126,93 @@ public class BeachTests
 		ItemScene.Drag(new Vector2(2f, -3f), new Vector2(7f, 2f));
 		Assert.Equal(court, towel.CurrentArea);
 		Assert.False(ItemSoundManager.Instance.IsSoundPlaying("Beach_Volleyball"));
+	}
+
+	[Fact]
+	public void FlyPlaneFliesWithAnAnimalAboardAndComesBackWhenItLeaves()
+	{
+		BeachFlyPlane station = null;
+		Transform plane = null;
+		ForestTests.Scene(floor =>
+		{
+			station = SceneKit.Add<BeachFlyPlane>("FlyPlane", floor.transform, 6f, 2f).Set("uniqueDataID", "static_FLYPLANE");
+			plane = SceneKit.Child("Plane", station.transform).transform;
+			plane.gameObject.Box(3f, 1f);
+			plane.gameObject.AddComponent<ZenvoRix.DPDrag2D>();
+			StreetStreet1CarAttachArea seat = ItemScene.Area<StreetStreet1CarAttachArea>("Seat", 0f, 0.5f, 1.5f, 1f, plane);
+			station.Set("animalAttachArea", seat).Set("thePlane", plane).Set("ownedAreas", new List<ActionArea> { seat });
+			SceneKit.Child("StopAttachPosition", station.transform);
+			SceneKit.Child("FlyAttachPosition", station.transform, 0f, 4f);
+			floor.PossessedObjects.Add(station);
+		});
+		Animal cow = SaveWorld.Find<Animal>(1002);
+
+		ItemScene.Drag(new Vector2(0f, -2f), new Vector2(6f, 0.5f));
+		EngineHost.Advance(1f);
+
+		Assert.InRange(plane.position.y, 3.5f, 4.5f);
+		Assert.Equal(0.5f, plane.localScale.x, 3);
+		Assert.True(plane.GetComponent<Collider2D>().enabled);
+		Assert.Equal(ObjectState.InActive, cow.RightHandArea.CurrentState);
+		Assert.Equal(AnimalFaceType.Happy, cow.AnimalVisual.GetAnimalFaceType());
+
+		Vector2 top = (Vector2)cow.transform.position + new Vector2(0f, 0.6f);
+		ItemScene.Drag(top, new Vector2(-6f, -2f));
+		Assert.InRange(plane.position.y, 1f, 4f);
+		EngineHost.Advance(4f);
+
+		ItemScene.AssertAt(new Vector2(6f, 0f), plane);
+		Assert.Equal(1f, plane.localScale.x, 3);
+		Assert.False(plane.GetComponent<Collider2D>().enabled);
+		Assert.Equal(ObjectState.Active, cow.RightHandArea.CurrentState);
+	}
+
+	[Fact]
+	public void FloatDipsWithASplashWhenAnAnimalSettlesOnIt()
+	{
+		BeachOnSeaItem ring = null;
+		ForestTests.Scene(floor =>
+		{
+			ring = ItemScene.Item<BeachOnSeaItem>("SwimRing", 30402, floor, 6f, -2f);
+			ring.Set("ownedAreas", new List<ActionArea> { ItemScene.Area<ActionAreaAttachSlot>("RingSeat", 0f, 0.5f, 1.5f, 1f, ring.transform) });
+			ZenvoRix.SoundPlayer sounds = SceneKit.Add<ZenvoRix.SoundPlayer>("SoundPlayer");
+			SceneKit.Add<ZenvoRix.SoundList>("Sounds", sounds.transform).sounds = new[] { ItemScene.Sound("SwimmingPool_SwimmingRing") };
+			Object.FindObjectOfType<LocalSceneManager>().Set("soundPlayer", sounds);
+		});
+
+		ItemScene.Press(new Vector2(0f, -2f));
+		ItemScene.MoveTo(new Vector2(0f, -2f), new Vector2(6f, -1.5f));
+		ItemScene.Release(new Vector2(6f, -1.5f));
+		float lowest = 0f;
+		for (int i = 0; i < 30; i++, EngineHost.Step())
+			lowest = Mathf.Min(lowest, ring.transform.position.y + 2f);
+
+		Assert.Equal(ring.transform, SaveWorld.Find<Animal>(1002).CurrentArea.transform.parent);
+		Assert.InRange(lowest, -0.31f, -0.2f);
+		Assert.Equal(-2f, ring.transform.position.y, 3);
+		Assert.True(LocalSceneManager.Instance.SoundPlayer.IsSoundPlaying("SwimmingPool_SwimmingRing"));
+	}
+
+	[Fact]
+	public void SurfboardSpraysAndSoundsOnlyWhileDraggedAndStaysWhereLeft()
+	{
+		ActionAreaAttach sea = ItemScene.Area<ActionAreaAttach>("Sea", 0f, 0f, 30f, 8f);
+		BeachSurfboard board = ItemScene.Item<BeachSurfboard>("Surfboard", 30107, sea, -4f, 0f);
+		EffectController spray = SceneKit.Add<EffectController>("Spray", board.transform), trail = SceneKit.Add<EffectController>("Trail", board.transform);
+		board.Set("boardEffect", new[] { spray, trail }).Set("boardSoundName", "Surf")
+			.Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Surf") });
+		ItemScene.Start(sea);
+
+		ItemScene.Press(new Vector2(-4f, 0f));
+		ItemScene.MoveTo(new Vector2(-4f, 0f), new Vector2(3f, 1f));
+		Assert.True(spray.IsPlaying && trail.IsPlaying);
+		Assert.True(ItemSoundManager.Instance.IsSoundPlaying("Surf"));
+		ItemScene.Release(new Vector2(3f, 1f));
+		EngineHost.Advance(0.5f);
+
+		Assert.False(spray.IsPlaying || trail.IsPlaying);
+		Assert.False(ItemSoundManager.Instance.IsSoundPlaying("Surf"));
+		Assert.Null(board.CurrentArea);
+		Assert.Equal(3f, board.transform.position.x, 1);
 	}
 }

@@ -15,7 +15,7 @@ public class ForestTests
 	public static ItemWildAnimal WildAnimal(string name, WildAnimalTypes type, ActionAreaAttach area, float x, float y)
 	{
 		ItemWildAnimal animal = ItemScene.Item<ItemWildAnimal>(name, 30404, area, x, y).Set("wildAnimalType", type);
-		StreetSVGAnimator clips = BeachTests.Animator("Visual", animal.transform, 1);
+		StreetSVGAnimator clips = StreetScene.Animator("Visual", animal);
 		WildAnimalCatchCheckingArea check = ItemScene.Area<WildAnimalCatchCheckingArea>("CatchCheck", 0f, 0f, 1f, 1f, animal.transform).Set("wildAnimal", animal);
 		animal.Set("visual", clips.GetComponent<SVGRenderer>()).Set("svgAnimation", clips)
 			.Set("catchingCheckCollider", check.GetComponent<BoxCollider2D>())
@@ -68,7 +68,7 @@ public class ForestTests
 		int bubbles = 0;
 		var onPlay = new UnityEvent();
 		onPlay.AddListener(() => bubbles++);
-		var animations = new List<StreetSVGAnimator> { BeachTests.Animator("Bubble1", pot.transform, 4).Set("onPlay", onPlay), BeachTests.Animator("Bubble2", pot.transform, 4).Set("onPlay", onPlay) };
+		var animations = new List<StreetSVGAnimator> { StreetScene.Animator("Bubble1", pot).Set("onPlay", onPlay), StreetScene.Animator("Bubble2", pot).Set("onPlay", onPlay) };
 		pot.Set("cookArea", cookArea).Set("waterSVGs", new List<SVGRenderer> { water }).Set("cookingAnimations", animations)
 			.Set("defaultColor", new Color(0.6f, 0.6f, 0.6f, 1f)).Set("ownedAreas", new List<ActionArea> { cookArea });
 		ItemConsumable tomato = ItemScene.Item<ItemConsumable>("Tomato", 30402, floor, -2f, -3f).Set("foodType", FoodItemTypes.Tomato)
@@ -126,8 +126,7 @@ public class ForestTests
 		StreetSVGAnimator clips = cockatoo.GetComponentInChildren<StreetSVGAnimator>();
 
 		ItemScene.Drag(new Vector2(-7f, -2f), new Vector2(1.5f, 0f));
-		ItemScene.Press(new Vector2(1.5f, 0f));
-		ItemScene.Release(new Vector2(1.5f, 0f));
+		StreetScene.Tap(new Vector2(1.5f, 0f));
 		EngineHost.Step();
 
 		Assert.Equal(SaveWorld.Find<Animal>(1002).RightHandArea, cockatoo.CurrentArea);

@@ -77,8 +77,7 @@ public class MountainTests
 			cube.gameObject.AddComponent<ObjectTappable>().Set("onTap", onTap);
 		});
 
-		ItemScene.Press(new Vector2(6.8f, 1.8f));
-		ItemScene.Release(new Vector2(6.8f, 1.8f));
+		StreetScene.Tap(new Vector2(6.8f, 1.8f));
 		EngineHost.Advance(0.5f);
 
 		Assert.False(cube.IsSlotTaken());
