@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (part 6: the host-driven frame loop, lifecycle calls, coroutines, Invoke, Destroy, scene loads).
+// Stand-in for the Unity engine (part 6: the host-driven frame loop, lifecycle calls, coroutines, Invoke, Destroy, scene loads,
+// visibility messages).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +25,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour owner, string method, float due, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
         static readonly List<(Object obj, float due)> pendingDestroy = new List<(Object, float)>();
+        static readonly HashSet<MonoBehaviour> seen = new HashSet<MonoBehaviour>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         internal static (string name, LoadSceneMode mode, AsyncOperation op)? pendingLoad;
@@ -74,6 +76,15 @@ namespace UnityEngine
                 // Rendering draws nothing; the scripts on each enabled camera hear that it rendered.
                 foreach (Camera c in Camera.allCameras)
                     foreach (MonoBehaviour b in c.GetComponents<MonoBehaviour>()) if (b.enabledCalled) Call(b, "OnPostRender");
+                // A renderer coming into or going out of the cameras' view tells the scripts beside it.
+                foreach (MonoBehaviour b in behaviours.ToList())
+                {
+                    Renderer r;
+                    if (b.destroyed || FindMethod(b.GetType(), "OnBecameVisible") == null && FindMethod(b.GetType(), "OnBecameInvisible") == null
+                        || (r = b.GetComponent<Renderer>()) == null || r.isVisible == seen.Contains(b)) continue;
+                    if (!seen.Add(b)) seen.Remove(b);
+                    Call(b, seen.Contains(b) ? "OnBecameVisible" : "OnBecameInvisible");
+                }
                 ResumeCoroutines(true);
 
                 foreach (var d in pendingDestroy.Where(d => d.due <= Time.time + Eps).ToList())
@@ -112,6 +123,7 @@ namespace UnityEngine
             tickers.Clear();
             coroutines.Clear();
             invokes.Clear();
+            seen.Clear();
             pendingDestroy.Clear();
             scenes.Clear();
             pendingLoad = null;
