@@ -49,7 +49,7 @@ static class SaveWorld
         pool.Set("itemPrefabs", prefabs).Initialize();
     }
 
-    static void Build(bool house)
+    public static void Build(bool house)
     {
         Camera camera = SceneKit.Add<Camera>("Main Camera");
         camera.tag = "MainCamera";

@@ -1,5 +1,6 @@
 /*
- * A musical instrument: an animal holding it plays it (its first custom sound) until it lets go.
+ * A musical instrument: an animal holding it plays it (its first custom sound) until it lets go;
+ * the background music pauses meanwhile.
  */
 using UnityEngine;
 
@@ -23,6 +24,7 @@ namespace DRATEREX.Town.Core
             if (!IsWrapped() && soundId == -1)
             {
                 soundId = ItemSoundManager.Instance.PlayCustomItemSound(customSounds[0].name, transform);
+                InstrumentMusicPlayer.Instance.StartInstrument(this);
                 DoStartPlayingAction();
             }
         }
@@ -35,6 +37,7 @@ namespace DRATEREX.Town.Core
             {
                 ItemSoundManager.Instance.StopCustomItemSound(soundId);
                 soundId = -1;
+                InstrumentMusicPlayer.Instance.StopInstrument(this);
                 DoStopPlayingAction();
             }
         }
