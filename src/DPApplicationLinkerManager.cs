@@ -228,7 +228,7 @@ public class DPApplicationLinkerManager {
     {
         bool returnValue = true;
 
-        #if UNITY_ANDROID
+        #if UNITY_ANDROID || !UNITY_IOS
         returnValue = _GetExternalStoragePermission();
         #endif
 
@@ -239,7 +239,7 @@ public class DPApplicationLinkerManager {
     {
         bool returnValue = false;
 
-        #if UNITY_ANDROID
+        #if UNITY_ANDROID || !UNITY_IOS
         returnValue = _ShouldShowExternalStoragePermissionRationale();
         #endif
 

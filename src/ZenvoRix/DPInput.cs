@@ -132,6 +132,7 @@ namespace ZenvoRix
 
 		void RemoveTouch (DPTouch dpTouch) {
 			touchList.Remove (dpTouch);
+			if (dpTouch.isFake) return;
 			dpTouch.Reset ();
 			if (touchPool.Count < maximumTouchesCount) {
 				touchPool.Push (dpTouch);

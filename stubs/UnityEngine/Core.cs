@@ -42,7 +42,7 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isPlaying => true;
-        public static bool isEditor => false;
+        public static bool isEditor => EngineHost.IsEditor;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string persistentDataPath => System.IO.Directory.CreateDirectory(EngineHost.DataPath).FullName;
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');

@@ -17,6 +17,8 @@ namespace UnityEngine
         public static float FrameTime { get; set; } = 1f / 30f;
         public static string DataPath { get; set; } = Path.Combine(Path.GetTempPath(), "town-data");
         public static event Action<string> SceneLoaded;
+        /// <summary>Whether the game runs in the editor (Application.isEditor); a new world is a player run.</summary>
+        public static bool IsEditor { get; set; }
 
         internal static readonly List<GameObject> sceneObjects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -39,6 +41,8 @@ namespace UnityEngine
         }
 
         public static void Touch(int fingerId, TouchPhase phase, Vector2 screenPosition) => Input.Queue(fingerId, phase, screenPosition);
+        /// <summary>Presses (down) or releases a key; the change shows in the next frame.</summary>
+        public static void Key(KeyCode key, bool down) => Input.QueueKey(key, down);
         public static void Tap(Vector2 screenPosition)
         {
             Touch(0, TouchPhase.Began, screenPosition);
@@ -114,6 +118,7 @@ namespace UnityEngine
             pendingLoad = null;
             SceneManager.Clear();
             Input.Clear();
+            IsEditor = false;
             Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = levelLoadTime = fixedTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;

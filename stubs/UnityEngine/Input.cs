@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 9: Input; touches are queued by the host and handed out one frame at a time).
+// Stand-in for the Unity engine (part 9: Input; touches and keys are queued by the host and handed out one frame at a time).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -41,10 +41,13 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-        // No keyboard is attached.
-        public static bool GetKey(KeyCode key) => false;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyUp(KeyCode key) => false;
+        // Keys go down or up at the start of the frame after the host presses or releases them.
+        static readonly List<(KeyCode key, bool down)> keyQueue = new List<(KeyCode, bool)>();
+        static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
+        internal static void QueueKey(KeyCode key, bool down) => keyQueue.Add((key, down));
 
         // A touch goes into the frame after the last one already queued for the same finger.
         internal static void Queue(int fingerId, TouchPhase phase, Vector2 pos)
@@ -56,6 +59,11 @@ namespace UnityEngine
 
         internal static void NextFrame()
         {
+            keysDown.Clear();
+            keysUp.Clear();
+            foreach (var (key, down) in keyQueue)
+                if (down ? keysHeld.Add(key) : keysHeld.Remove(key)) (down ? keysDown : keysUp).Add(key);
+            keyQueue.Clear();
             List<Touch> events = queue.Count > 0 ? queue[0] : new List<Touch>();
             if (queue.Count > 0) queue.RemoveAt(0);
             var list = new List<Touch>();
@@ -87,6 +95,10 @@ namespace UnityEngine
             queue.Clear();
             down.Clear();
             current = new Touch[0];
+            keyQueue.Clear();
+            keysHeld.Clear();
+            keysDown.Clear();
+            keysUp.Clear();
             mouseHeld = mouseDown = mouseUp = false;
             mousePosition = Vector3.zero;
         }
