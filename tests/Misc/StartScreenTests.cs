@@ -1,0 +1,97 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using DPParentsLock;
+using DRATEREX.Base.GameSettings;
+using DRATEREX.CPDeluxe;
+using DRATEREX.CrossPromotion;
+using DRATEREX.Town.Core;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using ZenvoRix;
+using ZenvoRix.NativePopup;
+
+// What the framework adds around the start screen: the update check, cross-promotion and the
+// settings module.
+public class StartScreenTests
+{
+	public StartScreenTests()
+	{
+		ItemScene.Reset();
+		// The IAP module is static: the framework starts it anew in each test's world.
+		typeof(DRATEREX.IAP.IAP).GetField("_iapInputProcessor", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Scenes.Register();
+		NativeAppLinker.LastOpened = null;
+	}
+
+	static void StartScreen()
+	{
+		SceneManager.LoadScene("TownGlobalStart");
+		EngineHost.Advance(5f);
+	}
+
+	[Fact]
+	public void NewerLiveVersionOffersTheUpdateAndAfterTheParentsLockOpensTheStore()
+	{
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "remote-settings.json"),
+			"{ \"LiveVersion_Google_Street\": \"1.1\", \"StoreLink_Google_Street\": \"com.town.street\" }");
+		StartScreen();
+
+		Assert.True(DPPopup.IsShowing);
+		DPPopup.OnPopupClosed(MNDialogResult.YES);
+		Assert.True(DPParentsLockManager.IsActiveAndVisible);
+		DPParentsLockManager.Answer(AppLinkTests.ParentsLockAnswer());
+
+		Assert.Equal("store:com.town.street", NativeAppLinker.LastOpened);
+	}
+
+	[Fact]
+	public void CrossPromotionComesInWithTheTitleAndGoesWithThePlayTap()
+	{
+		StartScreen();
+		Assert.True(CPController.IsVisible);
+
+		EngineHost.Tap(Scenes.PlayButton);
+		EngineHost.Step();
+
+		Assert.False(CPController.IsVisible);
+	}
+
+	[Fact]
+	public void CrossPromotionDeluxeDoesWhatWasAskedBeforeItsSetup()
+	{
+		ITownCPHelper helper = new CPDeluxeHelper();
+		helper.ChangeAction(CrosspromotionAction.AnimateIn);
+		Assert.False(CPDeluxe.IsVisible);
+
+		helper.Setup();
+		Assert.True(CPController.IsVisible && CPDeluxe.IsVisible);
+
+		helper.ChangeAction(CrosspromotionAction.AnimatedOut);
+		Assert.False(CPController.IsVisible || CPDeluxe.IsVisible);
+	}
+
+	[Fact]
+	public void SoundAndMusicSwitchesOfTheSettingsModuleMuteThePlayingSounds()
+	{
+		SoundPlayer player = SceneKit.Add<SoundPlayer>("Sounds");
+		SceneKit.Add<SoundList>("Effects", player.transform).sounds = new[] { Scenes.Sound("Honk") };
+		SoundList music = SceneKit.Add<SoundList>("Music", player.transform);
+		music.isMusic = true;
+		music.sounds = new[] { Scenes.Sound("Theme") };
+		player.Initialize();
+		TownGameSettings.Setup();
+		player.Play("Honk");
+		player.Play("Theme");
+		AudioSource[] sources = player.GetComponentsInChildren<AudioSource>().Where(s => s.isPlaying).OrderBy(s => s.clip.name).ToArray();
+
+		GarreBexettingsController.ChangeModuleStatus(GarreBexettingsModuleType.SFX, false);
+		Assert.Equal(new[] { true, false }, sources.Select(s => s.mute));
+		GarreBexettingsController.ChangeModuleStatus(GarreBexettingsModuleType.MUSIC, false);
+		Assert.Equal(new[] { true, true }, sources.Select(s => s.mute));
+		GarreBexettingsController.ChangeModuleStatus(GarreBexettingsModuleType.SFX, true);
+		GarreBexettingsController.ChangeModuleStatus(GarreBexettingsModuleType.MUSIC, true);
+		Assert.Equal(new[] { false, false }, sources.Select(s => s.mute));
+	}
+}
