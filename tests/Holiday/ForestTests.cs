@@ -15,7 +15,7 @@ public class ForestTests
 	public static ItemWildAnimal WildAnimal(string name, WildAnimalTypes type, ActionAreaAttach area, float x, float y)
 	{
 		ItemWildAnimal animal = ItemScene.Item<ItemWildAnimal>(name, 30404, area, x, y).Set("wildAnimalType", type);
-		StreetSVGAnimator clips = BeachTests.Animator("Visual", animal.transform, 1);
+		StreetSVGAnimator clips = StreetScene.Animator("Visual", animal);
 		WildAnimalCatchCheckingArea check = ItemScene.Area<WildAnimalCatchCheckingArea>("CatchCheck", 0f, 0f, 1f, 1f, animal.transform).Set("wildAnimal", animal);
 		animal.Set("visual", clips.GetComponent<SVGRenderer>()).Set("svgAnimation", clips)
 			.Set("catchingCheckCollider", check.GetComponent<BoxCollider2D>())
@@ -68,7 +68,7 @@ public class ForestTests
 		int bubbles = 0;
 		var onPlay = new UnityEvent();
 		onPlay.AddListener(() => bubbles++);
-		var animations = new List<StreetSVGAnimator> { BeachTests.Animator("Bubble1", pot.transform, 4).Set("onPlay", onPlay), BeachTests.Animator("Bubble2", pot.transform, 4).Set("onPlay", onPlay) };
+		var animations = new List<StreetSVGAnimator> { StreetScene.Animator("Bubble1", pot).Set("onPlay", onPlay), StreetScene.Animator("Bubble2", pot).Set("onPlay", onPlay) };
 		pot.Set("cookArea", cookArea).Set("waterSVGs", new List<SVGRenderer> { water }).Set("cookingAnimations", animations)
 			.Set("defaultColor", new Color(0.6f, 0.6f, 0.6f, 1f)).Set("ownedAreas", new List<ActionArea> { cookArea });
 		ItemConsumable tomato = ItemScene.Item<ItemConsumable>("Tomato", 30402, floor, -2f, -3f).Set("foodType", FoodItemTypes.Tomato)
@@ -89,5 +89,52 @@ public class ForestTests
 		EngineHost.Advance(2.1f);
 		Assert.True(bubbles >= 2);
 		Assert.Equal((water.color * 1.5f).ToString(), animations[0].GetComponent<SVGRenderer>().color.ToString());
+	}
+
+	[Fact]
+	public void NetHeldByAnAnimalCatchesUpToThreeWildAnimals()
+	{
+		ItemHolidayButterflyNet net = null;
+		HolidayButterflyArea catchArea = null;
+		var butterflies = new List<ItemWildAnimal>();
+		Scene(floor =>
+		{
+			net = ItemScene.Item<ItemHolidayButterflyNet>("Net", 30405, floor, -7f, -2f);
+			catchArea = ItemScene.Area<HolidayButterflyArea>("NetBag", 0.5f, 1f, 0.6f, 0.6f, net.transform);
+			net.Set("catchPoint", catchArea.transform).Set("catchArea", catchArea).Set("ownedAreas", new List<ActionArea> { catchArea });
+			SaveableObjectStatic bush = SceneKit.Add<SaveableObjectStatic>("Bush", floor.transform, 2f, 3f).Set("uniqueDataID", "static_BUSH");
+			ActionAreaAttach flowers = ItemScene.Area<ActionAreaAttach>("Flowers", 0f, 0f, 4f, 1f, bush.transform);
+			bush.Set("ownedAreas", new List<ActionArea> { flowers });
+			floor.PossessedObjects.Add(bush);
+			for (int i = 0; i < 4; i++)
+				butterflies.Add(WildAnimal("Butterfly" + i, WildAnimalTypes.Butterfly1, flowers, 1.6f + 0.1f * i, 1f));
+		});
+
+		ItemScene.Drag(new Vector2(-7f, -2f), new Vector2(1.5f, 0f));
+		EngineHost.Advance(0.5f);
+
+		Assert.Equal(3, catchArea.PossessedObjects.Count);
+		Assert.Single(butterflies.FindAll(butterfly => butterfly.CurrentArea != catchArea));
+		Assert.Equal(SaveWorld.Find<Animal>(1002).RightHandArea, net.CurrentArea);
+	}
+
+	[Fact]
+	public void WildAnimalHeldAndTappedPlaysAnActiveClipWithItsSound()
+	{
+		ItemWildAnimal cockatoo = null;
+		Scene(floor => cockatoo = WildAnimal("Cockatoo", WildAnimalTypes.Cockatoo, floor, -7f, -2f));
+		StreetSVGAnimator clips = cockatoo.GetComponentInChildren<StreetSVGAnimator>();
+
+		ItemScene.Drag(new Vector2(-7f, -2f), new Vector2(1.5f, 0f));
+		StreetScene.Tap(new Vector2(1.5f, 0f));
+		EngineHost.Step();
+
+		Assert.Equal(SaveWorld.Find<Animal>(1002).RightHandArea, cockatoo.CurrentArea);
+		WildAnimalManager.WildAnimalData data = WildAnimalManager.GetWildAnimalData(WildAnimalTypes.Cockatoo);
+		Assert.Equal(data.activeAnimations[0].SVGList, clips.Frames);
+		Assert.True(clips.isPlaying);
+		Assert.True(ItemSoundManager.Instance.IsSoundPlaying("Woods_Bird"));
+		EngineHost.Advance(0.5f);
+		Assert.False(clips.isPlaying);
 	}
 }
