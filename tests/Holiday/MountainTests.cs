@@ -37,26 +37,26 @@ public class MountainTests
 	}
 
 	[Fact]
-	public void StickSwungIntoThePuckPushesItAcrossTheIce()
+	public void StickInAnAnimalsHandSwungIntoThePuckPushesItAcrossTheIce()
 	{
 		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -4.5f, 30f, 1f);
-		HolidayMountainSkateArea ice = ItemScene.Area<HolidayMountainSkateArea>("Ice", 0f, 0f, 12f, 6f);
+		HolidayMountainSkateArea ice = ItemScene.Area<HolidayMountainSkateArea>("Ice", 0f, 0f, 14f, 6f);
 		ItemHolidayMountainIceHockey puck = ItemScene.Item<ItemHolidayMountainIceHockey>("Puck", 30221, floor, -6f, -4.5f);
-		IceHockeyStickCheckArea check = ItemScene.Area<IceHockeyStickCheckArea>("StickCheck", 0f, 0f, 2f, 2f, puck.transform).Set("parent", puck);
+		IceHockeyStickCheckArea check = ItemScene.Area<IceHockeyStickCheckArea>("StickCheck", 0f, 0f, 6f, 6f, puck.transform).Set("parent", puck);
 		puck.Set("svgRender", SceneKit.Add<SVGRenderer>("Visual", puck.transform)).Set("svgList", new List<SVGAsset> { ScriptableObject.CreateInstance<SVGAsset>() })
 			.Set("ownedAreas", new List<ActionArea> { check });
-		ItemScene.Item<ItemHolidayMountainIceHockeyStick>("Stick", 30222, floor, -3f, -4.5f);
+		Animal cow = AnimalTests.Make("Cow", AnimalType.Cow, ice, 5f, -1.5f);
+		ItemScene.Item<ItemHolidayMountainIceHockeyStick>("Stick", 30222, cow.RightHandArea, 6.5f, 0.5f);
 		ItemScene.Start(floor, ice);
 		ItemScene.Drag(new Vector2(-6f, -4.5f), new Vector2(0f, 0f));
 
-		ItemScene.Press(new Vector2(-3f, -4.5f));
-		ItemScene.MoveTo(new Vector2(-3f, -4.5f), new Vector2(-3f, 0f));
-		ItemScene.MoveTo(new Vector2(-3f, 0f), new Vector2(0.5f, 0f));
-		ItemScene.Release(new Vector2(0.5f, 0f));
+		ItemScene.Press(new Vector2(5f, -1.5f));
+		ItemScene.MoveTo(new Vector2(5f, -1.5f), new Vector2(0f, -1.5f));
+		ItemScene.Release(new Vector2(0f, -1.5f));
 		EngineHost.Advance(0.7f);
 
 		Assert.Equal(ice, puck.CurrentArea);
-		Assert.InRange(puck.transform.position.x, 2f, 6f);
+		Assert.InRange(puck.transform.position.x, -7f, -2f);
 	}
 
 	[Fact]
