@@ -5,12 +5,9 @@ using UnityEngine;
 
 public static class QualityHelper
 {
-	public static DeviceQualities CurrentQuality { get; private set; }
-
 	public static void SelectQuality()
 	{
 		int memory = SystemInfo.systemMemorySize;
-		CurrentQuality = memory < 1024 ? DeviceQualities.Lowest : memory < 2048 ? DeviceQualities.Low : DeviceQualities.High;
-		QualitySettings.SetQualityLevel((int)CurrentQuality);
+		QualitySettings.SetQualityLevel((int)(memory < 1024 ? DeviceQualities.Lowest : memory < 2048 ? DeviceQualities.Low : DeviceQualities.High));
 	}
 }

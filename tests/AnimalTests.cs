@@ -9,15 +9,13 @@ public class AnimalTests
 {
 	public AnimalTests() => ItemScene.Reset();
 
-	public static Animal Make(string name, AnimalType type, ActionAreaAttach area, float x, float y) => Scenes.Animal(name, type, area, x, y);
-
 	public static SVGRenderer Part(Animal animal, string part) => animal.transform.Find("Visual/" + part).GetComponent<SVGRenderer>();
 
 	[Fact]
 	public void AnimalShowsItsPartsHairColourAndCostume()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-		Animal cow = Make("Cow", AnimalType.Cow, floor, 0f, -3f);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		Animal cow = Scenes.Animal("Cow", AnimalType.Cow, floor, 0f, -3f);
 		cow.AnimalVisual.Set("hairType", AnimalHairType.HairStyle3).Set("hairColorType", AnimalHairColorType.Blue).Set("costumeType", AnimalCostumeType.Costume5);
 
 		ItemScene.Start(floor);
@@ -39,8 +37,8 @@ public class AnimalTests
 	[Fact]
 	public void FaceChangesReturnsAfterItsTimeAndBlinks()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-		Animal cat = Make("Cat", AnimalType.Cat, floor, 0f, -3f);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		Animal cat = Scenes.Animal("Cat", AnimalType.Cat, floor, 0f, -3f);
 		ItemScene.Start(floor);
 		var faces = new List<AnimalFaceType>();
 		cat.AnimalVisual.OnFaceTypeChanged += faces.Add;
@@ -57,9 +55,9 @@ public class AnimalTests
 	[Fact]
 	public void AnimalSitsOnASeatAndStandsWhenDraggedAway()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-		ActionAreaAttachSlot chair = ItemScene.Area<ActionAreaAttachSlot>("Chair", 6f, 3f, 2f, 1f);
-		Animal pig = Make("Pig", AnimalType.Pig, floor, 0f, -3f);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		ActionAreaAttachSlot chair = Scenes.Area<ActionAreaAttachSlot>("Chair", 6f, 3f, 2f, 1f);
+		Animal pig = Scenes.Animal("Pig", AnimalType.Pig, floor, 0f, -3f);
 		ItemScene.Start(floor, chair);
 
 		ItemScene.Drag(new Vector2(0f, -3f), new Vector2(6f, 3f));
@@ -79,9 +77,9 @@ public class AnimalTests
 	[Fact]
 	public void ItemDroppedInAHandIsHeldUntilDraggedAway()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-		Animal bear = Make("Bear", AnimalType.Bear, floor, 0f, -3f);
-		ItemDraggable cup = ItemScene.Item<ItemDraggable>("Cup", 10106, floor, -6f, -3f);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		Animal bear = Scenes.Animal("Bear", AnimalType.Bear, floor, 0f, -3f);
+		ItemDraggable cup = Scenes.Item<ItemDraggable>("Cup", 10106, floor, -6f, -3f);
 		ItemScene.Start(floor);
 
 		ItemScene.Drag(new Vector2(-6f, -3f), new Vector2(1.5f, -1f));
@@ -136,16 +134,16 @@ public class AnimalTests
 			ItemScene.Camera = Camera.main;
 			LocalSceneManager manager = Object.FindObjectOfType<LocalSceneManager>();
 			SoundList list = SceneKit.Add<SoundList>("MonsterSounds", SceneKit.Add<SoundPlayer>("Sounds").transform);
-			list.sounds = new[] { ItemScene.Sound("General_Monster_Knock"), ItemScene.Sound("General_Monster_Hiding"), ItemScene.Sound("General_Monster_Unlock") };
+			list.sounds = new[] { Scenes.Sound("General_Monster_Knock"), Scenes.Sound("General_Monster_Hiding"), Scenes.Sound("General_Monster_Unlock") };
 			manager.Set("soundPlayer", list.GetComponentInParent<SoundPlayer>());
 
 			// A wardrobe on the floor, with the monster hidden inside and the release button on top.
 			ActionAreaAttach floor = manager.GetSaveableAreas()[0];
 			SaveableObjectStatic wardrobe = SceneKit.Add<SaveableObjectStatic>("Wardrobe", floor.transform, 6f, 1f).Set("uniqueDataID", "static_WARDROBE");
-			ActionAreaAttachSlot inside = ItemScene.Area<ActionAreaAttachSlot>("Inside", 0f, 1f, 1f, 2f, wardrobe.transform);
+			ActionAreaAttachSlot inside = Scenes.Area<ActionAreaAttachSlot>("Inside", 0f, 1f, 1f, 2f, wardrobe.transform);
 			wardrobe.Set("ownedAreas", new List<ActionArea> { inside });
 			floor.PossessedObjects.Add(wardrobe);
-			monster = Make("Monster", AnimalType.Monster01, inside, 6f, 0f).Set("uniqueDataID", "MONSTER01").Set("isSecretAnimal", true).Set("isHidden", true);
+			monster = Scenes.Animal("Monster", AnimalType.Monster01, inside, 6f, 0f).Set("uniqueDataID", "MONSTER01").Set("isSecretAnimal", true).Set("isHidden", true);
 			GameObject button = SceneKit.Child("ReleaseButton", wardrobe.transform, 0f, 3.5f);
 			button.Box(1f, 1f);
 			holder = SceneKit.Add<SecretAnimalHolder>("Holder", wardrobe.transform)

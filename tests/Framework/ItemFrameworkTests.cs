@@ -12,13 +12,13 @@ public class ItemFrameworkTests
     [Fact]
     public void TappingThePhoneMakesItRing()
     {
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        StreetHouse1Phone phone = ItemScene.Item<StreetHouse1Phone>("Phone", 10118, floor, 2f, -3f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        StreetHouse1Phone phone = Scenes.Item<StreetHouse1Phone>("Phone", 10118, floor, 2f, -3f);
         GameObject screen = SceneKit.Child("Screen", phone.transform);
         screen.SetActive(false);
         phone.Set("onScreenEffect", screen)
             .Set("particleEffect", SceneKit.Add<EffectController>("Particles", phone.transform))
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Phone") });
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Phone") });
         ItemScene.Start(floor);
 
         ItemScene.Press(phone.transform.position);
@@ -32,12 +32,12 @@ public class ItemFrameworkTests
     [Fact]
     public void DraggedItemIsLiftedFollowsAndHoversTheMouth()
     {
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        ActionAreaAnimalMouth mouth = ItemScene.Area<ActionAreaAnimalMouth>("Mouth", 4f, 1f, 1f, 1f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        ActionAreaAnimalMouth mouth = Scenes.Area<ActionAreaAnimalMouth>("Mouth", 4f, 1f, 1f, 1f);
         GameObject foam = SceneKit.Child("Foam", mouth.transform);
         foam.SetActive(false);
         mouth.Set("toothBrushEffect", SceneKit.Add<EffectController>("Effect", mouth.transform).Set("effects", new[] { foam }));
-        StreetHouse1ToothPaste paste = ItemScene.Item<StreetHouse1ToothPaste>("ToothPaste", 10155, floor, -2f, -3f);
+        StreetHouse1ToothPaste paste = Scenes.Item<StreetHouse1ToothPaste>("ToothPaste", 10155, floor, -2f, -3f);
         paste.Set("model", SceneKit.Child("Model", paste.transform).transform);
         ItemScene.Start(floor, mouth);
 
@@ -54,9 +54,9 @@ public class ItemFrameworkTests
     [Fact]
     public void ItemDroppedOnAFreeSlotIsTweenedIntoIt()
     {
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        ActionAreaAttachSlot slot = ItemScene.Area<ActionAreaAttachSlot>("Shelf", 5f, 2f, 2f, 1f);
-        ItemDraggable cup = ItemScene.Item<ItemDraggable>("Cup", 10106, floor, 0f, -3f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        ActionAreaAttachSlot slot = Scenes.Area<ActionAreaAttachSlot>("Shelf", 5f, 2f, 2f, 1f);
+        ItemDraggable cup = Scenes.Item<ItemDraggable>("Cup", 10106, floor, 0f, -3f);
         ItemScene.Start(floor, slot);
         var events = new List<string>();
         slot.OnItemAttached += (area, item) => events.Add("attached " + item.name);
@@ -79,8 +79,8 @@ public class ItemFrameworkTests
     [Fact]
     public void ItemDroppedWhereNothingTakesItFallsToTheFloorOrGoesBack()
     {
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 10f, 2f);
-        ItemDraggable ball = ItemScene.Item<ItemDraggable>("Ball", 10140, floor, 0f, -3f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 10f, 2f);
+        ItemDraggable ball = Scenes.Item<ItemDraggable>("Ball", 10140, floor, 0f, -3f);
         ItemScene.Start(floor);
 
         ItemScene.Drag(new Vector2(0f, -3f), new Vector2(2f, 3f));
@@ -98,9 +98,9 @@ public class ItemFrameworkTests
     [Fact]
     public void DraggingAnItemOutOfItsSlotDetachesIt()
     {
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        ActionAreaAttachSlot slot = ItemScene.Area<ActionAreaAttachSlot>("Shelf", 5f, 2f, 2f, 1f);
-        ItemDraggable cup = ItemScene.Item<ItemDraggable>("Cup", 10106, slot, 5f, 2f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        ActionAreaAttachSlot slot = Scenes.Area<ActionAreaAttachSlot>("Shelf", 5f, 2f, 2f, 1f);
+        ItemDraggable cup = Scenes.Item<ItemDraggable>("Cup", 10106, slot, 5f, 2f);
         ItemScene.Start(floor, slot);
         var detached = new List<ItemDraggable>();
         slot.OnItemDetached += (area, item) => detached.Add(item);
@@ -115,8 +115,8 @@ public class ItemFrameworkTests
     [Fact]
     public void WrappingTheLightResetsItAndHidesIt()
     {
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        StreetHouse1LightingItem lamp = ItemScene.Item<StreetHouse1LightingItem>("Lamp", 10110, floor, 0f, -3f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        StreetHouse1LightingItem lamp = Scenes.Item<StreetHouse1LightingItem>("Lamp", 10110, floor, 0f, -3f);
         GameObject glow = SceneKit.Child("Glow", lamp.transform);
         glow.SetActive(false);
         GameObject box = SceneKit.Child("WrapBox", lamp.transform);
@@ -142,7 +142,7 @@ public class ItemFrameworkTests
     [Fact]
     public void PoolHandsOutItemsByIdAndTakesThemBack()
     {
-        ItemDraggable prefab = ItemScene.Item<ItemDraggable>("Apple", 10301, null, 0f, 0f);
+        ItemDraggable prefab = Scenes.Item<ItemDraggable>("Apple", 10301, null, 0f, 0f);
         prefab.gameObject.SetActive(false);
         ItemDraggablePoolManager pool = SceneKit.Add<ItemDraggablePoolManager>("Pool").Set("itemPrefabs", new List<ItemDraggable> { prefab });
 

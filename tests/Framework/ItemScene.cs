@@ -20,16 +20,8 @@ static class ItemScene
         EngineHost.Reset();
         // DPInput keeps its own static instance; the reset world destroyed its object.
         typeof(DPInput).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        Camera = SceneKit.Add<Camera>("Main Camera");
-        Camera.tag = "MainCamera";
-        Camera.transform.position = new Vector3(0f, 0f, -10f);
+        Camera = Scenes.MainCamera();
     }
-
-    public static T Area<T>(string name, float x, float y, float width, float height, Transform parent = null) where T : ActionArea
-        => Scenes.Area<T>(name, x, y, width, height, parent);
-
-    public static T Item<T>(string name, int itemId, ActionAreaAttach area, float x, float y) where T : ItemDraggable
-        => Scenes.Item<T>(name, itemId, area, x, y);
 
     // The scene root initializes its hierarchy and the item sounds, as the scene manager does.
     public static SaveableObjectStatic Start(params ActionArea[] areas)
@@ -42,8 +34,6 @@ static class ItemScene
         EngineHost.Step();
         return root;
     }
-
-    public static SoundInfo Sound(string name) => Scenes.Sound(name);
 
     public static void AssertAt(Vector2 expected, Component item)
     {

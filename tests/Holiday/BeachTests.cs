@@ -13,9 +13,9 @@ public class BeachTests
 	[Fact]
 	public void ConchDroppedInTheSeaShowsTheSeaThrough()
 	{
-		ActionAreaAttach beach = ItemScene.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
-		ActionAreaAttach sea = ItemScene.Area<ActionAreaAttach>("SeaWaterArea", 6f, 2f, 4f, 2f);
-		BeachConchItem conch = ItemScene.Item<BeachConchItem>("Conch", 30101, beach, -2f, -3f);
+		ActionAreaAttach beach = Scenes.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
+		ActionAreaAttach sea = Scenes.Area<ActionAreaAttach>("SeaWaterArea", 6f, 2f, 4f, 2f);
+		BeachConchItem conch = Scenes.Item<BeachConchItem>("Conch", 30101, beach, -2f, -3f);
 		SVGRenderer overlay = SceneKit.Add<SVGRenderer>("Sea", conch.transform);
 		conch.Set("seaSVG", overlay);
 		ItemScene.Start(beach, sea);
@@ -32,12 +32,12 @@ public class BeachTests
 	[Fact]
 	public void BottleMapOpensAndClosesOnTap()
 	{
-		ActionAreaAttach beach = ItemScene.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
-		BeachDriftBottleMap map = ItemScene.Item<BeachDriftBottleMap>("Map", 30102, beach, 2f, -3f);
+		ActionAreaAttach beach = Scenes.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
+		BeachDriftBottleMap map = Scenes.Item<BeachDriftBottleMap>("Map", 30102, beach, 2f, -3f);
 		StreetSVGAnimator animation = StreetScene.Animator("MapAnimation", map);
 		EffectController effect = SceneKit.Add<EffectController>("Sparkle", map.transform);
 		map.Set("mapAnimation", animation).Set("effect", effect).Set("openSoundName", "MapOpen").Set("closeSoundName", "MapClose")
-			.Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("MapOpen"), ItemScene.Sound("MapClose") });
+			.Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("MapOpen"), Scenes.Sound("MapClose") });
 		ItemScene.Start(beach);
 		BoxCollider2D box = map.GetComponent<BoxCollider2D>();
 
@@ -60,10 +60,10 @@ public class BeachTests
 	[Fact]
 	public void MegaphoneTogglesOnTapsOnceItsSoundHasEnded()
 	{
-		ActionAreaAttach beach = ItemScene.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
-		BeachMegaphoneItem megaphone = ItemScene.Item<BeachMegaphoneItem>("Megaphone", 30103, beach, 2f, -3f);
+		ActionAreaAttach beach = Scenes.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
+		BeachMegaphoneItem megaphone = Scenes.Item<BeachMegaphoneItem>("Megaphone", 30103, beach, 2f, -3f);
 		EffectController effect = SceneKit.Add<EffectController>("Waves", megaphone.transform);
-		megaphone.Set("effect", effect).Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Megaphone") });
+		megaphone.Set("effect", effect).Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Megaphone") });
 		ItemScene.Start(beach);
 		StreetScene.Tap(new Vector2(2f, -3f));
 		Assert.True(effect.IsPlaying);
@@ -78,13 +78,13 @@ public class BeachTests
 	[Fact]
 	public void SandBucketScoopsAndPoursTiltingWithParticles()
 	{
-		ActionAreaAttach beach = ItemScene.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
-		BeachSandBucketItem bucket = ItemScene.Item<BeachSandBucketItem>("Bucket", 30104, beach, 2f, -3f);
+		ActionAreaAttach beach = Scenes.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
+		BeachSandBucketItem bucket = Scenes.Item<BeachSandBucketItem>("Bucket", 30104, beach, 2f, -3f);
 		SVGRenderer sand = SceneKit.Add<SVGRenderer>("Sand", bucket.transform);
 		EffectController particle = SceneKit.Add<EffectController>("Particles", bucket.transform);
 		Transform model = SceneKit.Child("Model", bucket.transform).transform;
 		bucket.Set("sandSVG", sand).Set("particle", particle).Set("model", model).Set("scoopSoundName", "Scoop").Set("castleSoundName", "Castle")
-			.Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Scoop"), ItemScene.Sound("Castle") });
+			.Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Scoop"), Scenes.Sound("Castle") });
 		ItemScene.Start(beach);
 
 		bucket.SetBucketState(true);
@@ -108,14 +108,14 @@ public class BeachTests
 	[Fact]
 	public void VolleyballSoundsOnceWhenItComesToRest()
 	{
-		ActionAreaAttach beach = ItemScene.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
-		ActionAreaAttach court = ItemScene.Area<ActionAreaAttach>("Court", 6f, 2f, 4f, 2f);
+		ActionAreaAttach beach = Scenes.Area<ActionAreaAttach>("Beach", 0f, -3f, 30f, 2f);
+		ActionAreaAttach court = Scenes.Area<ActionAreaAttach>("Court", 6f, 2f, 4f, 2f);
 		GameObject go = SceneKit.Child("Volleyball", beach.transform, -2f, 0f);
 		go.Box(1f, 1f);
 		var ball = (ItemDraggable)go.AddComponent(typeof(BeachConchItem).Assembly.GetType("DRATEREX.Town.Holiday.BeachVolleyball"));
-		ball.Set("itemId", 30105).Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Beach_Volleyball") });
+		ball.Set("itemId", 30105).Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Beach_Volleyball") });
 		beach.PossessedObjects.Add(ball);
-		ItemDraggable towel = ItemScene.Item<ItemDraggable>("Towel", 30106, beach, 2f, -3f);
+		ItemDraggable towel = Scenes.Item<ItemDraggable>("Towel", 30106, beach, 2f, -3f);
 		ItemScene.Start(beach, court);
 
 		ItemScene.Drag(new Vector2(-2f, -3f), new Vector2(5f, 2f));
@@ -139,7 +139,7 @@ public class BeachTests
 			plane = SceneKit.Child("Plane", station.transform).transform;
 			plane.gameObject.Box(3f, 1f);
 			plane.gameObject.AddComponent<ZenvoRix.DPDrag2D>();
-			StreetStreet1CarAttachArea seat = ItemScene.Area<StreetStreet1CarAttachArea>("Seat", 0f, 0.5f, 1.5f, 1f, plane);
+			StreetStreet1CarAttachArea seat = Scenes.Area<StreetStreet1CarAttachArea>("Seat", 0f, 0.5f, 1.5f, 1f, plane);
 			station.Set("animalAttachArea", seat).Set("thePlane", plane).Set("ownedAreas", new List<ActionArea> { seat });
 			SceneKit.Child("StopAttachPosition", station.transform);
 			SceneKit.Child("FlyAttachPosition", station.transform, 0f, 4f);
@@ -173,10 +173,10 @@ public class BeachTests
 		BeachOnSeaItem ring = null;
 		ForestTests.Scene(floor =>
 		{
-			ring = ItemScene.Item<BeachOnSeaItem>("SwimRing", 30402, floor, 6f, -2f);
-			ring.Set("ownedAreas", new List<ActionArea> { ItemScene.Area<ActionAreaAttachSlot>("RingSeat", 0f, 0.5f, 1.5f, 1f, ring.transform) });
+			ring = Scenes.Item<BeachOnSeaItem>("SwimRing", 30402, floor, 6f, -2f);
+			ring.Set("ownedAreas", new List<ActionArea> { Scenes.Area<ActionAreaAttachSlot>("RingSeat", 0f, 0.5f, 1.5f, 1f, ring.transform) });
 			ZenvoRix.SoundPlayer sounds = SceneKit.Add<ZenvoRix.SoundPlayer>("SoundPlayer");
-			SceneKit.Add<ZenvoRix.SoundList>("Sounds", sounds.transform).sounds = new[] { ItemScene.Sound("SwimmingPool_SwimmingRing") };
+			SceneKit.Add<ZenvoRix.SoundList>("Sounds", sounds.transform).sounds = new[] { Scenes.Sound("SwimmingPool_SwimmingRing") };
 			Object.FindObjectOfType<LocalSceneManager>().Set("soundPlayer", sounds);
 		});
 
@@ -196,11 +196,11 @@ public class BeachTests
 	[Fact]
 	public void SurfboardSpraysAndSoundsOnlyWhileDraggedAndStaysWhereLeft()
 	{
-		ActionAreaAttach sea = ItemScene.Area<ActionAreaAttach>("Sea", 0f, 0f, 30f, 8f);
-		BeachSurfboard board = ItemScene.Item<BeachSurfboard>("Surfboard", 30107, sea, -4f, 0f);
+		ActionAreaAttach sea = Scenes.Area<ActionAreaAttach>("Sea", 0f, 0f, 30f, 8f);
+		BeachSurfboard board = Scenes.Item<BeachSurfboard>("Surfboard", 30107, sea, -4f, 0f);
 		EffectController spray = SceneKit.Add<EffectController>("Spray", board.transform), trail = SceneKit.Add<EffectController>("Trail", board.transform);
 		board.Set("boardEffect", new[] { spray, trail }).Set("boardSoundName", "Surf")
-			.Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Surf") });
+			.Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Surf") });
 		ItemScene.Start(sea);
 
 		ItemScene.Press(new Vector2(-4f, 0f));

@@ -14,13 +14,13 @@ public class ForestTests
 	// save record as the scene builder places it.
 	public static ItemWildAnimal WildAnimal(string name, WildAnimalTypes type, ActionAreaAttach area, float x, float y)
 	{
-		ItemWildAnimal animal = ItemScene.Item<ItemWildAnimal>(name, 30404, area, x, y).Set("wildAnimalType", type);
+		ItemWildAnimal animal = Scenes.Item<ItemWildAnimal>(name, 30404, area, x, y).Set("wildAnimalType", type);
 		StreetSVGAnimator clips = StreetScene.Animator("Visual", animal);
-		WildAnimalCatchCheckingArea check = ItemScene.Area<WildAnimalCatchCheckingArea>("CatchCheck", 0f, 0f, 1f, 1f, animal.transform).Set("wildAnimal", animal);
+		WildAnimalCatchCheckingArea check = Scenes.Area<WildAnimalCatchCheckingArea>("CatchCheck", 0f, 0f, 1f, 1f, animal.transform).Set("wildAnimal", animal);
 		animal.Set("visual", clips.GetComponent<SVGRenderer>()).Set("svgAnimation", clips)
 			.Set("catchingCheckCollider", check.GetComponent<BoxCollider2D>())
 			.Set("ownedAreas", new List<ActionArea> { check })
-			.Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Woods_Bird"), ItemScene.Sound("Woods_Bee") });
+			.Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Woods_Bird"), Scenes.Sound("Woods_Bee") });
 		animal.ApplySaveData(animal.GetSaveData());
 		return animal;
 	}
@@ -40,8 +40,8 @@ public class ForestTests
 	[Fact]
 	public void ExtinguisherSpraysWhileDragged()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-		ItemHolidayForestExtinguisher extinguisher = ItemScene.Item<ItemHolidayForestExtinguisher>("Extinguisher", 30403, floor, 0f, -3f);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		ItemHolidayForestExtinguisher extinguisher = Scenes.Item<ItemHolidayForestExtinguisher>("Extinguisher", 30403, floor, 0f, -3f);
 		GameObject idle = SceneKit.Child("Idle", extinguisher.transform), running = SceneKit.Child("Running", extinguisher.transform);
 		EffectController spray = SceneKit.Add<EffectController>("Spray", extinguisher.transform);
 		extinguisher.Set("svgIdle", idle).Set("svgRunning", running).Set("effect", spray);
@@ -61,9 +61,9 @@ public class ForestTests
 	[Fact]
 	public void PotTintsWithFoodAndBubblesOnlyWhileCooking()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-		ItemHolidayForestPot pot = ItemScene.Item<ItemHolidayForestPot>("Pot", 30401, floor, 4f, -3f);
-		ActionAreaAttach cookArea = ItemScene.Area<ActionAreaAttach>("CookArea", 0f, 0.5f, 1f, 0.5f, pot.transform);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		ItemHolidayForestPot pot = Scenes.Item<ItemHolidayForestPot>("Pot", 30401, floor, 4f, -3f);
+		ActionAreaAttach cookArea = Scenes.Area<ActionAreaAttach>("CookArea", 0f, 0.5f, 1f, 0.5f, pot.transform);
 		SVGRenderer water = SceneKit.Add<SVGRenderer>("Water", pot.transform);
 		int bubbles = 0;
 		var onPlay = new UnityEvent();
@@ -71,7 +71,7 @@ public class ForestTests
 		var animations = new List<StreetSVGAnimator> { StreetScene.Animator("Bubble1", pot).Set("onPlay", onPlay), StreetScene.Animator("Bubble2", pot).Set("onPlay", onPlay) };
 		pot.Set("cookArea", cookArea).Set("waterSVGs", new List<SVGRenderer> { water }).Set("cookingAnimations", animations)
 			.Set("defaultColor", new Color(0.6f, 0.6f, 0.6f, 1f)).Set("ownedAreas", new List<ActionArea> { cookArea });
-		ItemConsumable tomato = ItemScene.Item<ItemConsumable>("Tomato", 30402, floor, -2f, -3f).Set("foodType", FoodItemTypes.Tomato)
+		ItemConsumable tomato = Scenes.Item<ItemConsumable>("Tomato", 30402, floor, -2f, -3f).Set("foodType", FoodItemTypes.Tomato)
 			.Set("foodVisuals", new List<ItemConsumable.FoodVisual> { new ItemConsumable.FoodVisual { foodType = FoodItemTypes.Tomato, color = new Color(1f, 0.5f, 0.2f, 1f) } });
 		ItemScene.Start(floor);
 
@@ -99,11 +99,11 @@ public class ForestTests
 		var butterflies = new List<ItemWildAnimal>();
 		Scene(floor =>
 		{
-			net = ItemScene.Item<ItemHolidayButterflyNet>("Net", 30405, floor, -7f, -2f);
-			catchArea = ItemScene.Area<HolidayButterflyArea>("NetBag", 0.5f, 1f, 0.6f, 0.6f, net.transform);
+			net = Scenes.Item<ItemHolidayButterflyNet>("Net", 30405, floor, -7f, -2f);
+			catchArea = Scenes.Area<HolidayButterflyArea>("NetBag", 0.5f, 1f, 0.6f, 0.6f, net.transform);
 			net.Set("catchPoint", catchArea.transform).Set("catchArea", catchArea).Set("ownedAreas", new List<ActionArea> { catchArea });
 			SaveableObjectStatic bush = SceneKit.Add<SaveableObjectStatic>("Bush", floor.transform, 2f, 3f).Set("uniqueDataID", "static_BUSH");
-			ActionAreaAttach flowers = ItemScene.Area<ActionAreaAttach>("Flowers", 0f, 0f, 4f, 1f, bush.transform);
+			ActionAreaAttach flowers = Scenes.Area<ActionAreaAttach>("Flowers", 0f, 0f, 4f, 1f, bush.transform);
 			bush.Set("ownedAreas", new List<ActionArea> { flowers });
 			floor.PossessedObjects.Add(bush);
 			for (int i = 0; i < 4; i++)

@@ -13,7 +13,7 @@ public class MountainTests
 
 	static CircleSkiSlotArea Rack(string name, float x, float y)
 	{
-		CircleSkiSlotArea rack = ItemScene.Area<CircleSkiSlotArea>(name, x, y, 2f, 2f);
+		CircleSkiSlotArea rack = Scenes.Area<CircleSkiSlotArea>(name, x, y, 2f, 2f);
 		return rack.Set("slotAttachPoint", SceneKit.Child("SkiPoint", rack.transform, 0f, -0.5f).transform)
 			.Set("circleSkiAttachPoint", SceneKit.Child("CircleSkiPoint", rack.transform, 0f, 0.5f).transform);
 	}
@@ -21,10 +21,10 @@ public class MountainTests
 	[Fact]
 	public void SkiSlotsPlaceEachKindOfSkiOnItsPoint()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
 		CircleSkiSlotArea left = Rack("LeftRack", -4f, 2f), right = Rack("RightRack", 4f, 2f);
-		ItemHolidayMountainCircleSki circleSki = ItemScene.Item<ItemHolidayMountainCircleSki>("CircleSki", 30210, floor, 0f, -3f);
-		ItemHolidayMountainRectangleSki ski = ItemScene.Item<ItemHolidayMountainRectangleSki>("RectangleSki", 30209, floor, 2f, -3f);
+		ItemHolidayMountainCircleSki circleSki = Scenes.Item<ItemHolidayMountainCircleSki>("CircleSki", 30210, floor, 0f, -3f);
+		ItemHolidayMountainRectangleSki ski = Scenes.Item<ItemHolidayMountainRectangleSki>("RectangleSki", 30209, floor, 2f, -3f);
 		ItemScene.Start(floor, left, right);
 
 		ItemScene.Drag(new Vector2(0f, -3f), new Vector2(4.3f, 2.3f));
@@ -39,14 +39,14 @@ public class MountainTests
 	[Fact]
 	public void StickInAnAnimalsHandSwungIntoThePuckPushesItAcrossTheIce()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -4.5f, 30f, 1f);
-		HolidayMountainSkateArea ice = ItemScene.Area<HolidayMountainSkateArea>("Ice", 0f, 0f, 14f, 6f);
-		ItemHolidayMountainIceHockey puck = ItemScene.Item<ItemHolidayMountainIceHockey>("Puck", 30221, floor, -6f, -4.5f);
-		IceHockeyStickCheckArea check = ItemScene.Area<IceHockeyStickCheckArea>("StickCheck", 0f, 0f, 6f, 6f, puck.transform).Set("parent", puck);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -4.5f, 30f, 1f);
+		HolidayMountainSkateArea ice = Scenes.Area<HolidayMountainSkateArea>("Ice", 0f, 0f, 14f, 6f);
+		ItemHolidayMountainIceHockey puck = Scenes.Item<ItemHolidayMountainIceHockey>("Puck", 30221, floor, -6f, -4.5f);
+		IceHockeyStickCheckArea check = Scenes.Area<IceHockeyStickCheckArea>("StickCheck", 0f, 0f, 6f, 6f, puck.transform).Set("parent", puck);
 		puck.Set("svgRender", SceneKit.Add<SVGRenderer>("Visual", puck.transform)).Set("svgList", new List<SVGAsset> { ScriptableObject.CreateInstance<SVGAsset>() })
 			.Set("ownedAreas", new List<ActionArea> { check });
-		Animal cow = AnimalTests.Make("Cow", AnimalType.Cow, ice, 5f, -1.5f);
-		ItemScene.Item<ItemHolidayMountainIceHockeyStick>("Stick", 30222, cow.RightHandArea, 6.5f, 0.5f);
+		Animal cow = Scenes.Animal("Cow", AnimalType.Cow, ice, 5f, -1.5f);
+		Scenes.Item<ItemHolidayMountainIceHockeyStick>("Stick", 30222, cow.RightHandArea, 6.5f, 0.5f);
 		ItemScene.Start(floor, ice);
 		ItemScene.Drag(new Vector2(-6f, -4.5f), new Vector2(0f, 0f));
 
@@ -67,7 +67,7 @@ public class MountainTests
 		ForestTests.Scene(floor =>
 		{
 			SaveableObjectStatic block = SceneKit.Add<SaveableObjectStatic>("IceBlock", floor.transform, 6f, 3f).Set("uniqueDataID", "static_ICEBLOCK");
-			cube = ItemScene.Area<HolidayMountainFrozenCube>("FrozenCube", 0f, 0f, 2f, 2f, block.transform);
+			cube = Scenes.Area<HolidayMountainFrozenCube>("FrozenCube", 0f, 0f, 2f, 2f, block.transform);
 			block.Set("ownedAreas", new List<ActionArea> { cube });
 			floor.PossessedObjects.Add(block);
 			owl = ForestTests.WildAnimal("Owl", WildAnimalTypes.Owl, cube, 6f, 1f);

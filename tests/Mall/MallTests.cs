@@ -13,13 +13,13 @@ public class MallTests
 	[Fact]
 	public void EggClosesWithItsTopOnAndOpensOnTap()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-		MallPlayGroundEggItem egg = ItemScene.Item<MallPlayGroundEggItem>("Egg", 20801, floor, 2f, -3f);
-		ActionAreaAttachSlot inside = ItemScene.Area<ActionAreaAttachSlot>("PetInside", 0f, 0f, 0.8f, 0.8f, egg.transform).Set("acceptedSizes", ItemDraggableSize.Animal);
-		MallPlayGroundCombineEggArea topArea = ItemScene.Area<MallPlayGroundCombineEggArea>("TopArea", 0f, 1f, 1f, 0.6f, egg.transform).Set("petEggItem", egg);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		MallPlayGroundEggItem egg = Scenes.Item<MallPlayGroundEggItem>("Egg", 20801, floor, 2f, -3f);
+		ActionAreaAttachSlot inside = Scenes.Area<ActionAreaAttachSlot>("PetInside", 0f, 0f, 0.8f, 0.8f, egg.transform).Set("acceptedSizes", ItemDraggableSize.Animal);
+		MallPlayGroundCombineEggArea topArea = Scenes.Area<MallPlayGroundCombineEggArea>("TopArea", 0f, 1f, 1f, 0.6f, egg.transform).Set("petEggItem", egg);
 		egg.Set("petArea", inside).Set("eggTopArea", topArea).Set("ownedAreas", new List<ActionArea> { inside, topArea })
-			.Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Item_Egg") });
-		MallPlayGroundEggTopItem top = ItemScene.Item<MallPlayGroundEggTopItem>("EggTop", 20802, floor, -3f, -3f);
+			.Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Item_Egg") });
+		MallPlayGroundEggTopItem top = Scenes.Item<MallPlayGroundEggTopItem>("EggTop", 20802, floor, -3f, -3f);
 		ItemScene.Start(floor);
 
 		ItemScene.Drag(new Vector2(-3f, -3f), new Vector2(2f, -2f));
@@ -42,10 +42,10 @@ public class MallTests
 	[Fact]
 	public void JigsawPiecesSnapOnlyIntoTheirSlotsAreSavedAndScatterWhenDone()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
 		GameObject board = SceneKit.Child("Board", null, 0f, 2f);
-		PlayGroundJigsawAreaSlot first = ItemScene.Area<PlayGroundJigsawAreaSlot>("Slot0", -2f, 0f, 1f, 1f, board.transform).Set("jigsawIndex", 0);
-		PlayGroundJigsawAreaSlot second = ItemScene.Area<PlayGroundJigsawAreaSlot>("Slot1", 2f, 0f, 1f, 1f, board.transform).Set("jigsawIndex", 1);
+		PlayGroundJigsawAreaSlot first = Scenes.Area<PlayGroundJigsawAreaSlot>("Slot0", -2f, 0f, 1f, 1f, board.transform).Set("jigsawIndex", 0);
+		PlayGroundJigsawAreaSlot second = Scenes.Area<PlayGroundJigsawAreaSlot>("Slot1", 2f, 0f, 1f, 1f, board.transform).Set("jigsawIndex", 1);
 		var pictures = new JigsawItemType[3];
 		for (int i = 0; i < 3; i++)
 			pictures[i] = new JigsawItemType { jigsawType = (JigsawTypeEnum)i, jigsawSVG = ScriptableObject.CreateInstance<SVGAsset>() };
@@ -53,7 +53,7 @@ public class MallTests
 		var pieces = new List<MallPlayGroundJigsawItem>();
 		for (int i = 0; i < 2; i++)
 		{
-			MallPlayGroundJigsawItem piece = ItemScene.Item<MallPlayGroundJigsawItem>("Piece" + i, 20803, floor, -4f + 8f * i, -3f);
+			MallPlayGroundJigsawItem piece = Scenes.Item<MallPlayGroundJigsawItem>("Piece" + i, 20803, floor, -4f + 8f * i, -3f);
 			pieces.Add(piece.Set("jigsawIndex", i).Set("jigsawRenderer", SceneKit.Add<SVGRenderer>("Picture", piece.transform)).Set("jigsawItemAsset", pictures));
 		}
 		ItemScene.Start(floor, first, second);

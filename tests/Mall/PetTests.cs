@@ -13,7 +13,7 @@ public class PetTests
 	// and its own mouth area, in the colours and pattern it was bought with.
 	public static ItemPet Pet(string name, ItemPetType type, ActionAreaAttach area, float x, float y)
 	{
-		ItemPet pet = ItemScene.Item<ItemPet>(name, 20501, area, x, y).Set("size", ItemDraggableSize.Animal);
+		ItemPet pet = Scenes.Item<ItemPet>(name, 20501, area, x, y).Set("size", ItemDraggableSize.Animal);
 		Transform t = pet.transform;
 		PetVisual visual = SceneKit.Add<PetVisual>("Visual", t).Set("petType", type);
 		Transform head = SceneKit.Child("Head", visual.transform).transform;
@@ -23,9 +23,9 @@ public class PetTests
 			visual.Set(part, SceneKit.Add<SVGRenderer>(part, visual.transform));
 		foreach (string point in new[] { "hat", "glass", "neck", "mouth", "poop" })
 			visual.Set(point + "AttachPointTransform", SceneKit.Child(point, head).transform);
-		ActionAreaAttachSlot mouth = ItemScene.Area<ActionAreaAttachSlot>("MouthArea", 0.5f, 1f, 0.6f, 0.6f, t).Set("acceptedSizes", ItemDraggableSize.ItemSmall);
+		ActionAreaAttachSlot mouth = Scenes.Area<ActionAreaAttachSlot>("MouthArea", 0.5f, 1f, 0.6f, 0.6f, t).Set("acceptedSizes", ItemDraggableSize.ItemSmall);
 		visual.Set("headTransform", head).Set("sleepParticle", SceneKit.Add<EffectController>("SleepParticle", t))
-			.Set("necklace", ItemScene.Area<ActionAreaPetNecklace>("Neck", 0f, 0.5f, 0.6f, 0.3f, t));
+			.Set("necklace", Scenes.Area<ActionAreaPetNecklace>("Neck", 0f, 0.5f, 0.6f, 0.3f, t));
 		return pet.Set("petVisual", visual).Set("ownedAreas", new List<ActionArea> { mouth })
 			.Set("visualSettings", new PetVisualSettings { Color1 = PetColor.Orange, Color2 = PetColor.Purple, Pattern = PetPattern.Dot });
 	}
@@ -35,7 +35,7 @@ public class PetTests
 	[Fact]
 	public void PetShowsItsBodyFaceColourAndPatternAndBlinks()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
 		ItemPet dog = Pet("Dog", ItemPetType.Dog03, floor, 0f, -3f);
 		ItemScene.Start(floor);
 
@@ -56,12 +56,12 @@ public class PetTests
 	[Fact]
 	public void PetInABedSleepsAndAfterEatingFallsAsleepAgain()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-		PetBed bed = ItemScene.Item<PetBed>("PetBed", 20505, floor, 4f, -3f);
-		ActionAreaAttachSlot basket = ItemScene.Area<ActionAreaAttachSlot>("Basket", 0f, 0.5f, 2f, 1f, bed.transform);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		PetBed bed = Scenes.Item<PetBed>("PetBed", 20505, floor, 4f, -3f);
+		ActionAreaAttachSlot basket = Scenes.Area<ActionAreaAttachSlot>("Basket", 0f, 0.5f, 2f, 1f, bed.transform);
 		bed.Set("ownedAreas", new List<ActionArea> { basket });
 		ItemPet cat = Pet("Cat", ItemPetType.Cat02, floor, -4f, -3f);
-		ItemConsumable food = ItemScene.Item<ItemConsumable>("PetFood", 20506, floor, -8f, -3f);
+		ItemConsumable food = Scenes.Item<ItemConsumable>("PetFood", 20506, floor, -8f, -3f);
 		ItemScene.Start(floor);
 		Transform head = cat.PetVisual.transform.Find("Head");
 
@@ -84,9 +84,9 @@ public class PetTests
 	[Fact]
 	public void WrappingTheBedHidesTheSleepingPetsParticles()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-		PetBed bed = ItemScene.Item<PetBed>("PetBed", 20505, floor, 4f, -3f);
-		ActionAreaAttachSlot basket = ItemScene.Area<ActionAreaAttachSlot>("Basket", 0f, 0.5f, 2f, 1f, bed.transform);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		PetBed bed = Scenes.Item<PetBed>("PetBed", 20505, floor, 4f, -3f);
+		ActionAreaAttachSlot basket = Scenes.Area<ActionAreaAttachSlot>("Basket", 0f, 0.5f, 2f, 1f, bed.transform);
 		bed.Set("ownedAreas", new List<ActionArea> { basket });
 		ItemPet bird = Pet("Bird", ItemPetType.Bird02, basket, 4f, -2.5f);
 		ItemScene.Start(floor);
@@ -102,11 +102,11 @@ public class PetTests
 	[Fact]
 	public void CarrierOpensItsDoorTakesThePetInAndClosesIt()
 	{
-		ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-		ItemDraggable carrier = ItemScene.Item<ItemDraggable>("PetCarrier", 20504, floor, 4f, -3f);
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		ItemDraggable carrier = Scenes.Item<ItemDraggable>("PetCarrier", 20504, floor, 4f, -3f);
 		StreetSVGAnimator doorAnimation = StreetScene.Animator("Door", carrier);
 		PetShopSmallDoorAnimation door = doorAnimation.gameObject.AddComponent<PetShopSmallDoorAnimation>().Set("doorAnimation", doorAnimation);
-		PetCarrierSlot inside = ItemScene.Area<PetCarrierSlot>("Inside", 0f, 0.5f, 2f, 1f, carrier.transform).Set("door", door);
+		PetCarrierSlot inside = Scenes.Area<PetCarrierSlot>("Inside", 0f, 0.5f, 2f, 1f, carrier.transform).Set("door", door);
 		carrier.Set("ownedAreas", new List<ActionArea> { inside });
 		ItemPet hamster = Pet("Hamster", ItemPetType.Hamster01, floor, -4f, -3f);
 		ItemScene.Start(floor);

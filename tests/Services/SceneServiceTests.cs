@@ -15,8 +15,8 @@ public class SceneServiceTests
     [Fact]
     public void EachSceneHasItsMusicLoadingStopsItAndAnInstrumentPausesIt()
     {
-        ServiceWorld.Reset(manager => ItemScene.Item<ItemInstrument>("Guitar", 10750, manager.GetSaveableAreas()[0], 7f, -2f)
-            .Set("customSounds", new List<SoundInfo> { ItemScene.Sound("Guitar") }).Set("uniqueDataID", "10000GUITAR00001"));
+        ServiceWorld.Reset(manager => Scenes.Item<ItemInstrument>("Guitar", 10750, manager.GetSaveableAreas()[0], 7f, -2f)
+            .Set("customSounds", new List<SoundInfo> { Scenes.Sound("Guitar") }).Set("uniqueDataID", "10000GUITAR00001"));
         SaveWorld.Load(SaveWorld.Street);
         Assert.Same(StreetMusicPlayer.Instance, TownMusicPlayer.IMusicPlayerInsance);
         Assert.True(ServiceWorld.Music.IsSoundPlaying("BGM_Outside"));
@@ -129,7 +129,7 @@ public class SceneServiceTests
         closed = ServiceWorld.Receiver("Closed", door.transform, 0f, 3f, 2f, 3f);
         open = ServiceWorld.Receiver("Open", door.transform, 1.5f, 3f, 1f, 3f);
         entrance = ServiceWorld.Receiver("Entrance", door.transform, 0f, 3f, 2f, 3f);
-        ActionAreaDoorPortal area = ItemScene.Area<ActionAreaDoorPortal>("DoorArea", 0f, 0.5f, 2f, 1.5f, door.transform);
+        ActionAreaDoorPortal area = Scenes.Area<ActionAreaDoorPortal>("DoorArea", 0f, 0.5f, 2f, 1.5f, door.transform);
         door.Set("uniqueDataID", "static_STREETHOUSE1DOOR").Set("targetSceneID", SaveWorld.House).Set("uidHelper", uids)
             .Set("ownedAreas", new List<ActionArea> { area }).Set("animators", new List<StreetSVGAnimator> { panel })
             .Set("soundOpening", "DoorOpen").Set("soundClosing", "DoorClose").Set("extraColliders", new Collider2D[0])

@@ -30,7 +30,7 @@ static class ServiceWorld
         T player = SceneKit.Add<T>(name, parent);
         SceneKit.Add<SoundList>("Sounds", player.transform).sounds = sounds.Select(sound =>
         {
-            SoundInfo info = ItemScene.Sound(sound);
+            SoundInfo info = Scenes.Sound(sound);
             info.loop = true;
             return info;
         }).ToArray();

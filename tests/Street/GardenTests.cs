@@ -23,10 +23,10 @@ public class GardenTests
     {
         ItemScene.Reset();
         sounds = SceneKit.Add<SoundPlayer>("Sounds");
-        SceneKit.Add<SoundList>("GardenSounds", sounds.transform).sounds = new[] { "Dig", "Seeds", "Seed_Grow", "ChristmasStar" }.Select(ItemScene.Sound).ToArray();
+        SceneKit.Add<SoundList>("GardenSounds", sounds.transform).sounds = new[] { "Dig", "Seeds", "Seed_Grow", "ChristmasStar" }.Select(Scenes.Sound).ToArray();
         sounds.Initialize();
         SceneManager(sounds);
-        ItemScene.Area<ActionAreaAttach>("Floor", 0f, -4f, 30f, 2f);
+        Scenes.Area<ActionAreaAttach>("Floor", 0f, -4f, 30f, 2f);
 
         garden = SceneKit.Add<PlantGrowManage>("Garden").Set("uniqueDataID", "static_GARDEN");
         foreach (string pool in new[] { "FlowerItemPool", "VeggieItemPool" })
@@ -51,8 +51,8 @@ public class GardenTests
         dug = SceneKit.Child("HaveSpot", slot.transform);
         dug.SetActive(false);
         undug = SceneKit.Child("HaveNotSpot", slot.transform);
-        ItemScene.Area<ActionArea>("PlantDirtHoverArea", 0f, 0f, 2f, 1f, dug.transform);
-        ItemScene.Area<ActionArea>("DigArea", 0f, 0f, 2f, 1f, undug.transform);
+        Scenes.Area<ActionArea>("PlantDirtHoverArea", 0f, 0f, 2f, 1f, dug.transform);
+        Scenes.Area<ActionArea>("DigArea", 0f, 0f, 2f, 1f, undug.transform);
         plantSpot = SceneKit.Child("PlantSpot", slot.transform).transform;
         seedSpot = SceneKit.Child("SeedSpot", slot.transform, 0f, -0.2f).transform;
         veggies = Generator("VeggieGenerator", VeggieId);
@@ -179,7 +179,7 @@ public class GardenTests
     [Fact]
     public void LitVegetableGrowsFullAndIsTakenFromTheEmptiedSlot()
     {
-        ItemConsumable cauliflower = ItemScene.Item<ItemConsumable>("Veggie", VeggieId, null, 0f, 0f);
+        ItemConsumable cauliflower = Scenes.Item<ItemConsumable>("Veggie", VeggieId, null, 0f, 0f);
         cauliflower.gameObject.SetActive(false);
         SceneKit.Add<ItemDraggablePoolManager>("Pool").Set("itemPrefabs", new List<ItemDraggable> { cauliflower });
         PlantLight lamp = SceneKit.Add<PlantLight>("PlantLight");
@@ -207,9 +207,9 @@ public class GardenTests
     [Fact]
     public void WateringCanHeldOverTheSlotWatersItsSeed()
     {
-        ItemScene.Area<WaterPlantHoverArea>("WaterPlantHoverArea", 0f, 1.5f, 2f, 2f, slot.transform).mPlantSlot = slot;
+        Scenes.Area<WaterPlantHoverArea>("WaterPlantHoverArea", 0f, 1.5f, 2f, 2f, slot.transform).mPlantSlot = slot;
         ActionAreaAttach floor = GameObject.Find("Floor").GetComponent<ActionAreaAttach>();
-        WateringCan can = ItemScene.Item<WateringCan>("WateringCan", 10133, floor, 5f, -4f);
+        WateringCan can = Scenes.Item<WateringCan>("WateringCan", 10133, floor, 5f, -4f);
         can.Set("model", SceneKit.Child("Model", can.transform).transform);
         garden.Initialize();
         Load(PlantSeedTypeEnum.FlowerSeed, PlantTypeEnum.Plant01, PlantSlotStateEnum.HasSeed);

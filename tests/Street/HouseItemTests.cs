@@ -13,20 +13,7 @@ public class HouseItemTests
     public HouseItemTests()
     {
         ItemScene.Reset();
-        floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-    }
-
-    static GameObject Hidden(string name, Component parent)
-    {
-        GameObject go = SceneKit.Child(name, parent.transform);
-        go.SetActive(false);
-        return go;
-    }
-
-    static EffectController Effect(Component parent, out GameObject shown)
-    {
-        shown = Hidden("Particles", parent);
-        return SceneKit.Add<EffectController>("Effect", parent.transform).Set("effects", new[] { shown });
+        floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
     }
 
     static bool Playing(string sound) => ItemSoundManager.Instance.IsSoundPlaying(sound);
@@ -45,11 +32,11 @@ public class HouseItemTests
     [Fact]
     public void AlarmClockRingsShortlyAfterADragForItsSoundsLength()
     {
-        var clock = ItemScene.Item<StreetHouse1AlramClock>("AlarmClock", 10101, floor, 0f, -3f);
+        var clock = Scenes.Item<StreetHouse1AlramClock>("AlarmClock", 10101, floor, 0f, -3f);
         Animation ring = SceneKit.Add<Animation>("Model", clock.transform);
         ring.clip = new AnimationClip { name = "Ring", wrapMode = UnityEngine.WrapMode.Loop };
-        clock.Set("animation", ring).Set("particle", Effect(clock, out GameObject sparks))
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("AlarmClock") });
+        clock.Set("animation", ring).Set("particle", StreetScene.Effect(clock, out GameObject sparks))
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("AlarmClock") });
         ItemScene.Start(floor);
 
         ItemScene.Press(new Vector2(0f, -3f));
@@ -68,9 +55,9 @@ public class HouseItemTests
     [Fact]
     public void DumpItemTiltsAndPoursWhileDragged()
     {
-        var bin = ItemScene.Item<StreetHouse1DumpItem>("Dump", 10104, floor, 0f, -3f);
+        var bin = Scenes.Item<StreetHouse1DumpItem>("Dump", 10104, floor, 0f, -3f);
         Transform model = SceneKit.Child("Model", bin.transform).transform;
-        bin.Set("model", model).Set("direction", -1).Set("particle", Effect(bin, out GameObject dirt));
+        bin.Set("model", model).Set("direction", -1).Set("particle", StreetScene.Effect(bin, out GameObject dirt));
         ItemScene.Start(floor);
 
         ItemScene.Press(new Vector2(0f, -3f));
@@ -90,10 +77,10 @@ public class HouseItemTests
         GameObject tank = SceneKit.Child("Tank", null, 5f, 2f);
         tank.Box(2f, 2f);
         tank.AddComponent<StreetHouse1FishFeedArea>();
-        var food = ItemScene.Item<StreetHouse1FishFood>("FishFood", 10107, floor, -3f, -3f);
+        var food = Scenes.Item<StreetHouse1FishFood>("FishFood", 10107, floor, -3f, -3f);
         Transform model = SceneKit.Child("Model", food.transform).transform;
-        food.Set("itemmodel", model).Set("pouringRotation", 120f).Set("particle", Effect(food, out GameObject flakes))
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("FishFood") });
+        food.Set("itemmodel", model).Set("pouringRotation", 120f).Set("particle", StreetScene.Effect(food, out GameObject flakes))
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("FishFood") });
         ItemScene.Start(floor);
 
         ItemScene.Press(new Vector2(-3f, -3f));
@@ -115,8 +102,8 @@ public class HouseItemTests
     [Fact]
     public void ForkAndPlateShowTheirSavedPicture()
     {
-        var fork = ItemScene.Item<StreetHouse1Fork>("Fork", 10108, floor, -2f, -3f);
-        var plate = ItemScene.Item<StreetHouse1Plate>("Plate", 10109, floor, 2f, -3f);
+        var fork = Scenes.Item<StreetHouse1Fork>("Fork", 10108, floor, -2f, -3f);
+        var plate = Scenes.Item<StreetHouse1Plate>("Plate", 10109, floor, 2f, -3f);
         var forks = new List<SVGAsset> { ScriptableObject.CreateInstance<SVGAsset>(), ScriptableObject.CreateInstance<SVGAsset>() };
         var plates = new List<SVGAsset>();
         for (int i = 0; i < 5; i++)
@@ -138,8 +125,8 @@ public class HouseItemTests
     [Fact]
     public void LightingItemSwitchesWhenADragStarts()
     {
-        var lamp = ItemScene.Item<StreetHouse1LightingItem>("Lamp", 10110, floor, 0f, -3f);
-        GameObject glow = Hidden("Glow", lamp);
+        var lamp = Scenes.Item<StreetHouse1LightingItem>("Lamp", 10110, floor, 0f, -3f);
+        GameObject glow = StreetScene.Hidden("Glow", lamp);
         lamp.Set("toggleActiveHelper", SceneKit.Add<ToggleActiveHelper>("Switch", lamp.transform).Set("targets", new[] { glow }));
         ItemScene.Start(floor);
 
@@ -152,10 +139,10 @@ public class HouseItemTests
     [Fact]
     public void RingingPhoneStopsWhenWrapped()
     {
-        var phone = ItemScene.Item<StreetHouse1Phone>("Phone", 10118, floor, 0f, -3f);
-        GameObject screen = Hidden("Screen", phone);
-        phone.Set("onScreenEffect", screen).Set("particleEffect", Effect(phone, out GameObject rings))
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Phone") });
+        var phone = Scenes.Item<StreetHouse1Phone>("Phone", 10118, floor, 0f, -3f);
+        GameObject screen = StreetScene.Hidden("Screen", phone);
+        phone.Set("onScreenEffect", screen).Set("particleEffect", StreetScene.Effect(phone, out GameObject rings))
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Phone") });
         ItemScene.Start(floor);
         ItemScene.Press(new Vector2(0f, -3f));
         ItemScene.Release(new Vector2(0f, -3f));
@@ -171,10 +158,10 @@ public class HouseItemTests
     [Fact]
     public void SaltShakerTurnsAndShakesWhileDragged()
     {
-        var salt = ItemScene.Item<StreetHouse1SaltPepperBottle>("Salt", 10121, floor, 0f, -3f);
+        var salt = Scenes.Item<StreetHouse1SaltPepperBottle>("Salt", 10121, floor, 0f, -3f);
         Transform model = SceneKit.Child("Model", salt.transform).transform;
-        salt.Set("model", model).Set("particle", Effect(salt, out GameObject grains))
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Pepper") });
+        salt.Set("model", model).Set("particle", StreetScene.Effect(salt, out GameObject grains))
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Pepper") });
         ItemScene.Start(floor);
 
         ItemScene.Press(new Vector2(0f, -3f));
@@ -194,13 +181,13 @@ public class HouseItemTests
     [Fact]
     public void RobotWavesBlinksAndSoundsWhenDragged()
     {
-        var robot = ItemScene.Item<StreetHouse1Robot>("Robot", 10120, floor, 0f, -3f);
+        var robot = Scenes.Item<StreetHouse1Robot>("Robot", 10120, floor, 0f, -3f);
         StreetSVGAnimator left = Animator("LeftHand", robot), right = Animator("RightHand", robot);
         SVGFrameAnimator eyes = SceneKit.Add<SVGFrameAnimator>("Eyes", robot.transform);
         var blink = new SVGFrameAnimatorHelper.FrameSequence { frames = new[] { 2, 1 }, frameTime = 1f };
         robot.Set("leftHand", left).Set("rightHand", right)
             .Set("eyes", eyes.gameObject.AddComponent<SVGFrameAnimatorHelper>().Set("frameAnimator", eyes).Set("sequences", new[] { blink }))
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Robot") });
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Robot") });
         ItemScene.Start(floor);
 
         ItemScene.Press(new Vector2(0f, -3f));
@@ -216,15 +203,15 @@ public class HouseItemTests
     public void ChristmasTreeSoundsWhenAStarIsHungButNotForPresentsBelow()
     {
         GardenTests.SceneManager();
-        var tree = ItemScene.Item<StreetHouse1XmasTree>("XmasTree", 10160, floor, 0f, -3f);
-        var areas = new List<ActionArea> { ItemScene.Area<ActionAreaAttachSlot>("Top", 0f, 5f, 1f, 1f, tree.transform) };
+        var tree = Scenes.Item<StreetHouse1XmasTree>("XmasTree", 10160, floor, 0f, -3f);
+        var areas = new List<ActionArea> { Scenes.Area<ActionAreaAttachSlot>("Top", 0f, 5f, 1f, 1f, tree.transform) };
         for (int i = 0; i < 4; i++)
-            areas.Add(ItemScene.Area<ActionAreaAttachSlot>("Ball" + i, i * 2 - 3f, 3.5f, 1f, 1f, tree.transform));
-        areas.Add(ItemScene.Area<ActionAreaAttach>("Bottom", 0f, 2f, 3f, 1f, tree.transform));
-        var star = ItemScene.Item<ItemDraggable>("Star", 10161, floor, -5f, -3f);
-        var ball = ItemScene.Item<ItemDraggable>("Ball", 10162, floor, 5f, -3f);
+            areas.Add(Scenes.Area<ActionAreaAttachSlot>("Ball" + i, i * 2 - 3f, 3.5f, 1f, 1f, tree.transform));
+        areas.Add(Scenes.Area<ActionAreaAttach>("Bottom", 0f, 2f, 3f, 1f, tree.transform));
+        var star = Scenes.Item<ItemDraggable>("Star", 10161, floor, -5f, -3f);
+        var ball = Scenes.Item<ItemDraggable>("Ball", 10162, floor, 5f, -3f);
         tree.Set("ownedAreas", areas).Set("stars", new[] { star }).Set("balls", new[] { ball })
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("ChristmasStar"), ItemScene.Sound("ChristmasBall") });
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("ChristmasStar"), Scenes.Sound("ChristmasBall") });
         ItemScene.Start(floor);
         LocalSceneManager.Instance.OnSceneInitialized();
 

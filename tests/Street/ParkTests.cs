@@ -12,7 +12,7 @@ public class ParkTests
 
     static StreetParkDuckGroupArea Ducks(float pondX, out StreetParkDuck[] ducks, out BoxCollider2D pond)
     {
-        StreetParkDuckGroupArea group = ItemScene.Area<StreetParkDuckGroupArea>("Ducks", 0f, 0f, 3f, 2f);
+        StreetParkDuckGroupArea group = Scenes.Area<StreetParkDuckGroupArea>("Ducks", 0f, 0f, 3f, 2f);
         pond = SceneKit.Child("Pond", null, pondX, 0f).Box(2f, 2f);
         ducks = new StreetParkDuck[2];
         for (int i = 0; i < ducks.Length; i++)
@@ -49,8 +49,8 @@ public class ParkTests
     public void DucksEatWhileTheTiltedFoodBagHoversThem()
     {
         StreetParkDuckGroupArea group = Ducks(0f, out StreetParkDuck[] ducks, out _);
-        ActionAreaAttach bank = ItemScene.Area<ActionAreaAttach>("Bank", 0f, -4f, 10f, 1f);
-        StreetParkDuckFood food = ItemScene.Item<StreetParkDuckFood>("DuckFood", 10501, bank, -4f, -4f);
+        ActionAreaAttach bank = Scenes.Area<ActionAreaAttach>("Bank", 0f, -4f, 10f, 1f);
+        StreetParkDuckFood food = Scenes.Item<StreetParkDuckFood>("DuckFood", 10501, bank, -4f, -4f);
         food.TargetRotation = new Vector3(0f, 0f, 60f);
         ItemScene.Start(bank, group);
 
@@ -95,8 +95,8 @@ public class ParkTests
     [Fact]
     public void PizzaBoxOpensInAHandTogglesWhenTappedAndClosesWhenLetGo()
     {
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        Animal bear = AnimalTests.Make("Bear", AnimalType.Bear, floor, 0f, -3f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        Animal bear = Scenes.Animal("Bear", AnimalType.Bear, floor, 0f, -3f);
         StreetParkPizzaBox box = PizzaBox(floor, -6f, out ActionAreaAttach inside, out GameObject opened);
         ItemScene.Start(floor);
 
@@ -120,9 +120,9 @@ public class ParkTests
     [Fact]
     public void PizzaInTheBoxCanBeUnwrappedButNotWrappedUntilTakenOut()
     {
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
         StreetParkPizzaBox box = PizzaBox(floor, 0f, out ActionAreaAttach inside, out _);
-        ItemDraggable pizza = StreetScene.Drawn(ItemScene.Item<ItemDraggable>("Pizza", 10502, floor, 5f, -3f));
+        ItemDraggable pizza = StreetScene.Drawn(Scenes.Item<ItemDraggable>("Pizza", 10502, floor, 5f, -3f));
         ItemScene.Start(floor);
         StreetScene.Tap(new Vector2(0f, -3f));
         pizza.EffectManager.ToggleWrap(true);
@@ -176,7 +176,7 @@ public class ParkTests
     public void FrogBlinksAndPlaysItsClickAnimationWhenTapped()
     {
         SoundPlayer sounds = StreetScene.SceneSounds("Frog");
-        ActionArea pond = ItemScene.Area<ActionArea>("Pond", 0f, 0f, 6f, 2f);
+        ActionArea pond = Scenes.Area<ActionArea>("Pond", 0f, 0f, 6f, 2f);
         StreetParkFrog frog = SceneKit.Add<StreetParkFrog>("Frog", pond.transform, 2f, 0f);
         StreetSVGAnimator click = StreetScene.Animator("Click", frog), blink = StreetScene.Animator("Blink", frog);
         frog.Set("click", click).Set("blink", blink).Set("lookAround", StreetScene.Animator("LookAround", frog));
@@ -198,13 +198,13 @@ public class ParkTests
     public void SeesawTiltsToTheTakenSeatAndRocksWithTwo()
     {
         StreetScene.SceneSounds("Seesaw1", "Seesaw2");
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        Animal cat = AnimalTests.Make("Cat", AnimalType.Cat, floor, -8f, -3f);
-        AnimalTests.Make("Pig", AnimalType.Pig, floor, 8f, -3f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        Animal cat = Scenes.Animal("Cat", AnimalType.Cat, floor, -8f, -3f);
+        Scenes.Animal("Pig", AnimalType.Pig, floor, 8f, -3f);
         StreetParkSeesaw seesaw = SceneKit.Add<StreetParkSeesaw>("Seesaw", null, 0f, 1f);
         Transform body = SceneKit.Child("Body", seesaw.transform).transform;
-        ActionAreaAttachSlot left = ItemScene.Area<ActionAreaAttachSlot>("SeatLeft", -3f, 0.5f, 1.5f, 1f, body);
-        ActionAreaAttachSlot right = ItemScene.Area<ActionAreaAttachSlot>("SeatRight", 3f, 0.5f, 1.5f, 1f, body);
+        ActionAreaAttachSlot left = Scenes.Area<ActionAreaAttachSlot>("SeatLeft", -3f, 0.5f, 1.5f, 1f, body);
+        ActionAreaAttachSlot right = Scenes.Area<ActionAreaAttachSlot>("SeatRight", 3f, 0.5f, 1.5f, 1f, body);
         floor.PossessedObjects.Add(seesaw.Set("seesawBody", body).Set("ownedAreas", new List<ActionArea> { left, right }));
         ItemScene.Start(floor);
 
@@ -229,11 +229,11 @@ public class ParkTests
     public void SlideCarriesAnAnimalDownIntoTheLinkArea()
     {
         SoundPlayer sounds = StreetScene.SceneSounds("Slide");
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        Animal cat = AnimalTests.Make("Cat", AnimalType.Cat, floor, -8f, -3f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        Animal cat = Scenes.Animal("Cat", AnimalType.Cat, floor, -8f, -3f);
         StreetParkSlide slide = SceneKit.Add<StreetParkSlide>("Slide");
-        ActionAreaAttachSlot top = ItemScene.Area<ActionAreaAttachSlot>("Top", -2f, 3f, 1.5f, 1.5f, slide.transform);
-        ActionAreaLink landing = ItemScene.Area<ActionAreaLink>("Landing", 5f, -3f, 2f, 2f, slide.transform).Set("linkedArea", floor);
+        ActionAreaAttachSlot top = Scenes.Area<ActionAreaAttachSlot>("Top", -2f, 3f, 1.5f, 1.5f, slide.transform);
+        ActionAreaLink landing = Scenes.Area<ActionAreaLink>("Landing", 5f, -3f, 2f, 2f, slide.transform).Set("linkedArea", floor);
         Transform end = SceneKit.Child("End", slide.transform, 3f, 0f).transform, exit = SceneKit.Child("Exit", slide.transform, 4f, -1f).transform;
         floor.PossessedObjects.Add(slide.Set("slideEndPoint", end).Set("slideExitPoint", exit).Set("slideItemEndPoint", end).Set("slideItemExitPoint", exit)
             .Set("ownedAreas", new List<ActionArea> { top, landing }));
@@ -254,11 +254,11 @@ public class ParkTests
     public void SpringAirplaneBouncesAndSpinsItsPropellerWhileRidden()
     {
         SoundPlayer sounds = StreetScene.SceneSounds("SpringRider");
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        AnimalTests.Make("Pig", AnimalType.Pig, floor, -8f, -3f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        Scenes.Animal("Pig", AnimalType.Pig, floor, -8f, -3f);
         StreetParkSpringAirplane plane = SceneKit.Add<StreetParkSpringAirplane>("Airplane");
         Transform seat = SceneKit.Child("Seat", plane.transform, 0f, 1f).transform, propeller = SceneKit.Child("Propeller", plane.transform, 1f, 1.5f).transform;
-        ActionAreaAttachSlot saddle = ItemScene.Area<ActionAreaAttachSlot>("Saddle", 0f, 0.5f, 1.5f, 1f, seat);
+        ActionAreaAttachSlot saddle = Scenes.Area<ActionAreaAttachSlot>("Saddle", 0f, 0.5f, 1.5f, 1f, seat);
         SpriteRenderer spring = SceneKit.Add<SpriteRenderer>("Spring", plane.transform);
         spring.sprite = Sprite.Create(new Texture2D(100, 100), new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f));
         floor.PossessedObjects.Add(plane.Set("seatTransform", seat).Set("springTransform", spring.transform).Set("airscrewTransform", propeller)
@@ -289,9 +289,9 @@ public class ParkTests
     public void SkateRidesWithAnAnimalAndStopsAtTheMiddleWithoutLeavingItsSound()
     {
         SoundPlayer sounds = StreetScene.SceneSounds("Rollerskate");
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        Animal cat = AnimalTests.Make("Cat", AnimalType.Cat, floor, -8f, -3f);
-        StreetParkSkate skate = ItemScene.Area<StreetParkSkate>("Skate", 0f, 1f, 1.5f, 1f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        Animal cat = Scenes.Animal("Cat", AnimalType.Cat, floor, -8f, -3f);
+        StreetParkSkate skate = Scenes.Area<StreetParkSkate>("Skate", 0f, 1f, 1.5f, 1f);
         Animation ride = SceneKit.Add<Animation>("Ride", skate.transform);
         ride.clip = new AnimationClip { name = "Ride", wrapMode = UnityEngine.WrapMode.Loop };
         skate.Set("animation", ride);
@@ -316,14 +316,14 @@ public class ParkTests
     public void VendingMachineStoresADroppedItemAndGivesItOut()
     {
         SoundPlayer sounds = StreetScene.SceneSounds("VendingMachine");
-        ActionAreaAttach floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        StreetParkVendingMachineArea machine = ItemScene.Area<StreetParkVendingMachineArea>("VendingMachine", 5f, 2f, 2f, 2f);
+        ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        StreetParkVendingMachineArea machine = Scenes.Area<StreetParkVendingMachineArea>("VendingMachine", 5f, 2f, 2f, 2f);
         Transform shelf = SceneKit.Child("Shelf0", machine.transform, 0f, 0.5f).transform;
         machine.Set("duration", 1f).Set("targetActionArea", floor).Set("exitPoint", SceneKit.Child("Exit", machine.transform, 0f, -1.5f).transform)
             .Set("positionPoints", new[] { shelf, SceneKit.Child("Shelf1", machine.transform, 0f, -0.5f).transform })
             .Set("cloudEffect", StreetScene.Effect(machine, out GameObject cloud));
         StreetScene.Tappable(SceneKit.Child("Button", machine.transform, 1.6f, 0f).transform, 0.5f, 0.5f, hit => machine.DropItem());
-        ItemDraggable drink = ItemScene.Item<ItemDraggable>("Drink", 10503, floor, 0f, -3f);
+        ItemDraggable drink = Scenes.Item<ItemDraggable>("Drink", 10503, floor, 0f, -3f);
         ItemScene.Start(floor, machine);
 
         ItemScene.Drag(new Vector2(0f, -3f), new Vector2(5f, 2f));
@@ -342,9 +342,9 @@ public class ParkTests
 
     static StreetParkPizzaBox PizzaBox(ActionAreaAttach floor, float x, out ActionAreaAttach inside, out GameObject opened)
     {
-        StreetParkPizzaBox box = StreetScene.Drawn(ItemScene.Item<StreetParkPizzaBox>("PizzaBox", 10500, floor, x, -3f));
+        StreetParkPizzaBox box = StreetScene.Drawn(Scenes.Item<StreetParkPizzaBox>("PizzaBox", 10500, floor, x, -3f));
         opened = StreetScene.Hidden("Opened", box);
-        inside = ItemScene.Area<ActionAreaAttach>("Inside", 0f, 0.2f, 0.8f, 0.4f, box.transform);
+        inside = Scenes.Area<ActionAreaAttach>("Inside", 0f, 0.2f, 0.8f, 0.4f, box.transform);
         DoorMechanism lid = SceneKit.Add<DoorMechanism>("Lid", box.transform)
             .Set("openedVisual", opened).Set("closedVisual", SceneKit.Child("Closed", box.transform))
             .Set("innerAreas", new List<ActionArea> { inside });

@@ -16,7 +16,7 @@ public class PoliceStationTests
     public PoliceStationTests()
     {
         ItemScene.Reset();
-        room = ItemScene.Area<ActionAreaAttach>("Room", 0f, -3f, 30f, 2f);
+        room = Scenes.Area<ActionAreaAttach>("Room", 0f, -3f, 30f, 2f);
         sounds = StreetScene.SceneSounds("SFX_Alarm", "SFX_Console_On", "SFX_Console_Trigger_On", "SFX_Console_Trigger_Off", "SFX_Bed",
             "SFX_Camera_Flash", "SFX_Print", "SFX_Cabinet_Open", "SFX_Cabinet_Close", "SFX_Auto_Gate_Open", "SFX_Auto_Gate_Close");
     }
@@ -117,7 +117,7 @@ public class PoliceStationTests
     public void BedFoldsWhenTappedAndUnfoldsBackIntoASeat()
     {
         StreetPoliceStationBed bed = SceneKit.Add<StreetPoliceStationBed>("Bed");
-        ActionAreaAttachSlot slot = ItemScene.Area<ActionAreaAttachSlot>("BedSlot", 0f, 0.5f, 2f, 1f, bed.transform);
+        ActionAreaAttachSlot slot = Scenes.Area<ActionAreaAttachSlot>("BedSlot", 0f, 0.5f, 2f, 1f, bed.transform);
         StreetSVGAnimator folding = StreetScene.Animator("Folding", bed);
         folding.gameObject.SetActive(false);
         folding.OnComplete.AddListener(a => bed.OnBedRotateCompleted());
@@ -146,10 +146,10 @@ public class PoliceStationTests
     [Fact]
     public void CameraPictureIsPrintedOnTheWantedPaperThatGoesToTheTable()
     {
-        ActionAreaAttach table = ItemScene.Area<ActionAreaAttach>("Table", 5f, -2f, 4f, 1f);
-        StreetPoliceStationPrinterArea printer = ItemScene.Area<StreetPoliceStationPrinterArea>("Printer", -3f, 0f, 1.5f, 1f);
+        ActionAreaAttach table = Scenes.Area<ActionAreaAttach>("Table", 5f, -2f, 4f, 1f);
+        StreetPoliceStationPrinterArea printer = Scenes.Area<StreetPoliceStationPrinterArea>("Printer", -3f, 0f, 1.5f, 1f);
         printer.Set("tableArea", table).Set("moveOutPoint", SceneKit.Child("Out", printer.transform, 0f, -1.5f).transform);
-        ItemWanted paper = ItemScene.Item<ItemWanted>("WantedPaper", 10701, printer, -3f, 0f);
+        ItemWanted paper = Scenes.Item<ItemWanted>("WantedPaper", 10701, printer, -3f, 0f);
         SpriteRenderer picture = SceneKit.Add<SpriteRenderer>("Picture", paper.transform);
         paper.Set("picture", picture);
         RenderTexture capture = new RenderTexture(64, 48, 0);
@@ -179,7 +179,7 @@ public class PoliceStationTests
 
     StreetPoliceStationFileCabinetArea Drawer(string name, float y)
     {
-        StreetPoliceStationFileCabinetArea drawer = ItemScene.Area<StreetPoliceStationFileCabinetArea>(name, 0f, y, 2f, 1f);
+        StreetPoliceStationFileCabinetArea drawer = Scenes.Area<StreetPoliceStationFileCabinetArea>(name, 0f, y, 2f, 1f);
         GameObject cover = SceneKit.Child("Cover", drawer.transform);
         StreetScene.Tappable(cover.transform, 2f, 1f, hit => drawer.OnTouch());
         return drawer.Set("cover", cover.transform).Set("linker", SceneKit.Child("Linker", drawer.transform).Box(2f, 1f));
@@ -189,7 +189,7 @@ public class PoliceStationTests
     public void FileCabinetDrawersOpenAndTheLowerTakesNothingWhileTheUpperIsOpen()
     {
         StreetPoliceStationFileCabinetArea upper = Drawer("UpperDrawer", 2f), lower = Drawer("LowerDrawer", 0f).Set("upperDrawer", upper);
-        ItemDraggable file = ItemScene.Item<ItemDraggable>("File", 10702, room, 6f, -3f);
+        ItemDraggable file = Scenes.Item<ItemDraggable>("File", 10702, room, 6f, -3f);
         ItemScene.Start(room, upper, lower);
         Assert.Equal(ObjectState.InActiveAndHiding, lower.CurrentState);
 
@@ -213,8 +213,8 @@ public class PoliceStationTests
     public void LabDoorOpensOnlyWhenItsAreasAreEmpty()
     {
         StreetPoliceStationLabDoor door = SceneKit.Add<StreetPoliceStationLabDoor>("LabDoor");
-        ActionAreaAttach rod = ItemScene.Area<ActionAreaAttach>("RodArea", -2f, 0f, 1f, 2f, door.transform);
-        ActionAreaAttach stair = ItemScene.Area<ActionAreaAttach>("StairArea", 1f, -1f, 2f, 1f, door.transform);
+        ActionAreaAttach rod = Scenes.Area<ActionAreaAttach>("RodArea", -2f, 0f, 1f, 2f, door.transform);
+        ActionAreaAttach stair = Scenes.Area<ActionAreaAttach>("StairArea", 1f, -1f, 2f, 1f, door.transform);
         StreetSVGAnimator gate = StreetScene.Animator("Gate", door);
         gate.transform.localPosition = new Vector3(0f, 1.5f, 0f);
         StreetScene.Tappable(gate, 1f, 1f, hit => door.OnTouch());
@@ -222,7 +222,7 @@ public class PoliceStationTests
         door.Set("rodArea", rod).Set("stairArea", stair).Set("openedScreen", screen).Set("frontRod", frontRod)
             .Set("openedCollider", StreetScene.Hidden("OpenedCollider", door)).Set("closedCollider", SceneKit.Child("ClosedCollider", door.transform))
             .Set("doorAnimator", gate).Set("ownedAreas", new List<ActionArea> { rod, stair });
-        ItemScene.Item<ItemDraggable>("Box", 10703, stair, 1f, -1f);
+        Scenes.Item<ItemDraggable>("Box", 10703, stair, 1f, -1f);
         room.PossessedObjects.Add(door);
         ItemScene.Start(room);
 

@@ -13,7 +13,7 @@ public class SchoolTests
     public SchoolTests()
     {
         ItemScene.Reset();
-        floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
     }
 
     static PainterItem Painter(string name, BlackboardItemTypeEnum type, float x)
@@ -51,15 +51,15 @@ public class SchoolTests
     [Fact]
     public void PenWritesTheExamPaperOnceAndThePaperIsSaved()
     {
-        var paper = ItemScene.Item<SchoolExamPaper>("ExamPaper", 10401, floor, -3f, -3f);
-        SchoolExamPaperArea writeArea = ItemScene.Area<SchoolExamPaperArea>("WriteArea", 0f, 0f, 2f, 1f, paper.transform);
+        var paper = Scenes.Item<SchoolExamPaper>("ExamPaper", 10401, floor, -3f, -3f);
+        SchoolExamPaperArea writeArea = Scenes.Area<SchoolExamPaperArea>("WriteArea", 0f, 0f, 2f, 1f, paper.transform);
         writeArea.mSchoolExamPaper = paper;
         SVGRenderer sheet = SceneKit.Add<SVGRenderer>("Sheet", paper.transform);
         SVGAsset blank = ScriptableObject.CreateInstance<SVGAsset>();
         SVGAsset[] written = { ScriptableObject.CreateInstance<SVGAsset>(), ScriptableObject.CreateInstance<SVGAsset>() };
         paper.Set("currentSVGRender", sheet).Set("originalPapersSVG", blank).Set("papersSVG", written)
             .Set("ownedAreas", new List<ActionArea> { writeArea });
-        var pen = ItemScene.Item<SchoolPenItem>("Pen", 10402, floor, 3f, -3f);
+        var pen = Scenes.Item<SchoolPenItem>("Pen", 10402, floor, 3f, -3f);
         ItemScene.Start(floor);
         Assert.Same(blank, sheet.vectorGraphics);
 
@@ -79,10 +79,10 @@ public class SchoolTests
     [Fact]
     public void TouchedGlobeTurnsWithItsSound()
     {
-        var globe = ItemScene.Item<SchoolWorldGlobe>("Globe", 10403, floor, 0f, -3f);
+        var globe = Scenes.Item<SchoolWorldGlobe>("Globe", 10403, floor, 0f, -3f);
         StreetSVGAnimator turning = HouseItemTests.Animator("Earth", globe);
         globe.Set("mAnimator", turning).Set("mReceiver", globe.GetComponent<ZenvoRix.DPRaycastReceiver>()).Set("tapSound", "Globe")
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Globe") });
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Globe") });
         ItemScene.Start(floor);
 
         ItemScene.Press(new Vector2(0f, -3f));

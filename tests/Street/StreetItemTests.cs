@@ -15,16 +15,16 @@ public class StreetItemTests
     public StreetItemTests()
     {
         ItemScene.Reset();
-        floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
     }
 
     [Fact]
     public void ViolinShowsParticlesWhilePlayedInAHand()
     {
-        AnimalTests.Make("Cat", AnimalType.Cat, floor, 0f, -3f);
-        StreetRestaurantViolin violin = ItemScene.Item<StreetRestaurantViolin>("Violin", 10601, floor, -6f, -3f);
+        Scenes.Animal("Cat", AnimalType.Cat, floor, 0f, -3f);
+        StreetRestaurantViolin violin = Scenes.Item<StreetRestaurantViolin>("Violin", 10601, floor, -6f, -3f);
         violin.Set("particles", StreetScene.Effect(violin, out GameObject notes))
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Violin") });
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Violin") });
         ItemScene.Start(floor);
 
         ItemScene.Drag(new Vector2(-6f, -3f), new Vector2(1.5f, -1f));
@@ -39,17 +39,17 @@ public class StreetItemTests
     public void LabSlotFillsAnEmptyCupWithColourAndSpillsABlot()
     {
         SoundPlayer sounds = StreetScene.SceneSounds("School_LiquidMachine");
-        StreetSchoolLabSlot slot = ItemScene.Area<StreetSchoolLabSlot>("LabSlot", 5f, 1f, 1f, 1f);
+        StreetSchoolLabSlot slot = Scenes.Area<StreetSchoolLabSlot>("LabSlot", 5f, 1f, 1f, 1f);
         StreetScene.Tappable(SceneKit.Child("MachineButton", null, 7f, 1f).transform, 1f, 1f, hit =>
         {
             slot.SetColor(Color.red);
             slot.SetDrinkEffect(DrinkSpecialEffectType.Heart);
             slot.TryFillCup();
         });
-        ItemDrinkable cup = ItemScene.Item<ItemDrinkable>("Cup", 10106, floor, 0f, -3f);
+        ItemDrinkable cup = Scenes.Item<ItemDrinkable>("Cup", 10106, floor, 0f, -3f);
         SVGRenderer liquid = SceneKit.Add<SVGRenderer>("Liquid", cup.transform);
         cup.Set("liquid", liquid);
-        ItemBlot blotPrefab = ItemScene.Item<ItemBlot>("Blot", (int)SharedType.ItemBlot, null, 0f, 0f);
+        ItemBlot blotPrefab = Scenes.Item<ItemBlot>("Blot", (int)SharedType.ItemBlot, null, 0f, 0f);
         blotPrefab.Set("visual", SceneKit.Add<SVGRenderer>("Visual", blotPrefab.transform)).gameObject.SetActive(false);
         SceneKit.Add<ItemDraggablePoolManager>("Pool").Set("itemPrefabs", new List<ItemDraggable> { blotPrefab });
         ItemScene.Start(floor, slot);
@@ -71,12 +71,12 @@ public class StreetItemTests
     public void WeigherArrowShowsHowManyItemsLieOnIt()
     {
         SoundPlayer sounds = StreetScene.SceneSounds("WeighingScale");
-        WeigherMachine weigher = ItemScene.Area<WeigherMachine>("Weigher", 0f, 0f, 2f, 1f);
+        WeigherMachine weigher = Scenes.Area<WeigherMachine>("Weigher", 0f, 0f, 2f, 1f);
         Transform arrow = SceneKit.Child("Arrow", null, 0f, 2f).transform;
         weigher.Set("soundPlayerHelper", SceneKit.Add<SoundPlayerHelper>("ScaleSound", weigher.transform)).Set("arrow", arrow)
             .Set("oneItemRotation", -30f).Set("twoItemRotation", -60f).Set("threeItemRotation", -90f).Set("duration", 0.4f);
-        ItemScene.Item<ItemDraggable>("Apple", 10301, floor, -6f, -3f);
-        ItemScene.Item<ItemDraggable>("Pear", 10302, floor, 6f, -3f);
+        Scenes.Item<ItemDraggable>("Apple", 10301, floor, -6f, -3f);
+        Scenes.Item<ItemDraggable>("Pear", 10302, floor, 6f, -3f);
         ItemScene.Start(floor, weigher);
 
         float Arrow(Vector2 from, Vector2 to)
@@ -96,7 +96,7 @@ public class StreetItemTests
     [Fact]
     public void CarTiresTurnByTheDistanceItIsDragged()
     {
-        ItemDraggable car = ItemScene.Item<ItemDraggable>("Car", 10602, floor, 0f, -3f);
+        ItemDraggable car = Scenes.Item<ItemDraggable>("Car", 10602, floor, 0f, -3f);
         Transform front = SceneKit.Child("FrontTire", car.transform).transform, back = SceneKit.Child("BackTire", car.transform).transform;
         SceneKit.Add<StreetStreet1CarTire>("Tires", car.transform)
             .Set("tires", new[] { front, back }).Set("itemDraggable", car).Set("tireRadius", 10f);
@@ -116,11 +116,11 @@ public class StreetItemTests
     [Fact]
     public void UmbrellaOpensWhileHeldAndClosesWhenLetGo()
     {
-        AnimalTests.Make("Cat", AnimalType.Cat, floor, 0f, -3f);
-        Umbrella umbrella = ItemScene.Item<Umbrella>("Umbrella", 10604, floor, -6f, -3f);
+        Scenes.Animal("Cat", AnimalType.Cat, floor, 0f, -3f);
+        Umbrella umbrella = Scenes.Item<Umbrella>("Umbrella", 10604, floor, -6f, -3f);
         StreetSVGAnimator canopy = HouseItemTests.Animator("Canopy", umbrella);
         canopy.wrapMode = DRATEREX.Town.Core.WrapMode.ONCE;
-        umbrella.Set("animation", canopy).Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Umbrella") });
+        umbrella.Set("animation", canopy).Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Umbrella") });
         ItemScene.Start(floor);
 
         ItemScene.Drag(new Vector2(-6f, -3f), new Vector2(1.5f, -1f));
@@ -134,14 +134,14 @@ public class StreetItemTests
     [Fact]
     public void ToothbrushInTheHolderCannotBeClicked()
     {
-        ActionAreaAttachSlot holder = ItemScene.Area<ActionAreaAttachSlot>("Holder", 5f, 2f, 1f, 1f);
+        ActionAreaAttachSlot holder = Scenes.Area<ActionAreaAttachSlot>("Holder", 5f, 2f, 1f, 1f);
         SceneKit.Add<ToothbrushWatcher>("Watcher", holder.transform).Set("actionAreas", new ActionAreaAttach[] { holder });
-        ItemToothbrush brush = StreetScene.Drawn(ItemScene.Item<ItemToothbrush>("Toothbrush", 10603, floor, 0f, -3f));
+        ItemToothbrush brush = StreetScene.Drawn(Scenes.Item<ItemToothbrush>("Toothbrush", 10603, floor, 0f, -3f));
         SVGRenderer clicked = SceneKit.Add<SVGRenderer>("Clicked", brush.transform);
         clicked.gameObject.SetActive(false);
         brush.Set("svgClicked", clicked)
             .Set("simpleParticlePlayer", SceneKit.Add<SimpleParticlePlayer>("Sparkle", brush.transform).Set("particle", StreetScene.Hidden("Stars", brush)))
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("Toothbrush") });
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("Toothbrush") });
         ItemScene.Start(floor, holder);
 
         ItemScene.Drag(new Vector2(0f, -3f), new Vector2(5f, 2f));

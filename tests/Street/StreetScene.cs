@@ -46,7 +46,7 @@ static class StreetScene
     {
         SoundPlayer player = SceneKit.Add<SoundPlayer>("SoundPlayer");
         SoundList list = SceneKit.Add<SoundList>("Sounds", player.transform);
-        list.sounds = names.Select(n => { SoundInfo sound = ItemScene.Sound(n); sound.loop = true; return sound; }).ToArray();
+        list.sounds = names.Select(n => { SoundInfo sound = Scenes.Sound(n); sound.loop = true; return sound; }).ToArray();
         list.poolSize = 8;
         player.Initialize();
         GardenTests.SceneManager(player);

@@ -14,8 +14,8 @@ public class ToothbrushAndToyTests
     public ToothbrushAndToyTests()
     {
         ItemScene.Reset();
-        floor = ItemScene.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
-        ActionAreaAnimalMouth mouth = ItemScene.Area<ActionAreaAnimalMouth>("Mouth", 4f, 1f, 2f, 2f);
+        floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+        ActionAreaAnimalMouth mouth = Scenes.Area<ActionAreaAnimalMouth>("Mouth", 4f, 1f, 2f, 2f);
         foam = SceneKit.Child("Foam", mouth.transform);
         foam.SetActive(false);
         mouth.Set("toothBrushEffect", SceneKit.Add<EffectController>("Effect", mouth.transform).Set("effects", new[] { foam }));
@@ -26,7 +26,7 @@ public class ToothbrushAndToyTests
     [Fact]
     public void TappedToothbrushLooksClickedAndBrushesTheMouth()
     {
-        var brush = ItemScene.Item<ItemToothbrush>("Toothbrush", 10161, floor, 0f, -3f);
+        var brush = Scenes.Item<ItemToothbrush>("Toothbrush", 10161, floor, 0f, -3f);
         SVGRenderer body = SceneKit.Add<SVGRenderer>("Body", brush.transform);
         SVGRenderer clicked = SceneKit.Add<SVGRenderer>("Clicked", brush.transform);
         clicked.gameObject.SetActive(false);
@@ -37,7 +37,7 @@ public class ToothbrushAndToyTests
             .Set("frame", SceneKit.Add<SVGFrameAnimator>("Frame", brush.transform))
             .Set("sortedRendererController", SceneKit.Add<SortedRendererController>("Renderers", brush.transform).Set("renderers", new List<SVGRenderer> { body }))
             .Set("raycastTransforms", new List<Transform> { SceneKit.Child("Bristles", brush.transform, 0.3f).transform })
-            .Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("ToothbrushClick"), ItemScene.Sound("ToothbrushBrush") });
+            .Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("ToothbrushClick"), Scenes.Sound("ToothbrushBrush") });
         ItemScene.Start(floor);
 
         ItemScene.Press(new Vector2(0f, -3f));
@@ -65,9 +65,9 @@ public class ToothbrushAndToyTests
     [Fact]
     public void House1ToothbrushBrushesUntilLetGo()
     {
-        var brush = ItemScene.Item<StreetHouse1ToothBursh>("Toothbrush", 10156, floor, 0f, -3f);
+        var brush = Scenes.Item<StreetHouse1ToothBursh>("Toothbrush", 10156, floor, 0f, -3f);
         SVGFrameAnimator frame = SceneKit.Add<SVGFrameAnimator>("Frame", brush.transform);
-        brush.Set("frame", frame).Set("customSounds", new List<ZenvoRix.SoundInfo> { ItemScene.Sound("ToothbrushBrush") });
+        brush.Set("frame", frame).Set("customSounds", new List<ZenvoRix.SoundInfo> { Scenes.Sound("ToothbrushBrush") });
         ItemScene.Start(floor);
 
         ItemScene.Press(new Vector2(0f, -3f));
@@ -85,7 +85,7 @@ public class ToothbrushAndToyTests
     [Fact]
     public void TappedToyBallShowsItsClickedPictureAndKeepsIt()
     {
-        var ball = ItemScene.Item<ItemToyBall>("ToyBall", 10140, floor, 0f, -3f);
+        var ball = Scenes.Item<ItemToyBall>("ToyBall", 10140, floor, 0f, -3f);
         SVGRenderer visual = SceneKit.Add<SVGRenderer>("Visual", ball.transform);
         ball.Set("visual", visual).Set("toyBallType", ToyBallType.cat);
         ItemScene.Start(floor);

@@ -44,7 +44,7 @@ namespace DRATEREX.Base
 		private readonly List<IDPBaseModuleProxy> modules = new List<IDPBaseModuleProxy>();
 		private bool launched;
 
-		public IDPBaseModuleProxy GetModule(string key)
+		private IDPBaseModuleProxy GetModule(string key)
 		{
 			return modules.Find(module => module.GetModuleKey() == key);
 		}

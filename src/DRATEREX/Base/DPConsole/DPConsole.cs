@@ -14,8 +14,6 @@ namespace DRATEREX.Base.DPConsole
 	{
 		private static readonly List<IDPConsoleListener> listeners = new List<IDPConsoleListener>();
 
-		public static bool IsVisible { get; private set; }
-
 		public static void RegisterListener(IDPConsoleListener listener)
 		{
 			if (!listeners.Contains(listener))
@@ -24,7 +22,6 @@ namespace DRATEREX.Base.DPConsole
 
 		public static void Toggle(bool visible)
 		{
-			IsVisible = visible;
 			foreach (IDPConsoleListener listener in listeners.ToArray())
 				listener.HandleOnConsoleToggled(visible);
 		}

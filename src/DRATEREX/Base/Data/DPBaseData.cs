@@ -18,7 +18,6 @@ namespace DRATEREX.Base.Data
 
 	public class DPBaseRuntimeCoreData
 	{
-		public string platform;
 		public IAPInformationData iapInformationData = new IAPInformationData();
 	}
 
@@ -28,7 +27,6 @@ namespace DRATEREX.Base.Data
 		{
 			DPBaseRuntimeCoreData data = new DPBaseRuntimeCoreData();
 			IRuntimeSettingsLoader loader = BuildChecker.Loader;
-			loader.GetValue(DPBaseRuntimeKeysData.platform, out data.platform);
 			loader.GetValue(DPBaseRuntimeKeysData.iapHuaweiAppID, out data.iapInformationData.huaweiAppID);
 			loader.GetValue(DPBaseRuntimeKeysData.iapHuaweiCPID, out data.iapInformationData.huaweiCPID);
 			loader.GetValue(DPBaseRuntimeKeysData.iapHuaweiPublicPaymentKey, out data.iapInformationData.huaweiPublicPaymentKey);

@@ -10,9 +10,6 @@ namespace DRATEREX.Deploy.Runtime
 {
 	public class BuildData
 	{
-		public string Platform;
-		public string BundleIdentifier;
-		public string BundleVersion;
 		public string GoogleLVLKey;
 	}
 
@@ -50,9 +47,6 @@ namespace DRATEREX.Deploy.Runtime
 		{
 			return new BuildData
 			{
-				Platform = Get(CommonRuntimeSettings.Platform),
-				BundleIdentifier = Get(CommonRuntimeSettings.BundleIdentifier),
-				BundleVersion = Get(CommonRuntimeSettings.BundleVersion),
 				GoogleLVLKey = Get(CommonRuntimeSettings.GoogleLVLKey)
 			};
 		}
