@@ -72,6 +72,7 @@ namespace ZenvoRix
 		public void StartDragging(DPTouch touch)
 		{
 			Release();
+			touch.raycastReceiver = receiver;
 			Grab(touch);
 			StartDrag();
 		}

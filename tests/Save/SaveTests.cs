@@ -5,6 +5,7 @@ using DRATEREX.Town.Core;
 using DRATEREX.Town.Street;
 using UnityEngine;
 using Xunit;
+using ZenvoRix;
 
 public class SaveTests
 {
@@ -36,6 +37,31 @@ public class SaveTests
 
         ItemScene.AssertAt(new Vector2(-7f, -2f), SaveWorld.Find<ItemDraggable>(10701));
         ItemScene.AssertAt(new Vector2(7f, -2f), SaveWorld.Find<Animal>(1002));
+    }
+
+    [Fact]
+    public void ItemDraggedOutOfAGeneratorIsSavedWhereItWasLeft()
+    {
+        // The car comes back from the orphan list: the save held in memory is ahead of the file.
+        SaveWorld.Load(SaveWorld.Street);
+        OrphanTest orphanTest = SceneKit.Add<OrphanTest>("OrphanTest");
+        orphanTest.item = SaveWorld.Find<ItemDraggable>(10701);
+        orphanTest.ReturnItem();
+        SaveWorld.Load(SaveWorld.House);
+        SaveWorld.Load(SaveWorld.Street);
+        GameObject box = SceneKit.Child("BallBox", null, -6f, 0f);
+        box.Box(1f, 1f);
+        box.AddComponent<DPRaycastReceiver>();
+        box.AddComponent<ItemGenerator>().Set("itemId", 10703);
+        ItemScene.Drag(new Vector2(-6f, 0f), new Vector2(-8f, -2f));
+
+        SaveWorld.Load(SaveWorld.House);
+        Assert.Null(SaveWorld.Find<ItemDraggable>(10703));
+        SaveWorld.Load(SaveWorld.Street);
+
+        ItemDraggable ball = SaveWorld.Floor.OfType<ItemDraggable>().Single(item => item.ItemId == 10703 && item.transform.position.x < 0f);
+        ItemScene.AssertAt(new Vector2(-8f, -2f), ball);
+        Assert.Single(SaveWorld.Floor, item => ((ItemDraggable)item).ItemId == 10701);
     }
 
     [Fact]

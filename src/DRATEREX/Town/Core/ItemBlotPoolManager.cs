@@ -41,6 +41,7 @@ namespace DRATEREX.Town.Core
             }
 
             blot.Initialize();
+            blot.UniqueDataID = UniqueIDGenerator.GenerateUniqueID();
             blot.SetColor(color);
             blot.transform.position = startPosition;
             blot.transform.DOJump(endPosition, jumpPower, 1, flyTime).OnComplete(() => blot.TryToAttach(null, endPosition));

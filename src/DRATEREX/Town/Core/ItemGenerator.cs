@@ -39,6 +39,7 @@ namespace DRATEREX.Town.Core
 
             item.transform.position = transform.position;
             item.Initialize();
+            item.UniqueDataID = UniqueIDGenerator.GenerateUniqueID();
             item.ToggleObject(ObjectState.Active, true);
             if (OnItemGenerated != null)
             {

@@ -269,6 +269,7 @@ namespace DRATEREX.Town.Core
         {
             // Load according to hierarchy
             SaveDatabase saveDatabase = SaveDataManager.LoadData( false );
+            UniqueIDGenerator.Initialize( saveDatabase );
             sceneBuilder.SetUpSceneFromDataBase( saveDatabase );
         }
 
