@@ -24,9 +24,9 @@ public static class Program
 			float[] n = Array.ConvertAll(words, word => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? value : 0f);
 			switch (words[0])
 			{
-				case "tap": EngineHost.Tap(new Vector2(n[1], n[2])); EngineHost.Advance(1f); break;
-				case "drag": EngineHost.Drag(new Vector2(n[1], n[2]), new Vector2(n[3], n[4])); EngineHost.Advance(1f); break;
-				case "wait": EngineHost.Advance(n[1]); break;
+				case "tap" when n.Length > 2: EngineHost.Tap(new Vector2(n[1], n[2])); EngineHost.Advance(1f); break;
+				case "drag" when n.Length > 4: EngineHost.Drag(new Vector2(n[1], n[2]), new Vector2(n[3], n[4])); EngineHost.Advance(1f); break;
+				case "wait" when n.Length > 1: EngineHost.Advance(n[1]); break;
 				case "quit": Application.Quit(); return;
 				default: Console.WriteLine("commands: tap X Y | drag X1 Y1 X2 Y2 | wait SECONDS | quit"); break;
 			}

@@ -17,6 +17,9 @@ public static class Scenes
 	/// <summary>The play button's place on the start screen, in screen pixels.</summary>
 	public static readonly Vector2 PlayButton = new Vector2(960f, 324f);
 
+	/// <summary>The home button's place on the game screens (top right), in screen pixels.</summary>
+	public static readonly Vector2 HomeButton = new Vector2(1824f, 972f);
+
 	private static readonly string[] animalParts = { "Head", "FrontHair", "BackHair", "LeftHand", "RightHand", "LeftLeg", "RightLeg", "Body", "Face", "LeftHandCloth", "RightHandCloth", "LeftLegCloth", "RightLegCloth", "BodyCloth", "FaceMask" };
 
 	public static void Register()
@@ -137,10 +140,30 @@ public static class Scenes
 		return camera;
 	}
 
+	/// <summary>The overlay kept across scenes: its sound player and the home button, which slides in from the right to the top right corner.</summary>
+	public static MainUI MainUIOverlay()
+	{
+		GameObject root = new GameObject("MainUI");
+		root.SetActive(false);
+		SoundPlayer sounds = SceneKit.Add<SoundPlayer>("Sounds", root.transform);
+		SceneKit.Add<SoundList>("UISounds", sounds.transform).sounds = new[] { Sound("HomeButton_Press"), Sound("HomeButton_Confirm") };
+		GameObject home = SceneKit.Child("HomeButton", root.transform);
+		home.Box(1.2f, 1.2f);
+		home.AddComponent<DPRaycastReceiver>();
+		MainUIButton button = home.AddComponent<MainUIButton>()
+			.Set("button", SceneKit.Add<UITransformAnimator>("Icon", home.transform))
+			.Set("soundPlayer", sounds).Set("soundNamePress", "HomeButton_Press").Set("soundNameConfirm", "HomeButton_Confirm")
+			.Set("moveType", "LocalPosition").Set("moveInPoint", new Vector3(8f, 4f, 0f)).Set("moveOutPoint", new Vector3(10.5f, 4f, 0f));
+		MainUI mainUI = root.AddComponent<MainUI>().Set("buttons", new List<MainUIButton> { button }).Set("homeButton", button).Set("soundPlayer", sounds);
+		root.SetActive(true);
+		return mainUI;
+	}
+
 	public static void TownGlobalStart()
 	{
 		EventSystem eventSystem = SceneKit.Add<EventSystem>("EventSystem");
 		ItemPool();
+		MainUIOverlay();
 		GameObject start = new GameObject("TownGlobalStart");
 		start.SetActive(false);
 		start.AddComponent<DRATEREX.Town.Core.TownGlobalStart>().Set("globalEventSystem", eventSystem);

@@ -5,9 +5,11 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using DRATEREX.Town.Core;
 
-public class StartChainTests
+public class StartChainTests : System.IDisposable
 {
 	private readonly List<string> loaded = new List<string>();
+	private readonly System.IO.TextWriter console = System.Console.Out;
+	private readonly System.IO.StringWriter log = new System.IO.StringWriter();
 
 	public StartChainTests()
 	{
@@ -16,6 +18,12 @@ public class StartChainTests
 		typeof(DRATEREX.IAP.IAP).GetField("_iapInputProcessor", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Scenes.Register();
 		EngineHost.SceneLoaded += loaded.Add;
+		System.Console.SetOut(log);
+	}
+
+	public void Dispose()
+	{
+		System.Console.SetOut(console);
 	}
 
 	[Fact]
@@ -30,7 +38,7 @@ public class StartChainTests
 	}
 
 	[Fact]
-	public void PlayTapLoadsTheMainSceneThroughTheLoader()
+	public void PlayTapLoadsTheMainSceneThroughTheLoaderAndTheHomeButtonLeadsBack()
 	{
 		bool completed = false;
 		TownLoader.OnLoaderCompleted += () => completed = true;
@@ -42,6 +50,20 @@ public class StartChainTests
 
 		Assert.Equal("Street1", TownLoader.CurrentSceneName);
 		Assert.True(completed);
+		Assert.DoesNotContain("No LocalSceneManager", log.ToString());
+
+		EngineHost.Advance(1f);
+		EngineHost.Tap(Scenes.HomeButton);
+		EngineHost.Advance(0.3f);
+		Assert.NotEqual(0f, GameObject.Find("Icon").transform.localEulerAngles.z);
+		Assert.Equal("Street1", TownLoader.CurrentSceneName);
+		EngineHost.Tap(Scenes.HomeButton);
+		EngineHost.Advance(3f);
+		Assert.Equal("start", TownLoader.CurrentSceneName);
+
+		EngineHost.Tap(Scenes.PlayButton);
+		EngineHost.Advance(3f);
+		Assert.Equal("Street1", TownLoader.CurrentSceneName);
 	}
 
 	[Fact]

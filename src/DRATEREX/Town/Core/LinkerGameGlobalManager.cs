@@ -272,7 +272,7 @@ namespace DRATEREX.Town.Core
         {
             if( isReloadingSaveData ) { isReloadingSaveData = false; return; }
 
-            LocalSceneManager localSceneManager = LocalSceneManager.Instance;
+            LocalSceneManager localSceneManager = FindObjectOfType<LocalSceneManager>();
             if( localSceneManager != null )
             {
                 localSceneManager.SaveSceneData();
@@ -286,7 +286,7 @@ namespace DRATEREX.Town.Core
 
         void TrySaveGameState()
         {
-            LocalSceneManager localSceneManager = LocalSceneManager.Instance;
+            LocalSceneManager localSceneManager = FindObjectOfType<LocalSceneManager>();
             if( !TownLoader.IsLoading() && localSceneManager != null && !localSceneManager.SandBoxMode )
             {
                 SaveDataManager.SaveDataModifier( SaveDataManager.SaveDataStartState );
