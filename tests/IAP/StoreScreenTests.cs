@@ -81,12 +81,12 @@ public class StoreScreenTests : IDisposable
         IAPModule.ShowStoreUI(IAPModule.SplashscreenAccessPoint);
         Tap(Items()[1].Find("BuyButton"));
         Assert.True(DPParentsLockManager.IsActiveAndVisible);
-        DPParentsLockManager.Answer(-1);
+        AppLinkTests.TapParentsLockAnswer(false);
         EngineHost.Step(5);
         Assert.DoesNotContain("[popup]", log.ToString());
 
         Tap(Items()[1].Find("BuyButton"));
-        DPParentsLockManager.Answer(GateAnswer());
+        AppLinkTests.TapParentsLockAnswer(true);
         EngineHost.Step(5);
         Assert.Contains("[popup] : L'achat a été annulé. [OK]", log.ToString());
         Assert.False(Items()[1].Find("GreyedOut").gameObject.activeSelf);
@@ -99,7 +99,7 @@ public class StoreScreenTests : IDisposable
         Start();
         IAPModule.ShowStoreUI(IAPModule.SplashscreenAccessPoint);
         Tap(Items()[1].Find("BuyButton"));
-        DPParentsLockManager.Answer(GateAnswer());
+        AppLinkTests.TapParentsLockAnswer(true);
         EngineHost.Step(5);
 
         Assert.True(Items()[1].Find("GreyedOut").gameObject.activeSelf);
@@ -169,8 +169,6 @@ public class StoreScreenTests : IDisposable
         EngineHost.Tap((corners[0] + corners[2]) / 2f);
         EngineHost.Step(2);
     }
-
-    static int GateAnswer() => DPParentsLockManager.Question.Split(' ').Where(s => int.TryParse(s, out _)).Select(int.Parse).Aggregate((a, b) => a * b);
 
     class IOSBuild : IRuntimeSettingsLoader
     {

@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using DPParentsLock;
 using DRATEREX.Town.Core;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 using ZenvoRix;
 using ZenvoRix.NativePopup;
@@ -33,11 +36,17 @@ public class AppLinkTests : IDisposable
 		EngineHost.SceneLoaded -= loaded.Add;
 	}
 
-	// The parents lock's sum, as a grown-up would work it out.
-	internal static int ParentsLockAnswer()
+	// Taps an answer on the parents lock's screen: the right one, as a grown-up works out the sum
+	// it shows, or a wrong one.
+	internal static void TapParentsLockAnswer(bool right)
 	{
-		string[] parts = DPParentsLockManager.Question.Split(' ');
-		return int.Parse(parts[0]) * int.Parse(parts[2]);
+		string[] sum = UnityEngine.Object.FindObjectsOfType<Text>().Single(t => t.name == "Question").text.Split(' ');
+		string answer = (int.Parse(sum[0]) * int.Parse(sum[2])).ToString();
+		Button button = UnityEngine.Object.FindObjectsOfType<Button>().First(b => b.name.StartsWith("Answer") && (b.GetComponentInChildren<Text>().text == answer) == right);
+		Vector3[] corners = new Vector3[4];
+		((RectTransform)button.transform).GetWorldCorners(corners);
+		EngineHost.Tap((corners[0] + corners[2]) / 2f);
+		EngineHost.Step(2);
 	}
 
 	// The first scene: the permission check with its localized texts.
@@ -92,17 +101,18 @@ public class AppLinkTests : IDisposable
 	[Fact]
 	public void StoreLinkOpensTheStorePageOnlyAfterTheRightParentsLockAnswer()
 	{
+		SceneKit.Add<EventSystem>("EventSystem");
 		StoreLink link = SceneKit.Add<StoreLink>("MallLink").Set("id", "id1001").Set("game", "com.Town.Mall");
 
 		link.GoToLink();
 		Assert.True(DPParentsLockManager.IsActiveAndVisible);
-		DPParentsLockManager.Answer(ParentsLockAnswer() + 1);
+		TapParentsLockAnswer(false);
 
 		Assert.False(DPParentsLockManager.IsActiveAndVisible);
 		Assert.Null(NativeAppLinker.LastOpened);
 
 		link.GoToLink();
-		DPParentsLockManager.Answer(ParentsLockAnswer());
+		TapParentsLockAnswer(true);
 
 		Assert.Equal("store:id1001", NativeAppLinker.LastOpened);
 	}

@@ -18,6 +18,12 @@ public class StartScreenTests
 {
 	public StartScreenTests()
 	{
+		NewWorld();
+	}
+
+	// The app starts anew.
+	static void NewWorld()
+	{
 		ItemScene.Reset();
 		// The IAP module is static: the framework starts it anew in each test's world.
 		typeof(DRATEREX.IAP.IAP).GetField("_iapInputProcessor", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -31,8 +37,8 @@ public class StartScreenTests
 		EngineHost.Advance(5f);
 	}
 
-	[Fact]
-	public void NewerLiveVersionOffersTheUpdateAndAfterTheParentsLockOpensTheStore()
+	// The start screen with a newer live version: the update dialog's "Update now" shows the parents lock.
+	static void UpdateNow()
 	{
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "remote-settings.json"),
 			"{ \"LiveVersion_Google_Street\": \"1.1\", \"StoreLink_Google_Street\": \"com.town.street\" }");
@@ -41,9 +47,26 @@ public class StartScreenTests
 		Assert.True(DPPopup.IsShowing);
 		DPPopup.OnPopupClosed(MNDialogResult.YES);
 		Assert.True(DPParentsLockManager.IsActiveAndVisible);
-		DPParentsLockManager.Answer(AppLinkTests.ParentsLockAnswer());
+	}
 
+	[Fact]
+	public void NewerLiveVersionOffersTheUpdateAndOnlyTheRightParentsLockAnswerOpensTheStore()
+	{
+		UpdateNow();
+		AppLinkTests.TapParentsLockAnswer(false);
+
+		Assert.False(DPParentsLockManager.IsActiveAndVisible);
+		Assert.Null(NativeAppLinker.LastOpened);
+
+		NewWorld();
+		UpdateNow();
+		AppLinkTests.TapParentsLockAnswer(true);
+
+		Assert.False(DPParentsLockManager.IsActiveAndVisible);
 		Assert.Equal("store:com.town.street", NativeAppLinker.LastOpened);
+		EngineHost.Tap(Scenes.PlayButton);
+		EngineHost.Advance(3f);
+		Assert.Equal("Street1", TownLoader.CurrentSceneName);
 	}
 
 	[Fact]
