@@ -1,11 +1,12 @@
 /*
  * Receives the touches that DPInput reports over this object's 2D collider. The first receiver to
  * wake hooks DPInput. On touch down the touch's world point is cast against the 2D colliders, the
- * front-most receiver hit (by the sorting proxy above its collider) gets OnTouch and is stored in
- * the touch; on touch up that receiver gets OnRelease, and OnTouchAndRelease as well when the
- * touch ends still over it.
+ * front-most receiver hit (by the sorting proxy above its collider) gets OnTouch and its onTouched
+ * event (wired in the scene) and is stored in the touch; on touch up that receiver gets OnRelease,
+ * and OnTouchAndRelease as well when the touch ends still over it.
  */
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace ZenvoRix
 {
@@ -16,6 +17,8 @@ namespace ZenvoRix
 		public event TouchHandler OnTouch;
 		public event TouchHandler OnRelease;
 		public event TouchHandler OnTouchAndRelease;
+
+		[SerializeField] private UnityEvent<DPRaycastHit> onTouched = new UnityEvent<DPRaycastHit>();
 
 		static DPInput hookedInput;
 
@@ -41,7 +44,7 @@ namespace ZenvoRix
 			touch.raycastReceiver = FindReceiver(worldPosition);
 			if (touch.raycastReceiver != null)
 			{
-				touch.raycastReceiver.Trigger(touch.raycastReceiver.OnTouch, touch, camera, worldPosition);
+				touch.raycastReceiver.Trigger(touch.raycastReceiver.OnTouch + touch.raycastReceiver.onTouched.Invoke, touch, camera, worldPosition);
 			}
 		}
 

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (part 15: Animation, Animator, ParticleSystem, AudioSource; they only keep time).
+// Stand-in for the Unity engine (part 15: Animation, Animator, ParticleSystem, AudioSource; they only keep time,
+// and an Animation sends its clips' events to its object as their times pass).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,12 +8,22 @@ namespace UnityEngine
 {
     public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
+    [Serializable]
+    public sealed class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+    }
+
     public sealed class AnimationClip : Object
     {
         [SerializeField] float m_Length = 1f;
         [SerializeField] WrapMode m_WrapMode;
+        [SerializeField] List<AnimationEvent> m_Events = new List<AnimationEvent>();
         public float length => m_Length;
         public WrapMode wrapMode { get => m_WrapMode; set => m_WrapMode = value; }
+        public AnimationEvent[] events { get => m_Events.ToArray(); set => m_Events = new List<AnimationEvent>(value); }
+        public void AddEvent(AnimationEvent evt) => m_Events.Add(evt);
     }
 
     public sealed class AnimationState
@@ -78,9 +89,13 @@ namespace UnityEngine
 
         void ITicking.Tick(float dt)
         {
-            foreach (AnimationState s in states.Values.Where(s => s.enabled))
+            foreach (AnimationState s in states.Values.Where(s => s.enabled).ToList())
             {
+                float from = s.time;
                 s.time += dt * s.speed;
+                foreach (AnimationEvent e in s.clip.events)
+                    if (Math.Floor((from - e.time) / s.length) != Math.Floor((s.time - e.time) / s.length))
+                        gameObject.SendMessage(e.functionName, e, SendMessageOptions.DontRequireReceiver);
                 if (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong || s.wrapMode == WrapMode.ClampForever) continue;
                 if (s.time >= s.length || s.time < 0) { s.enabled = false; s.time = 0; }
             }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using DRATEREX.Town.Core;
 using DRATEREX.Town.Street;
 using UnityEngine;
+using UnityEngine.Events;
 using Xunit;
 using ZenvoRix;
 
@@ -156,7 +157,9 @@ public class ParkTests
         SoundPlayer sounds = StreetScene.SceneSounds("Fountain");
         StreetParkFountain fountain = SceneKit.Add<StreetParkFountain>("Fountain");
         StreetParkFountainWater left = Spout(fountain, -2f), right = Spout(fountain, 2f);
-        StreetScene.Tappable(fountain.Set("waters", new[] { left, right }), 6f, 3f, hit => fountain.OnTouch(hit));
+        UnityEvent<DPRaycastHit> onTouched = new UnityEvent<DPRaycastHit>();
+        onTouched.AddListener(fountain.OnTouch);
+        fountain.Set("waters", new[] { left, right }).gameObject.Box(6f, 3f).gameObject.AddComponent<DPRaycastReceiver>().Set("onTouched", onTouched);
 
         StreetScene.Tap(new Vector2(1.5f, 0f));
 
@@ -292,23 +295,25 @@ public class ParkTests
         ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
         Animal cat = Scenes.Animal("Cat", AnimalType.Cat, floor, -8f, -3f);
         StreetParkSkate skate = Scenes.Area<StreetParkSkate>("Skate", 0f, 1f, 1.5f, 1f);
-        Animation ride = SceneKit.Add<Animation>("Ride", skate.transform);
+        Animation ride = skate.gameObject.AddComponent<Animation>();
         ride.clip = new AnimationClip { name = "Ride", wrapMode = UnityEngine.WrapMode.Loop };
+        ride.clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "PlayToMiddle" });
         skate.Set("animation", ride);
         ItemScene.Start(floor, skate);
         Assert.Equal(0f, ride["Ride"].speed);
 
         ItemScene.Drag(new Vector2(-8f, -3f), new Vector2(0f, 1f));
 
+        EngineHost.Advance(1f);
         Assert.Equal(1f, ride["Ride"].speed);
         Assert.True(sounds.IsSoundPlaying("Rollerskate"));
         Assert.Equal(AnimalFaceType.Happy, cat.AnimalVisual.GetAnimalFaceType());
         ItemScene.Drag(new Vector2(0f, 1f), new Vector2(-8f, -3f));
         ItemScene.Drag(new Vector2(-8f, -3f), new Vector2(0f, 1f));
         ItemScene.Drag(new Vector2(0f, 1f), new Vector2(-8f, -3f));
-        Assert.Equal(1f, ride["Ride"].speed);
-        skate.PlayToMiddle();
+        EngineHost.Advance(1f);
         Assert.Equal(0f, ride["Ride"].speed);
+        Assert.Equal(0.5f, ride["Ride"].time % 1f, 1);
         Assert.False(sounds.IsSoundPlaying("Rollerskate"));
     }
 
