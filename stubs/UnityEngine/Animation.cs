@@ -22,7 +22,7 @@ namespace UnityEngine
         [SerializeField] List<AnimationEvent> m_Events = new List<AnimationEvent>();
         public float length => m_Length;
         public WrapMode wrapMode { get => m_WrapMode; set => m_WrapMode = value; }
-        public AnimationEvent[] events { get => m_Events.ToArray(); set => m_Events = new List<AnimationEvent>(value); }
+        public AnimationEvent[] events => m_Events.ToArray();
         public void AddEvent(AnimationEvent evt) => m_Events.Add(evt);
     }
 
