@@ -25,11 +25,12 @@ namespace UnityEngine.Purchasing
         public ProductType type { get; }
     }
 
-    // Titles and prices come from the store's catalogue; the stand-in has none, so both are empty.
+    // Titles and prices come from the store's catalogue. The stand-in's catalogue has no titles and
+    // sells every product it is asked for at the store's first price tier, priced as the US store does.
     public class ProductMetadata
     {
         public string localizedTitle { get; } = string.Empty;
-        public string localizedPriceString { get; } = string.Empty;
+        public string localizedPriceString { get; } = "$0.99";
     }
 
     public class Product

@@ -16,13 +16,18 @@ static class IAPTestWorld
         .GetField("billing", BindingFlags.NonPublic | BindingFlags.Static);
     static readonly object Unpaid = Billing.GetValue(null);
     public static readonly string BackendFile = Path.Combine(AppContext.BaseDirectory, "Resources", "iapData.json");
+    static string shippedBackendData;
 
     public static void Reset()
     {
+        shippedBackendData ??= File.ReadAllText(BackendFile);
         EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "town-iap-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(EngineHost.DataPath);
         EngineHost.Reset();
     }
+
+    // Puts back the backend data that ships with the game.
+    public static void RestoreBackendData() => File.WriteAllText(BackendFile, shippedBackendData);
 
     // The billing service of the device: a paying one for this test, the stand-in's unpaid one otherwise.
     public static void SetBilling(IBillingService billing) => Billing.SetValue(null, billing ?? Unpaid);

@@ -41,7 +41,7 @@ public class StoreScreenTests : IDisposable
         Console.SetOut(console);
         BuildChecker.Loader = build;
         Billing.SetValue(null, billing);
-        File.Delete(BackendFile);
+        IAPTestWorld.RestoreBackendData();
     }
 
     [Fact]
@@ -133,7 +133,7 @@ public class StoreScreenTests : IDisposable
 
     static void Start(bool withBackendData = true)
     {
-        if (withBackendData) WriteBackendData();
+        if (withBackendData) WriteBackendData(); else File.Delete(BackendFile);
         new DPIAPModuleProxy().LoadAndInitializeModule();
         EngineHost.Step(5);
     }

@@ -147,6 +147,7 @@ namespace DRATEREX.IAP.Overlay.UI
             item.Sticker.StickerData = accessPointConfigData.Sticker;
             // A bought item is greyed out, and Purchase then ignores its clicks.
             item.GreyedOut = data.IsBought;
+            Logger.Log("Item " + data.ID + " laid out at " + accessPointID + ", price " + data.Price);
             if (!string.IsNullOrEmpty(accessPointConfigData.VideoPath))
             {
                 item.ShowVideoButton();

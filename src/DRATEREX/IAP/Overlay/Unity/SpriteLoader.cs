@@ -1,5 +1,6 @@
 /*
- * Store images by URL: a web load downloads the image file (http or file URL) into a cache folder,
+ * Store images by URL: a web load downloads the image file (http or file URL; a relative URL names a
+ * file beside the program, as the shipped backend data's placeholders do) into a cache folder,
  * a disk load reads it from there into a sprite. Loads are waited for on the frame loop, so the
  * promises settle there.
  */
@@ -40,7 +41,7 @@ namespace DRATEREX.IAP.Overlay.Unity
         public IPromise LoadSpriteFromWeb(string imageURL)
         {
             var promise = new Promise();
-            var uri = new Uri(imageURL);
+            var uri = new Uri(new Uri(Application.dataPath + "/"), imageURL);
             var download = uri.IsFile ? Read(uri.LocalPath) : Http.GetByteArrayAsync(uri);
             new DPBaseTask(WaitFor(download, bytes =>
                 {
