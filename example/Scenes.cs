@@ -20,6 +20,9 @@ public static class Scenes
 	/// <summary>The home button's place on the game screens (top right), in screen pixels.</summary>
 	public static readonly Vector2 HomeButton = new Vector2(1824f, 972f);
 
+	/// <summary>The layer of the overlay that the UI camera draws.</summary>
+	private const int UILayer = 5;
+
 	private static readonly string[] animalParts = { "Head", "FrontHair", "BackHair", "LeftHand", "RightHand", "LeftLeg", "RightLeg", "Body", "Face", "LeftHandCloth", "RightHandCloth", "LeftLegCloth", "RightLegCloth", "BodyCloth", "FaceMask" };
 
 	public static void Register()
@@ -137,17 +140,23 @@ public static class Scenes
 		Camera camera = SceneKit.Add<Camera>("Main Camera");
 		camera.transform.position = new Vector3(0f, 0f, -10f);
 		camera.tag = "MainCamera";
+		camera.cullingMask = ~(1 << UILayer);
 		return camera;
 	}
 
-	/// <summary>The overlay kept across scenes: its sound player and the home button, which slides in from the right to the top right corner.</summary>
+	/// <summary>The overlay kept across scenes: its camera, drawing the UI layer over the scene's, its sound player and the home button, which slides in from the right to the top right corner.</summary>
 	public static MainUI MainUIOverlay()
 	{
 		GameObject root = new GameObject("MainUI");
 		root.SetActive(false);
 		SoundPlayer sounds = SceneKit.Add<SoundPlayer>("Sounds", root.transform);
 		SceneKit.Add<SoundList>("UISounds", sounds.transform).sounds = new[] { Sound("HomeButton_Press"), Sound("HomeButton_Confirm") };
+		Camera camera = SceneKit.Add<Camera>("UICamera", root.transform);
+		camera.transform.position = new Vector3(0f, 0f, -10f);
+		camera.depth = 1f;
+		camera.cullingMask = 1 << UILayer;
 		GameObject home = SceneKit.Child("HomeButton", root.transform);
+		home.layer = UILayer;
 		home.Box(1.2f, 1.2f);
 		home.AddComponent<DPRaycastReceiver>();
 		MainUIButton button = home.AddComponent<MainUIButton>()

@@ -52,7 +52,9 @@ public class StartChainTests : System.IDisposable
 		Assert.True(completed);
 		Assert.DoesNotContain("No LocalSceneManager", log.ToString());
 
+		EngineHost.Drag(new Vector2(1500f, 200f), new Vector2(300f, 200f));
 		EngineHost.Advance(1f);
+		Assert.NotEqual(0f, Camera.main.transform.position.x);
 		EngineHost.Tap(Scenes.HomeButton);
 		EngineHost.Advance(0.3f);
 		Assert.NotEqual(0f, GameObject.Find("Icon").transform.localEulerAngles.z);

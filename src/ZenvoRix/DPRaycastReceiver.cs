@@ -1,10 +1,12 @@
 /*
  * Receives the touches that DPInput reports over this object's 2D collider. The first receiver to
- * wake hooks DPInput. On touch down the touch's world point is cast against the 2D colliders, the
+ * wake hooks DPInput. On touch down the touch's world point, through each screen camera from the
+ * front one back, is cast against the 2D colliders on the layers that camera draws; the
  * front-most receiver hit (by the sorting proxy above its collider) gets OnTouch and its onTouched
  * event (wired in the scene) and is stored in the touch; on touch up that receiver gets OnRelease,
  * and OnTouchAndRelease as well when the touch ends still over it.
  */
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -34,32 +36,35 @@ namespace ZenvoRix
 
 		static void HandleOnTouchDown(DPTouch touch)
 		{
-			Camera camera = Camera.main;
-			if (touch.isOverUI || camera == null)
+			if (touch.isOverUI)
 			{
 				return;
 			}
 
-			Vector3 worldPosition = GetWorldPosition(camera, touch);
-			touch.raycastReceiver = FindReceiver(worldPosition);
-			if (touch.raycastReceiver != null)
+			foreach (Camera camera in Camera.allCameras.Reverse())
 			{
-				touch.raycastReceiver.Trigger(touch.raycastReceiver.OnTouch + touch.raycastReceiver.onTouched.Invoke, touch, camera, worldPosition);
+				Vector3 worldPosition = GetWorldPosition(camera, touch);
+				touch.raycastReceiver = FindReceiver(worldPosition, camera);
+				if (touch.raycastReceiver != null)
+				{
+					touch.raycastReceiver.Trigger(touch.raycastReceiver.OnTouch + touch.raycastReceiver.onTouched.Invoke, touch, camera, worldPosition);
+					return;
+				}
 			}
 		}
 
 		static void HandleOnTouchUp(DPTouch touch)
 		{
 			DPRaycastReceiver receiver = touch.raycastReceiver;
-			Camera camera = Camera.main;
-			if (receiver == null || camera == null)
+			Camera camera = receiver == null ? null : Camera.allCameras.LastOrDefault(c => Draws(c, receiver));
+			if (camera == null)
 			{
 				return;
 			}
 
 			Vector3 worldPosition = GetWorldPosition(camera, touch);
 			receiver.Trigger(receiver.OnRelease, touch, camera, worldPosition);
-			if (FindReceiver(worldPosition) == receiver)
+			if (FindReceiver(worldPosition, camera) == receiver)
 			{
 				receiver.Trigger(receiver.OnTouchAndRelease, touch, camera, worldPosition);
 			}
@@ -72,14 +77,20 @@ namespace ZenvoRix
 			return worldPosition;
 		}
 
-		static DPRaycastReceiver FindReceiver(Vector2 worldPosition)
+		// A camera that draws to the screen hits the receivers on the layers it draws.
+		static bool Draws(Camera camera, DPRaycastReceiver receiver)
+		{
+			return camera.targetTexture == null && (camera.cullingMask & (1 << receiver.gameObject.layer)) != 0;
+		}
+
+		static DPRaycastReceiver FindReceiver(Vector2 worldPosition, Camera camera)
 		{
 			DPRaycastReceiver front = null;
 			IDPRaycastReceiverSortingProxy frontProxy = null;
 			foreach (Collider2D collider in Physics2D.OverlapPointAll(worldPosition))
 			{
 				DPRaycastReceiver receiver = collider.GetComponent<DPRaycastReceiver>();
-				if (receiver == null || !receiver.isActiveAndEnabled)
+				if (receiver == null || !receiver.isActiveAndEnabled || !Draws(camera, receiver))
 				{
 					continue;
 				}

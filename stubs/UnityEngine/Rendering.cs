@@ -27,8 +27,8 @@ namespace UnityEngine
 
         protected virtual Vector2 LocalSize => Vector2.zero;
         public Bounds bounds => new Bounds(transform.position, Vector3.Scale(LocalSize, transform.lossyScale));
-        // Seen by a camera when its bounds overlap the view of an enabled camera.
-        public bool isVisible => m_Enabled && gameObject.activeInHierarchy && Array.Exists(Camera.allCameras, c => c.Sees(bounds));
+        // Seen when its bounds overlap the view of an enabled camera that draws its layer.
+        public bool isVisible => m_Enabled && gameObject.activeInHierarchy && Array.Exists(Camera.allCameras, c => (c.cullingMask & (1 << gameObject.layer)) != 0 && c.Sees(bounds));
     }
 
     public sealed class SpriteRenderer : Renderer
