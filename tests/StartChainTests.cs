@@ -1,9 +1,12 @@
 using System.Collections.Generic;
-using System.Reflection;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using DRATEREX.Town.Core;
+using DRATEREX.Base.IAP;
+using DRATEREX.IAP.Overlay.Unity;
+using UnityEngine.UI;
 
 public class StartChainTests : System.IDisposable
 {
@@ -14,8 +17,7 @@ public class StartChainTests : System.IDisposable
 	public StartChainTests()
 	{
 		ItemScene.Reset();
-		// The IAP module is static: the framework starts it anew in each test's world.
-		typeof(DRATEREX.IAP.IAP).GetField("_iapInputProcessor", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		IAPTestWorld.NewModule();
 		Scenes.Register();
 		EngineHost.SceneLoaded += loaded.Add;
 		System.Console.SetOut(log);
@@ -78,5 +80,22 @@ public class StartChainTests : System.IDisposable
 
 		Assert.DoesNotContain("DPStarter", loaded);
 		Assert.Equal("Park", TownLoader.CurrentSceneName);
+	}
+
+	[Fact]
+	public void TheProgramsStartSetsTheStoreUpOnTheShippedDataAndTheCartShowsTheGamesProductsAtTheStoresPrices()
+	{
+		SceneManager.LoadScene("TownGlobalStart");
+		EngineHost.Advance(8f);
+		EngineHost.Tap(new Vector2(120f, 960f));
+		EngineHost.Advance(2f);
+
+		Assert.True(DPIAPModuleProxy.IsStoreSetUp);
+		Assert.DoesNotContain("Will retry", log.ToString());
+		UIItem[] items = Object.FindObjectOfType<UnityUIStorage>().transform
+			.Find("StoreLandscape/ScrollingCanvas/ScrollView/Content/Items").GetComponentsInChildren<UIItem>();
+		Assert.Equal(new[] { "bundle01", "bundle02", "bundle03", "park", "police_station", "restaurant", "school", "school_and_police_pack", "supermarket" },
+			items.Select(i => i.ID.Replace("com.town.street.", "")).OrderBy(id => id, System.StringComparer.Ordinal));
+		Assert.All(items, i => Assert.Equal("$0.99", i.transform.Find("BuyButton/Label").GetComponent<Text>().text));
 	}
 }

@@ -22,7 +22,7 @@ namespace UnityEngine
         [SerializeField] List<AnimationEvent> m_Events = new List<AnimationEvent>();
         public float length => m_Length;
         public WrapMode wrapMode { get => m_WrapMode; set => m_WrapMode = value; }
-        public AnimationEvent[] events => m_Events.ToArray();
+        internal List<AnimationEvent> events => m_Events;
         public void AddEvent(AnimationEvent evt) => m_Events.Add(evt);
     }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using DRATEREX.Base.IAP;
 using DRATEREX.Base.Language;
 using DRATEREX.IAP.Base;
@@ -10,8 +8,6 @@ using DRATEREX.IAP.Overlay.Unity;
 using DRATEREX.Town.Core;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 using IAPModule = DRATEREX.IAP.IAP;
 
@@ -78,26 +74,6 @@ public class IAPManagerTests : IDisposable
         Assert.Equal(new[] { IAPItemType.StreetPark }, purchased);
         Assert.DoesNotContain("park", File.ReadAllText(Path.Combine(Application.persistentDataPath, DataAccessor.FileName)));
         Assert.True(new IAPBaseConnector().HasPurchasedItem(Park));
-    }
-
-    [Fact]
-    public void TheProgramsStartSetsTheStoreUpOnTheShippedDataAndTheCartShowsTheGamesProductsAtTheStoresPrices()
-    {
-        ItemScene.Reset();
-        typeof(IAPModule).GetField("_iapInputProcessor", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Scenes.Register();
-        SceneManager.LoadScene("TownGlobalStart");
-        EngineHost.Advance(8f);
-        EngineHost.Tap(new Vector2(120f, 960f));
-        EngineHost.Advance(2f);
-
-        Assert.True(DPIAPModuleProxy.IsStoreSetUp);
-        Assert.DoesNotContain("Will retry", log.ToString());
-        UIItem[] items = UnityEngine.Object.FindObjectOfType<UnityUIStorage>().transform
-            .Find("StoreLandscape/ScrollingCanvas/ScrollView/Content/Items").GetComponentsInChildren<UIItem>();
-        Assert.Equal(new[] { "bundle01", "bundle02", "bundle03", "park", "police_station", "restaurant", "school", "school_and_police_pack", "supermarket" },
-            items.Select(i => i.ID.Replace("com.town.street.", "")).OrderBy(id => id, StringComparer.Ordinal));
-        Assert.All(items, i => Assert.Equal("$0.99", i.transform.Find("BuyButton/Label").GetComponent<Text>().text));
     }
 
     class PaidBilling : IBillingService

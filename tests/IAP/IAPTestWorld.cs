@@ -26,6 +26,9 @@ static class IAPTestWorld
         EngineHost.Reset();
     }
 
+    // The IAP module is static: the framework starts it anew in each test's world.
+    public static void NewModule() => typeof(IAPModule).GetField("_iapInputProcessor", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
     // Puts back the backend data that ships with the game.
     public static void RestoreBackendData() => File.WriteAllText(BackendFile, shippedBackendData);
 
@@ -35,7 +38,7 @@ static class IAPTestWorld
     // The DPIAP module as DPBase starts it, on backend data selling the products, and the game's IAPManager.
     public static void StartModule(params string[] productIds)
     {
-        typeof(IAPModule).GetField("_iapInputProcessor", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        NewModule();
         File.WriteAllText(BackendFile, JsonConvert.SerializeObject(new
         {
             BackendVersion = 1,

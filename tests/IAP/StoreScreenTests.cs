@@ -29,7 +29,7 @@ public class StoreScreenTests : IDisposable
     public StoreScreenTests()
     {
         IAPTestWorld.Reset();
-        typeof(IAPModule).GetField("_iapInputProcessor", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        IAPTestWorld.NewModule();
         BuildChecker.Loader = new IOSBuild();
         DPBaseLanguageManager.Instance.SetLanguage(DPBaseLanguage.French);
         new GameObject("EventSystem", typeof(EventSystem));

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using DPParentsLock;
 using DRATEREX.Base.GameSettings;
 using DRATEREX.CPDeluxe;
@@ -25,8 +24,7 @@ public class StartScreenTests
 	static void NewWorld()
 	{
 		ItemScene.Reset();
-		// The IAP module is static: the framework starts it anew in each test's world.
-		typeof(DRATEREX.IAP.IAP).GetField("_iapInputProcessor", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		IAPTestWorld.NewModule();
 		Scenes.Register();
 		NativeAppLinker.LastOpened = null;
 	}
