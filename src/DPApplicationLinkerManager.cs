@@ -47,6 +47,12 @@ public class DPApplicationLinkerManager {
     }
 
     #elif UNITY_IOS
+    private static bool _HasPortal( out int sourceGameID, out int targetSceneID )
+    {
+        sourceGameID = targetSceneID = 0;
+        return false;
+    }
+
 	[DllImport ("__Internal")]
 	private static extern bool _CheckApplicationInstalled( string packageName );
 	#else

@@ -115,6 +115,7 @@ namespace ZenvoRix
 
 				//simulate Touch
 				if (Input.GetKeyDown (KeyCode.RightAlt)) {
+					touch.startPosition = touch.touchPosition = currentPosition;
 					UpdateTouch();
 					touch.touchPhase = TouchPhase.Began;
 					DPInput.Instance.HandleFakeTouch (touch);
@@ -142,6 +143,7 @@ namespace ZenvoRix
 				}
 				//simulate Touch
 				if (Input.GetKeyDown (KeyCode.Q)) {
+					touch2.startPosition = touch2.touchPosition = currentPosition2;
 					UpdateTouch2();
 					touch2.touchPhase = TouchPhase.Began;
 					DPInput.Instance.HandleFakeTouch (touch2);
@@ -169,6 +171,7 @@ namespace ZenvoRix
 				}
 				//simulate Touch
 				if (Input.GetKeyDown (KeyCode.R)) {
+					touch3.startPosition = touch3.touchPosition = currentPosition3;
 					UpdateTouch3();
 					touch3.touchPhase = TouchPhase.Began;
 					DPInput.Instance.HandleFakeTouch (touch3);
@@ -196,6 +199,7 @@ namespace ZenvoRix
 				}
 				//simulate Touch
 				if (Input.GetKeyDown (KeyCode.U)) {
+					touch4.startPosition = touch4.touchPosition = currentPosition4;
 					UpdateTouch4();
 					touch4.touchPhase = TouchPhase.Began;
 					DPInput.Instance.HandleFakeTouch (touch4);

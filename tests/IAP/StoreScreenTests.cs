@@ -75,6 +75,21 @@ public class StoreScreenTests : IDisposable
     }
 
     [Fact]
+    public void AnImageWhoseDiskLoadFailedOnceShowsWhenTheStoreOpensAgain()
+    {
+        Start();
+        EngineHost.Advance(1f);
+        string cached = Directory.GetFiles(Path.Combine(Application.persistentDataPath, "DPIAP", "Images")).Single();
+        using (File.Open(cached, FileMode.Open, FileAccess.Read, FileShare.None))
+            IAPModule.ShowStoreUI(IAPModule.SplashscreenAccessPoint);
+        Tap("StoreLandscape/CloseButton");
+
+        IAPModule.ShowStoreUI(IAPModule.SplashscreenAccessPoint);
+        EngineHost.Advance(3f);
+        Assert.All(Items(), i => Assert.True(i.Find("Image").GetComponent<UnityEngine.UI.Image>().sprite != null));
+    }
+
+    [Fact]
     public void BuyingPassesTheParentalGateAndEndsUnpaidWithAPopupInThePlayersLanguage()
     {
         Start();

@@ -13,10 +13,10 @@ public enum BindingFlags {
   Default = 0x0000,
   Public = 0x0001,
   Instance = 0x0002,
-  InvokeMethod = 0x0003,
-  NonPublic = 0x0004,
-  Static = 0x0005,
-  FlattenHierarchy = 0x0006,
-  DeclaredOnly = 0x0007,
+  InvokeMethod = 0x0004,
+  NonPublic = 0x0008,
+  Static = 0x0010,
+  FlattenHierarchy = 0x0020,
+  DeclaredOnly = 0x0040,
   }
 }

@@ -110,7 +110,8 @@ namespace DRATEREX.IAP.Overlay
                                 _iapBackendData = backendData.BackendData;
                                 _iapBackendData.BackendVersion = DRATEREX.IAP.IAP.BackendVersion;
                                 _dataLoader.SaveToCache(_iapBackendData)
-                                           .Then(SetupStore);
+                                           .Then(SetupStore)
+                                           .Catch(DoLoadingBackendDataFailed);
                             }
                         })
                 .Catch(DoLoadingBackendDataFailed);

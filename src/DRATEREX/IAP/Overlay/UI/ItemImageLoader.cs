@@ -39,8 +39,8 @@ namespace DRATEREX.IAP.Overlay.UI
         /// </summary>
         private readonly HashSet<string> _loadingFromDiskImages = new HashSet<string>();
         /// <summary>
-        /// URLs whose disk load was in flight during an unload; their result is neither stored nor
-        /// applied when it arrives.
+        /// URLs whose disk load was in flight during an unload; their result is released, neither
+        /// stored nor applied, when it arrives.
         /// </summary>
         private readonly HashSet<string> _loadingFromDiskCancelled = new HashSet<string>();
         private readonly HashSet<string> _loadingFromWebImages = new HashSet<string>();
@@ -204,6 +204,8 @@ namespace DRATEREX.IAP.Overlay.UI
 
             if (!_loadingFromDiskCancelled.Contains(imageData.ImageURL))
                 _loadedImages.Add(imageData);
+            else
+                UnloadImage(imageData.ImageContent);
 
             // Matched clients are gathered first and removed after the loop, because changing a
             // HashSet while enumerating it throws.

@@ -23,7 +23,8 @@ namespace DRATEREX.IAP.Overlay.Unity
             if (_counter == int.MaxValue)
                 _counter = int.MinValue;
 
-            _tasks.Add(_counter, new DPBaseTask(Wait(seconds, onTimeOver), true));
+            var id = _counter;
+            _tasks.Add(_counter, new DPBaseTask(Wait(seconds, () => { _tasks.Remove(id); onTimeOver(); }), true));
             return _counter;
         }
 
