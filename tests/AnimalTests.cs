@@ -35,6 +35,26 @@ public class AnimalTests
 	}
 
 	[Fact]
+	public void HairColourFadesAllTheWayAndAFakeCostumeAfterAFakeOneKeepsTheRealOne()
+	{
+		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);
+		Animal cow = Scenes.Animal("Cow", AnimalType.Cow, floor, 0f, -3f);
+		ItemScene.Start(floor);
+
+		cow.AnimalVisual.SetHairColor(AnimalHairColorType.Red);
+		cow.AnimalVisual.SetCostumeType(AnimalCostumeType.Costume5);
+		cow.AnimalVisual.SetCostumeType(AnimalCostumeType.Costume2, true);
+		cow.AnimalVisual.SetCostumeType(AnimalCostumeType.Costume3, true);
+		EngineHost.Advance(1f);
+
+		Color red = AnimalPartsManager.GetHairColor(AnimalHairColorType.Red), shown = Part(cow, "BackHair").color;
+		Assert.Equal(red.r, shown.r, 3);
+		Assert.Equal(red.b, shown.b, 3);
+		Assert.Equal(AnimalCostumeType.Costume5, cow.AnimalVisual.GetAnimalCostumeType());
+		Assert.Same(AnimalPartsManager.GetCostume(AnimalCostumeType.Costume3).GetBodyPart(AnimalPartType.Body), Part(cow, "BodyCloth").vectorGraphics);
+	}
+
+	[Fact]
 	public void FaceChangesReturnsAfterItsTimeAndBlinks()
 	{
 		ActionAreaAttach floor = Scenes.Area<ActionAreaAttach>("Floor", 0f, -3f, 30f, 2f);

@@ -76,7 +76,10 @@ public class StartChainTests : System.IDisposable
 		NativeAppLinker.SourceGameID = 2;
 		NativeAppLinker.TargetSceneID = 10600;
 		SceneManager.LoadScene("TownGlobalStart");
-		EngineHost.Advance(5f);
+		// The framework does not wait for promotions already loaded.
+		EngineHost.Advance(1.5f);
+		Assert.Contains("Park", loaded);
+		EngineHost.Advance(3.5f);
 
 		Assert.DoesNotContain("DPStarter", loaded);
 		Assert.Equal("Park", TownLoader.CurrentSceneName);

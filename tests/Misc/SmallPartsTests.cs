@@ -1,10 +1,13 @@
+using System.Collections.Generic;
 using System.Linq;
+using DRATEREX.Town.Core;
 using SVGImporter;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Small scene parts: the SVG flip modifier, the eyes that follow, and the SVG spawn test scene.
+// Small scene parts: the SVG flip modifier, the eyes that follow, the SVG spawn test scene, the
+// sun's turning border and a random point on an edge.
 public class SmallPartsTests
 {
 	public SmallPartsTests()
@@ -72,5 +75,25 @@ public class SmallPartsTests
 		Assert.All(pandas, p => Assert.True(p.position.x == -8f && p.position.y >= -3f && p.position.y <= 3f));
 		Assert.True(ball.position.y == 5f && ball.position.x >= -4f && ball.position.x <= 4f);
 		Assert.Equal("Total panda's : 10\nTotal balls : 1\nTotal svg count : 101\nTotal vertices count : 5803", test.text.text);
+	}
+
+	[Fact]
+	public void SunBorderTurnsRoundAndARandomPointOfAnUprightEdgeLiesOnIt()
+	{
+		DayNightSunAnimation sun = SceneKit.Add<DayNightSunAnimation>("Sun");
+		StreetSVGAnimator border = SceneKit.Add<SVGRenderer>("Border", sun.transform).gameObject.AddComponent<StreetSVGAnimator>();
+		StreetSVGAnimator body = SceneKit.Add<SVGRenderer>("Body", sun.transform).gameObject.AddComponent<StreetSVGAnimator>();
+		SVGAsset[] frames = { ScriptableObject.CreateInstance<SVGAsset>() };
+		sun.Set("borderAnimation", border).Set("bodyAnimation", body)
+			.Set("bodySVGList", new List<DayNightSunAnimation.SVGArray> { new DayNightSunAnimation.SVGArray { svgArray = frames } });
+		EdgeCollider2D wall = SceneKit.Add<EdgeCollider2D>("Wall", null, 3f, 0f);
+		wall.points = new[] { new Vector2(0f, -1f), new Vector2(0f, 2f) };
+
+		sun.Initialize();
+		EngineHost.Advance(3f);
+		Vector2 point = StreetUtils.GetRandomPointFromEdgeCollider2d(wall);
+
+		Assert.Equal(180f, border.transform.localEulerAngles.z, 1);
+		Assert.True(point.x == 3f && point.y >= -1f && point.y <= 2f, point.ToString());
 	}
 }

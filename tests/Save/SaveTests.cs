@@ -101,6 +101,8 @@ public class SaveTests
     public void OrphanItemIsKeptUntilItIsPlacedInItsScene()
     {
         SaveWorld.Load(SaveWorld.Street);
+        // An orphan whose item the pool cannot make is passed over and kept.
+        SaveDataManager.LoadData().AddOrphinData(new ItemSaveData { ItemId = 99999, UniqueId = "99999GONE00001", DefaultLocationId = SaveWorld.Street });
         ItemScene.Drag(new Vector2(-4f, -2f), new Vector2(-7f, -2f));
         OrphanTest orphanTest = SceneKit.Add<OrphanTest>("OrphanTest");
         orphanTest.item = SaveWorld.Find<ItemDraggable>(10701);
@@ -111,7 +113,21 @@ public class SaveTests
         SaveWorld.Load(SaveWorld.Street);
 
         ItemScene.AssertAt(new Vector2(-4f, -2f), SaveWorld.Find<ItemDraggable>(10701));
-        Assert.Empty(SaveDataManager.LoadData().OrphanItems["Street"]);
+        Assert.Equal(new[] { "99999GONE00001" }, SaveDataManager.LoadData().OrphanItems["Street"].Keys);
+    }
+
+    [Fact]
+    public void DataOfAnUninstalledGameIsDroppedOnLoadAndThatOfAnInstalledOneKept()
+    {
+        SaveDatabase database = SaveDataManager.LoadData();
+        database.SavedGames.AddRange(new[] { "Mall", "Holiday" });
+        SaveDataManager.SaveData(database);
+        NativeAppLinker.InstalledApps.UnionWith(new[] { "street:", "mall:" });
+
+        string[] games = SaveDataManager.LoadData(true).SavedGames.ToArray();
+        NativeAppLinker.InstalledApps.Clear();
+
+        Assert.Equal(new[] { "Street", "Mall" }, games);
     }
 
     [Fact]

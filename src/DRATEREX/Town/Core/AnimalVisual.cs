@@ -77,6 +77,7 @@ namespace DRATEREX.Town.Core
         private AnimalCostumeType costumeBackup;
         private bool isHidden;
         private bool isSecretAnimal;
+        private Tweener hairColorTween;
 
         #region Animal parts setter
         private void OnValidate()
@@ -125,9 +126,11 @@ namespace DRATEREX.Town.Core
         public void SetAnimalType(AnimalType newType)
         {
             animalType = newType;
-            // Refreshes body parts, attach points and face for the new type; the hair and costume
-            // renderers keep their current graphics.
+            // Refreshes body parts, attach points, face and hair for the new type, in the order
+            // Initialize uses; the costume renderers keep their current graphics.
             SetBodyParts();
+            SetHairParts();
+            SetHairPartsColor(true);
         }
 
         public AnimalType GetAnimalType()
@@ -389,17 +392,28 @@ namespace DRATEREX.Town.Core
             {
                 hairColor = AnimalPartsManager.GetHairColor(hairColorType);
             }
-            // With instant, the lerp factor is 1 and the colour is set outright. Otherwise each
-            // call moves it only 5% of the way; for example, from black toward white one call
-            // gives grey 0.05.
-            float tweenTime = instant ? 1f : 0.05f;
-            if (frontHair != null)
+            // With instant, the lerp factor is 1 and the colour is set outright. Otherwise a tween
+            // raises the factor from 0 to 1 over half a second, so the colour fades there; a later
+            // call replaces a fade still running.
+            hairColorTween.Kill();
+            DG.Tweening.Core.DOSetter<float> lerp = tweenTime =>
             {
-                frontHair.color = Color.Lerp(frontHair.color, hairColor, tweenTime);
+                if (frontHair != null)
+                {
+                    frontHair.color = Color.Lerp(frontHair.color, hairColor, tweenTime);
+                }
+                if (backHair != null)
+                {
+                    backHair.color = Color.Lerp(backHair.color, hairColor, tweenTime);
+                }
+            };
+            if (instant)
+            {
+                lerp(1f);
             }
-            if (backHair != null)
+            else
             {
-                backHair.color = Color.Lerp(backHair.color, hairColor, tweenTime);
+                hairColorTween = DOTween.To(lerp, 0f, 1f, 0.5f);
             }
         }
 

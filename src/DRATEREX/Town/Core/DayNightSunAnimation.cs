@@ -53,7 +53,7 @@ namespace DRATEREX.Town.Core
         private void PlayBorderRotateAniamtion()
         {
             borderRotateTween = borderAnimation.transform.DOLocalRotate(new Vector3(0, 0, -720), 12f, 
-                RotateMode.Fast).SetEase(Ease.Linear);
+                RotateMode.FastBeyond360).SetEase(Ease.Linear);
             borderRotateTween.OnComplete(OnBorderRotateAnimationComplete);
         }
 

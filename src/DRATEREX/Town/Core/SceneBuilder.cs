@@ -98,6 +98,9 @@ namespace DRATEREX.Town.Core
                     {
                         ItemDraggable item = ItemDraggablePoolManager.Instance.GetItem( ( orphan as ItemSaveData ).ItemId );
 
+                        if( item == null )
+                            continue;
+
                         item.Initialize();
                         item.ApplySaveData( orphan );
 

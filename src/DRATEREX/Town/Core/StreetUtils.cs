@@ -15,8 +15,9 @@ namespace DRATEREX.Town.Core {
         }
 
         public static Vector2 GetRandomPointFromLine(Vector2 start, Vector2 end) {
-            float x = UnityEngine.Random.Range(start.x, end.x);
-            float y = start.y + (end.y - start.y) * (x - start.x) / (end.x - start.x);
+            float t = UnityEngine.Random.Range(0f, 1f);
+            float x = start.x + (end.x - start.x) * t;
+            float y = start.y + (end.y - start.y) * t;
             return new Vector2(x, y);
         }
 
