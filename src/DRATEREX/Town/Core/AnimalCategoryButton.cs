@@ -76,6 +76,7 @@ namespace DRATEREX.Town.Core
 
         System.Action<AnimalCategory> TouchDelegate;
         private Collider2D touchCollider;
+        private Tween moveTween;
 
         public AnimalCategory Category
         {
@@ -100,11 +101,13 @@ namespace DRATEREX.Town.Core
 
         public void MoveIn(bool withTween = true)
         {
+            moveTween.Kill();
+
             if (withTween)
             {
                 // The collider is enabled only after the slide finishes, so touches during the
                 // slide are ignored.
-                buttonVisual.DOLocalMove(showReference.localPosition, MOVE_TIME).OnComplete(() => ToggleEnable(true));
+                moveTween = buttonVisual.DOLocalMove(showReference.localPosition, MOVE_TIME).OnComplete(() => ToggleEnable(true));
             }
             else
             {
@@ -115,12 +118,14 @@ namespace DRATEREX.Town.Core
 
         public void MoveOut(bool withTween = true)
         {
-            // Disabled before moving, so the button cannot be touched on its way out.
+            // A slide still under way is stopped, so it cannot enable the collider again; then the
+            // collider is disabled before moving, so the button cannot be touched on its way out.
+            moveTween.Kill();
             ToggleEnable(false);
 
             if (withTween)
             {
-                buttonVisual.DOLocalMove(hideReference.localPosition, MOVE_TIME);
+                moveTween = buttonVisual.DOLocalMove(hideReference.localPosition, MOVE_TIME);
             }
             else
             {

@@ -38,7 +38,10 @@ namespace DRATEREX.Town.Core
                 num = (float)elem;
                 result += num;
             }
-            result /= floatQueue.Count;
+            if (floatQueue.Count > 0)
+            {
+                result /= floatQueue.Count;
+            }
             return result;
         }
     }

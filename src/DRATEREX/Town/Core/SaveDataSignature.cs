@@ -28,7 +28,7 @@ namespace DRATEREX.Town.Core
                 modifier = this.modifier,
                 timeStamp = this.timeStamp,
                 dataVersionNo = this.dataVersionNo,
-                gameDataVersionDictionary = new Dictionary<Games, int>(this.gameDataVersionDictionary),
+                gameDataVersionDictionary = this.gameDataVersionDictionary != null ? new Dictionary<Games, int>(this.gameDataVersionDictionary) : null,
             };
 
             return clonedSignature;
@@ -46,6 +46,11 @@ namespace DRATEREX.Town.Core
                 if (this.gameDataVersionDictionary == null)
                 {
                     this.gameDataVersionDictionary = new Dictionary<Games, int>(signature.gameDataVersionDictionary);
+                }
+                else if (!signature.gameDataVersionDictionary.ContainsKey(signature.game))
+                {
+                    // The signature holds no version of its own game to carry over.
+                    return;
                 }
                 else if (this.gameDataVersionDictionary.ContainsKey(signature.game))
                 {

@@ -198,8 +198,10 @@ namespace DRATEREX.Town.Core
 		{
 
 			IDPRaycastReceiverSortingProxy proxyA, proxyB;
-			if ( !GetSortingProxy( a, out proxyA ) || !GetSortingProxy( b, out proxyB ) )
-				return 0;
+			bool hasProxyA = GetSortingProxy( a, out proxyA ), hasProxyB = GetSortingProxy( b, out proxyB );
+			//a hit without a sorting proxy goes behind every hit that has one
+			if ( !hasProxyA || !hasProxyB )
+				return hasProxyB.CompareTo( hasProxyA );
 						
 			//if the sorting layer for A is in front of the sorting layer for B, A should always be in the front
 			if ( proxyA.GetSortingLayerValue() > proxyB.GetSortingLayerValue() )

@@ -49,6 +49,7 @@ namespace DRATEREX.Town.Core
                 cpHelper.ChangeAction(CrosspromotionAction.Hide);
             }
             IAPManager.Instance.OnStoreToggled -= OnIAPShopToggled;
+            DPBaseTestMode.Instance.OnTestModeToggled -= HandleOnEnableTestMode;
         }
 
         private void PreInitialize()

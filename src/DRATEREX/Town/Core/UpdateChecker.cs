@@ -95,7 +95,7 @@ namespace DRATEREX.Town.Core
                 case DRATEREX.Base.Language.DPBaseLanguage.Spanish: return "¡Nueva actualización!";
                 case DRATEREX.Base.Language.DPBaseLanguage.Swedish: return "Ny uppdatering!";
                 case DRATEREX.Base.Language.DPBaseLanguage.Turkish: return "Yeni Güncelleme!";
-                default: return "Update Now";
+                default: return "New Update!";
             }
         }
         
