@@ -29,6 +29,7 @@ namespace DRATEREX.Town.Street
 					if (FieldReferencesComponent (c, fieldInfo, mb))
 					{
 						referencingComponents.Add (c);
+						break;
 					}
 				}
 			}

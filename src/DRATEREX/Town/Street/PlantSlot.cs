@@ -267,7 +267,7 @@ namespace DRATEREX.Town.Street
             }
             else
             {
-                PlantSeedInSlot(null, false);
+                PlantSeedInSlot(mPlantSeedParam.plantSeed, false);
             }
         }
 

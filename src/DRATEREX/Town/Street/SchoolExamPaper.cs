@@ -67,8 +67,7 @@ namespace DRATEREX.Town.Street
             }
 
             paperIndex = examPaperSaveData.paperIndex;
-            // A saved -1 changes nothing on screen, so the renderer keeps the graphic it already
-            // has.
+            // A saved -1 shows the blank paper again.
             SetPaperSVG(paperIndex);
         }
 
@@ -84,6 +83,7 @@ namespace DRATEREX.Town.Street
         {
             if (index <= -1)
             {
+                currentSVGRender.vectorGraphics = originalPapersSVG;
                 return;
             }
 

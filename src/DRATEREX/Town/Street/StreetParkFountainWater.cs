@@ -47,6 +47,11 @@ namespace DRATEREX.Town.Street
                     loopAnimation.gameObject.SetActive(false);
                     startAnimaton.gameObject.SetActive(false);
                     endAnimation.gameObject.SetActive(false);
+                    if (soundID.HasValue)
+                    {
+                        LocalSceneManager.Instance.SoundPlayer.Stop(soundID.Value);
+                        soundID = null;
+                    }
                     break;
                 case FountainWaterState.start:
                     PlayStartAnimation();
