@@ -33,6 +33,10 @@ namespace DRATEREX.Town.Holiday
 
 		private void OnBallPositionInArea(ActionAreaAttach area, ItemDraggable item)
 		{
+			// Another item coming to rest in the area is not the ball's arrival.
+			if (item != this)
+				return;
+
 			// Unsubscribes first, so each attach triggers this handler at most once, even when
 			// wrapped.
 			area.OnItemInPosition -= OnBallPositionInArea;

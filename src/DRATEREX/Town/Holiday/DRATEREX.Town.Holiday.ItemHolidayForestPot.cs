@@ -128,7 +128,11 @@ namespace DRATEREX.Town.Holiday
 			if (isCooking)
 			{
 				// Later rounds use a shorter gap of 0.5 to 1 second. Once cooking is off, the
-				// chain ends here.
+				// chain ends here. A restart still pending from TryToCook is cancelled first.
+				if (invokeDic.ContainsKey(animation.transform.name))
+				{
+					InvokeHelper.CancelInvoke(invokeDic[animation.transform.name]);
+				}
 				invokeDic[animation.transform.name] = InvokeHelper.Invoke<StreetSVGAnimator>(PlayBubbleAnimation, animation, Random.Range(0.5f, 1f));
 			}
 		}

@@ -40,11 +40,11 @@ namespace DRATEREX.Town.Holiday
 		protected override void PlayAnimationFromList(List<WildAnimalManager.WildAnimalAnimationData> animations)
 		{
 			base.PlayAnimationFromList(animations);
+			svgAnimation.OnFrameChange.RemoveAllListeners();
 			// This is a reference comparison, so the frame listener is installed only when the
 			// active list itself was chosen.
 			if (animations == currentData.activeAnimations)
 			{
-				svgAnimation.OnFrameChange.RemoveAllListeners();
 				svgAnimation.OnFrameChange.AddListener(OnAnimationFrameChange);
 			}
 		}
