@@ -31,7 +31,7 @@ namespace DRATEREX.Town.Holiday
 		/// PlayCustomItemSound.
 		/// </summary>
 		private int soundId = -1;
-		private BoxCollider2D currentColliser;
+		private BoxCollider2D currentCollider;
 		private Vector2 colliderOpenSize;
 		private Vector2 colliderCloseSize;
 
@@ -46,7 +46,7 @@ namespace DRATEREX.Town.Holiday
 				PlayAnimation();
 			}
 
-			currentColliser = GetComponent<BoxCollider2D>();
+			currentCollider = GetComponent<BoxCollider2D>();
 			colliderOpenSize = new Vector2(2.4f, 1.8f);
 			colliderCloseSize = new Vector2(1f, 1.2f);
 
@@ -63,13 +63,13 @@ namespace DRATEREX.Town.Holiday
 
 			if (isOpen)
 			{
-				currentColliser.size = colliderOpenSize;
+				currentCollider.size = colliderOpenSize;
 				effect.Play(0);
 				PlaySound(openSoundName);
 			}
 			else
 			{
-				currentColliser.size = colliderCloseSize;
+				currentCollider.size = colliderCloseSize;
 				PlaySound(closeSoundName);
 			}
 		}

@@ -37,7 +37,7 @@ namespace DRATEREX.Town.Mall
 
         private List<Type> ignoreAreaList = new List<Type>() { typeof(PlayGroundJigsawAreaSlot), typeof(TownTrashbin) };
 
-        private DPPlane cacheDPPlene;
+        private DPPlane cacheDPPlane;
 
         private bool bRightPosition;
 
@@ -52,7 +52,7 @@ namespace DRATEREX.Town.Mall
         {
             base.SetDragPlane(dragPlane);
 
-            cacheDPPlene = dragPlane;
+            cacheDPPlane = dragPlane;
         }
 
         public override void ApplySaveData(SaveData data)
@@ -124,9 +124,9 @@ namespace DRATEREX.Town.Mall
             {
                 return;
             }
-            var cachePos = cacheDPPlene.transform.position;
-            var posX = UnityEngine.Random.Range(cachePos.x - cacheDPPlene.width * 0.5f, cachePos.x + cacheDPPlene.width * 0.5f);
-            var posY = UnityEngine.Random.Range(cachePos.y - cacheDPPlene.height * 0.5f, cachePos.y + cacheDPPlene.height * 0.5f);
+            var cachePos = cacheDPPlane.transform.position;
+            var posX = UnityEngine.Random.Range(cachePos.x - cacheDPPlane.width * 0.5f, cachePos.x + cacheDPPlane.width * 0.5f);
+            var posY = UnityEngine.Random.Range(cachePos.y - cacheDPPlane.height * 0.5f, cachePos.y + cacheDPPlane.height * 0.5f);
             transform.position = new Vector2(posX, posY);
             TryToAttach(ignoreAreaList, transform.position, true);
         }

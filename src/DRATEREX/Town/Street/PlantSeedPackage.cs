@@ -140,35 +140,35 @@ namespace DRATEREX.Town.Street
                     {
                         //开始判断是那个PlantSlot--》区域对应的父物体名
                         var objTransform = trigger.transform.parent.parent;
-                        PlantSlot mPlanrSlot;
-                        if (!cachePlantSlotDic.TryGetValue(objTransform.name, out mPlanrSlot))
+                        PlantSlot mPlantSlot;
+                        if (!cachePlantSlotDic.TryGetValue(objTransform.name, out mPlantSlot))
                         {
                             //缓存中不存在PlantSlot 获取一份加入缓存
                             {
-                                mPlanrSlot = objTransform.GetComponent<PlantSlot>();
-                                cachePlantSlotDic.Add(objTransform.name,mPlanrSlot);
+                                mPlantSlot = objTransform.GetComponent<PlantSlot>();
+                                cachePlantSlotDic.Add(objTransform.name,mPlantSlot);
                             }
                         }
 
-                        if (mPlanrSlot == null)
+                        if (mPlantSlot == null)
                         {
                             return;
                         }
 
-                        param.slotId = mPlanrSlot.SlotId;
+                        param.slotId = mPlantSlot.SlotId;
                         param.plantSeed = null;
                         
                        
 
-                       if (mRePickPlantSeed && !mPlanrSlot.HasSeed())
+                       if (mRePickPlantSeed && !mPlantSlot.HasSeed())
                        {
                            mRePickPlantSeed = false;
                            mPlantSeed = mPlantGrowManage.PickUpSeed(seedType, transform);
-                           mPlantSeed.transform.SetParent(mPlanrSlot.GetSeedParent());
+                           mPlantSeed.transform.SetParent(mPlantSlot.GetSeedParent());
                            
-                           if (mPlanrSlot.CanSeedPlant(mPlantSeed))
+                           if (mPlantSlot.CanSeedPlant(mPlantSeed))
                            {
-                               StartCoroutine(FallOutSeed(mPlanrSlot));
+                               StartCoroutine(FallOutSeed(mPlantSlot));
                            }
                            else
                            {
@@ -178,7 +178,7 @@ namespace DRATEREX.Town.Street
                            }
                        }
                        
-                       if (mPlanrSlot.CanSeedPlant(mPlantSeed))
+                       if (mPlantSlot.CanSeedPlant(mPlantSeed))
                        {
                            if (!mCurrentCloseHoleState)
                            {

@@ -58,7 +58,7 @@ namespace DRATEREX.Town.Street
         {
             if (!handShank.isPlaying)
             {
-                ToggleHandShnk();
+                ToggleHandShank();
             }
         }
 
@@ -66,11 +66,11 @@ namespace DRATEREX.Town.Street
         {
             if(handShank.direction && !leftAlarm.IsOn && !rightAlarm.IsOn)
             {
-                ToggleHandShnk();
+                ToggleHandShank();
             }
         }
 
-        private void ToggleHandShnk()
+        private void ToggleHandShank()
         {
             var direction = !handShank.direction;
             handShank.direction = direction;
