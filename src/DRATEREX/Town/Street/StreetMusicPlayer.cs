@@ -35,7 +35,7 @@ namespace DRATEREX.Town.Street
 		{
 			if (_instance == null)
 			{
-				_instance = GameObject.Instantiate (this) as StreetMusicPlayer;
+				_instance = GameObject.Instantiate (this);
 				_instance.Initialize ();
 				DontDestroyOnLoad (_instance);
 			}
