@@ -76,7 +76,7 @@ namespace DRATEREX.IAP
         {
             if (_iapInputProcessor == null)
             {
-                DPBase.Instance.RuntimeCoreData.iapInformationData.version = "4.0.9_13";
+                DPBase.Instance.RuntimeCoreData.iapInformationData.version = IAPModuleVersion.IAPVersion;
 
                 InitializeLogger(platformProvider.Logger);
                 Logger.Log("Initialize IAP");

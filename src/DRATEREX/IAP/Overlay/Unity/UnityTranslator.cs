@@ -32,7 +32,7 @@ namespace DRATEREX.IAP.Overlay.Unity
 
                 if (!_loadingModule)
                 {
-                    DPBaseLanguageManager.Instance.LoadModuleLanguage("DPIAP",
+                    DPBaseLanguageManager.Instance.LoadModuleLanguage(DRATEREX.IAP.IAP.IAPModuleKey,
                         HandleOnModuleLanguageLoaded);
                     _loadingModule = true;
                 }
@@ -53,7 +53,7 @@ namespace DRATEREX.IAP.Overlay.Unity
         static void ResolvePromise(IPendingPromise<string> promise, string englishText)
         {
             promise.Resolve(
-                DPBaseLanguageManager.Instance.GetModuleLocalizedText("DPIAP", englishText, false));
+                DPBaseLanguageManager.Instance.GetModuleLocalizedText(DRATEREX.IAP.IAP.IAPModuleKey, englishText, false));
         }
 
         #endregion
