@@ -26,7 +26,7 @@ namespace DRATEREX.IAP
             if (GUI.Button(new Rect(0f, 0f, 400, 100), "Next Purchase Error"))
             {
                 var errorMessage = ErrorMessages.GetEnglishMessage(_iapBasePurchaseErrors[_currentPurchaseError], out var errorNumber);
-                Popup.Display(errorMessage, "Purch_" + errorNumber.ToString());
+                Popup.Display(errorMessage, ErrorMessages.PurchaseErrorPrefix + errorNumber.ToString());
                 
                 _currentPurchaseError++;
 
@@ -37,7 +37,7 @@ namespace DRATEREX.IAP
             if (GUI.Button(new Rect(400, 0, 400, 100), "Next Initialization Error"))
             {
                 var errorMessage = ErrorMessages.GetEnglishMessage(_initializeIAPBaseError[_currentIntializationError], out var errorNumber);
-                Popup.Display(errorMessage, "Init_" + errorNumber);
+                Popup.Display(errorMessage, ErrorMessages.InitializationErrorPrefix + errorNumber);
 
                 _currentIntializationError++;
 
@@ -47,7 +47,7 @@ namespace DRATEREX.IAP
             
             if (GUI.Button(new Rect(800, 0, 400, 100), "Internet Connexion Error"))
             {
-                Popup.Display("We had an issue connecting to the internet, please check your connection and try again.", null);
+                Popup.Display(ErrorMessages.InternetConnexionError, null);
             }
         }
     }
