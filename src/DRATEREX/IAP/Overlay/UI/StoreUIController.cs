@@ -40,7 +40,7 @@ namespace DRATEREX.IAP.Overlay.UI
         /// Access point used until Open sets one, so data arriving before any Open fills the
         /// "Start" layout.
         /// </summary>
-        private string _accessPointID = "Start";
+        private string _accessPointID = DRATEREX.IAP.IAP.SplashscreenAccessPoint;
         /// <summary>
         /// Held between the buy click and the lock result, because DoOnUnlockingSucceeded reads its
         /// ID.
