@@ -209,7 +209,7 @@ namespace DRATEREX.IAP.Overlay.UI
 
             // Matched clients are gathered first and removed after the loop, because changing a
             // HashSet while enumerating it throws.
-            var clientsToKeep = new List<IUIImage>();
+            var clientsToRemove = new List<IUIImage>();
             foreach (var client in _clients)
             {
                 // Every waiting client with this URL gets the image, including any that asked
@@ -223,11 +223,11 @@ namespace DRATEREX.IAP.Overlay.UI
                         client.ImageContent = imageData.ImageContent;
                     }
                     client.InformLoadEnded();
-                    clientsToKeep.Add(client);
+                    clientsToRemove.Add(client);
                 }
             }
 
-            foreach (var client in clientsToKeep)
+            foreach (var client in clientsToRemove)
                 _clients.Remove(client);
         }
 
