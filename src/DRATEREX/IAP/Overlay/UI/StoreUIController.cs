@@ -137,9 +137,9 @@ namespace DRATEREX.IAP.Overlay.UI
             _ui.HideNoInternetIndicator();
         }
 
-        private void PlayVideo(IUIItem itemSize, string videoPath)
+        private void PlayVideo(IUIItem item, string videoPath)
         {
-            LogPlayVideoAnalyticEvent(itemSize);
+            LogPlayVideoAnalyticEvent(item);
             _ui.PlayVideo(videoPath);
         }
 
