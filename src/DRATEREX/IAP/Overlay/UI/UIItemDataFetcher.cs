@@ -41,10 +41,10 @@ namespace DRATEREX.IAP.Overlay.UI
             }
         }
 
-        private static List<BackendItemData> GetItemsToConsider(IEnumerable<BackendItemData> itemsData, string accessPointConfig)
+        private static List<BackendItemData> GetItemsToConsider(IEnumerable<BackendItemData> itemsData, string accessPoint)
         {
             // An item with no config for this access point is left out of the store.
-            return itemsData.Where(item => item.GetAccessPointConfig(accessPointConfig) != null).ToList();
+            return itemsData.Where(item => item.GetAccessPointConfig(accessPoint) != null).ToList();
         }
 
         private static void SortIAPItemsBasedOnPlacement(List<BackendItemData> iapItems, string accessPointId)
