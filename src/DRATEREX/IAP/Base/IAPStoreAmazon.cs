@@ -7,11 +7,11 @@ namespace DRATEREX.IAP.Base
 	{
 		public override void Setup(System.Collections.Generic.List<IAPVendorData> itemsSold)
 		{
-			StandardPurchasingModule standardportPurchasingModule =
+			StandardPurchasingModule standardPurchasingModule =
 				StandardPurchasingModule.Instance(Store.AmazonAppStore);
 
 			ConfigurationBuilder purchasingModuleBuilder =
-				ConfigurationBuilder.Instance(standardportPurchasingModule);
+				ConfigurationBuilder.Instance(standardPurchasingModule);
 
 			SetupBuilder(purchasingModuleBuilder, itemsSold);
 		}

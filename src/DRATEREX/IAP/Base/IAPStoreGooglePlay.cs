@@ -16,11 +16,11 @@ namespace DRATEREX.IAP.Base
 
 		public override void Setup(List<IAPVendorData> itemsSold)
 		{
-			StandardPurchasingModule standardportPurchasingModule =
+			StandardPurchasingModule standardPurchasingModule =
 				StandardPurchasingModule.Instance(Store.GooglePlay);
 
 			ConfigurationBuilder purchasingModuleBuilder =
-				ConfigurationBuilder.Instance(standardportPurchasingModule);
+				ConfigurationBuilder.Instance(standardPurchasingModule);
 
 			string publicLVLKey = GetPublicLVLKey();
 			purchasingModuleBuilder.Configure<IGooglePlayConfiguration>().SetPublicKey(publicLVLKey);
