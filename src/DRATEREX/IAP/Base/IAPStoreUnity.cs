@@ -163,7 +163,7 @@ namespace DRATEREX.IAP.Base
 
 		public List<IAPVendorData> GetBoughtProducts()
 		{
-			var iapalbeBooties = new List<IAPVendorData>();
+			var boughtProducts = new List<IAPVendorData>();
 			foreach (var product in _controller.products.all)
 			{
 				if (!product.hasReceipt) continue;
@@ -176,10 +176,10 @@ namespace DRATEREX.IAP.Base
 					productDefinition.type,
 					productDefinition.storeSpecificId);
 
-				iapalbeBooties.Add(vendorData);
+				boughtProducts.Add(vendorData);
 			}
 
-			return iapalbeBooties;
+			return boughtProducts;
 		}
 
 		public bool CanPurchase(IAPVendorData itemData)
