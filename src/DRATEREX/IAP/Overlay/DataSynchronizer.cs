@@ -52,9 +52,8 @@ namespace DRATEREX.IAP.Overlay
                                    ? backendItemData.AccessPointConfigs[0].Title.Text
                                    : backendItemData.ID;
 
-                var itemDescription = new IAPVendorData(title, backendItemData.Price,
+                itemDescriptions[i] = new IAPVendorData(title, backendItemData.Price,
                                                         (int)backendItemData.GetItemType(), backendItemData.ID);
-                itemDescriptions[i] = itemDescription;
 
             }
 
