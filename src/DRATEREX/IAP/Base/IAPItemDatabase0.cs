@@ -17,8 +17,8 @@ namespace DRATEREX.IAP.Base
         {
             // IDs stay unique: an item whose ID is already present is dropped and the first one is
             // kept.
-            var itemToAdd =  _items.Find(e => e.ID == newItem.ID);
-            if (itemToAdd != null)
+            var existingItem =  _items.Find(e => e.ID == newItem.ID);
+            if (existingItem != null)
             {
                 return;
             }
