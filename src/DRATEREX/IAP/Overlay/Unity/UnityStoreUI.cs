@@ -114,24 +114,24 @@ namespace DRATEREX.IAP.Overlay.Unity
 
         void SetupScrollView(bool resetPosition = false)
         {
-            var extremePositionY1 = 0f;
+            var extremeSmallPosition = 0f;
             var extremeSmallItem =
-                GetExtremePositionObject(UISmallItemsPool.InUse(), out extremePositionY1);
+                GetExtremePositionObject(UISmallItemsPool.InUse(), out extremeSmallPosition);
 
-            var extremePositionY2 = 0f;
+            var extremeLargePosition = 0f;
             var extremeLargeItem =
-                GetExtremePositionObject(UILargeItemsPool.InUse(), out extremePositionY2);
+                GetExtremePositionObject(UILargeItemsPool.InUse(), out extremeLargePosition);
 
             IUIItem extremeItem;
             float extremePosition;
-            if (extremePositionY1 < extremePositionY2)
+            if (extremeSmallPosition < extremeLargePosition)
             {
-                extremePosition = extremePositionY2;
+                extremePosition = extremeLargePosition;
                 extremeItem = extremeLargeItem;
             }
             else
             {
-                extremePosition = extremePositionY1;
+                extremePosition = extremeSmallPosition;
                 extremeItem = extremeSmallItem;
             }
 
