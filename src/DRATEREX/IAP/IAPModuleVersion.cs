@@ -1,5 +1,5 @@
 /*
- * Version string of the IAP module; because it is a const, it is inlined into callers.
+ * Version string of the IAP module.
  */
 using UnityEngine;
 
