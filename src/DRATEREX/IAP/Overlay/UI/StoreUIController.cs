@@ -40,7 +40,7 @@ namespace DRATEREX.IAP.Overlay.UI
         /// Access point used until Open sets one, so data arriving before any Open fills the
         /// "Start" layout.
         /// </summary>
-        private string _accessPointID = "Start";
+        private string _accessPointID = DRATEREX.IAP.IAP.SplashscreenAccessPoint;
         /// <summary>
         /// Held between the buy click and the lock result, because DoOnUnlockingSucceeded reads its
         /// ID.
@@ -137,9 +137,9 @@ namespace DRATEREX.IAP.Overlay.UI
             _ui.HideNoInternetIndicator();
         }
 
-        private void PlayVideo(IUIItem itemSize, string videoPath)
+        private void PlayVideo(IUIItem item, string videoPath)
         {
-            LogPlayVideoAnalyticEvent(itemSize);
+            LogPlayVideoAnalyticEvent(item);
             _ui.PlayVideo(videoPath);
         }
 
