@@ -9,7 +9,7 @@ namespace DRATEREX.Town.Core
     {
         [SerializeField] private Transform playButton;
 
-        private Tween logoTween;
+        private Tween playButtonTween;
 
         public void Initialize()
         {
@@ -18,12 +18,12 @@ namespace DRATEREX.Town.Core
 
         private void OnDestroy()
         {
-            TryKillLogoTween();
+            TryKillPlayButtonTween();
         }
 
         public void AnimateIn()
         {
-            TryKillLogoTween();
+            TryKillPlayButtonTween();
 
             playButton.localScale = Vector3.zero;
 
@@ -40,30 +40,30 @@ namespace DRATEREX.Town.Core
 
             animateSequence.OnComplete(AnimateIdle);
 
-            logoTween = animateSequence;
+            playButtonTween = animateSequence;
         }
 
         private void AnimateIdle()
         {
-            TryKillLogoTween();
+            TryKillPlayButtonTween();
 
             playButton.localScale = 0.9f * Vector3.one;
 
-            logoTween = playButton.DOScale(Vector3.one, 0.8f)
+            playButtonTween = playButton.DOScale(Vector3.one, 0.8f)
                 .SetEase(Ease.InOutSine)
                 .SetLoops(-1, LoopType.Yoyo);
         }
 
         public void AnimateOut(Action OnAnimatedOut = null)
         {
-            TryKillLogoTween();
+            TryKillPlayButtonTween();
 
-            logoTween = playButton.DOScale(Vector3.zero, 0.6f)
+            playButtonTween = playButton.DOScale(Vector3.zero, 0.6f)
                 .SetEase(Ease.InBack);
 
             if(OnAnimatedOut != null)
             {
-                logoTween.OnComplete(() => OnAnimatedOut());
+                playButtonTween.OnComplete(() => OnAnimatedOut());
             }
         }
 
@@ -74,15 +74,15 @@ namespace DRATEREX.Town.Core
 
         public void HideImmediately()
         {
-            TryKillLogoTween();
+            TryKillPlayButtonTween();
             playButton.localScale = Vector3.zero;
         }
 
-        private void TryKillLogoTween()
+        private void TryKillPlayButtonTween()
         {
-            if (logoTween != null)
+            if (playButtonTween != null)
             {
-                logoTween.Kill();
+                playButtonTween.Kill();
             }
         }
     }
