@@ -188,7 +188,7 @@ namespace DRATEREX.Town.Core
 
         private void HandleOnTouchGlobalReceiver(DPRaycastHit touch)
         {
-            if (CheckFrameworkIsOnScreen() &&
+            if (CheckFrameworkIsOffScreen() &&
                 globalAnimator.TrySkipAnimation(HandleOnAnimationSkippingInProgress, HandleOnAnimationSkipped))
             {
                 globalReceiver.OnTouch -= HandleOnTouchGlobalReceiver;
@@ -198,7 +198,7 @@ namespace DRATEREX.Town.Core
 
         private void HandleOnPlayButtonTouched()
         {
-            if (CheckFrameworkIsOnScreen() && !TownLoader.IsLoading())
+            if (CheckFrameworkIsOffScreen() && !TownLoader.IsLoading())
             {
                 soundHelper.SoundPlayer.Play("StartButton");
                 
@@ -275,7 +275,7 @@ namespace DRATEREX.Town.Core
         }
         #endregion
 
-        private bool CheckFrameworkIsOnScreen()
+        private bool CheckFrameworkIsOffScreen()
         {
             return !DPParentsLock.DPParentsLockManager.IsActiveAndVisible && !DPBase.IsOnScreen;
         }
