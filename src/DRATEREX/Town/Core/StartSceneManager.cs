@@ -200,7 +200,7 @@ namespace DRATEREX.Town.Core
         {
             if (CheckFrameworkIsOffScreen() && !TownLoader.IsLoading())
             {
-                soundHelper.SoundPlayer.Play("StartButton");
+                soundHelper.SoundPlayer.Play(StartSceneGlobalValues.SoundPlayButton);
                 
                 MainUI.Instance.Hide();
                 
