@@ -198,9 +198,9 @@ namespace DRATEREX.Town.Core
 
             if( targetDataMapList != null )
             {
-                SaveableObject curSceneManager = localSceneManager;
+                SaveableObject curParent = localSceneManager;
                 List<ActionAreaAttach> targetParentItemAreaList = new List<ActionAreaAttach>();
-                targetParentItemAreaList.Add( curSceneManager.GetSaveableAreas()[targetDataMapList[0].objectAreaId] );
+                targetParentItemAreaList.Add( curParent.GetSaveableAreas()[targetDataMapList[0].objectAreaId] );
 
                 for( int index = 1; index < targetDataMapList.Count; ++index )
                 {
@@ -208,11 +208,11 @@ namespace DRATEREX.Town.Core
                     ActionAreaAttach aa = targetParentItemAreaList[targetParentItemAreaList.Count - 1];
 
                     //Find object
-                    curSceneManager = aa.GetPossessedObjectWithID( targetDataMapList[index].objectId );
+                    curParent = aa.GetPossessedObjectWithID( targetDataMapList[index].objectId );
 
-                    if( curSceneManager != null )
+                    if( curParent != null )
                     {
-                        targetParentItemAreaList.Add( curSceneManager.GetSaveableAreas()[targetDataMapList[index].objectAreaId] );
+                        targetParentItemAreaList.Add( curParent.GetSaveableAreas()[targetDataMapList[index].objectAreaId] );
                     }
                     else
                     {
