@@ -112,7 +112,7 @@ namespace DRATEREX.Town.Core {
                     b = polygonPoints[i + 1];
                 }
 
-                Vector2 tempClosest = PointToSegDist(point, a, b);
+                Vector2 tempClosest = ClosestPointOnSegment(point, a, b);
 
                 float sqrDist = (tempClosest - point).sqrMagnitude;
                 if (sqrDist < distanceSq) {
@@ -124,7 +124,7 @@ namespace DRATEREX.Town.Core {
             return closest;
         }
 
-        public static Vector2 PointToSegDist(Vector2 point, Vector2 point1, Vector2 point2) {
+        public static Vector2 ClosestPointOnSegment(Vector2 point, Vector2 point1, Vector2 point2) {
             float cross = (point2.x - point1.x) * (point.x - point1.x) + (point2.y - point1.y) * (point.y - point1.y);
             if (cross <= 0) {
                 return point1;
