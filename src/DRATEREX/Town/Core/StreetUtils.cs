@@ -54,7 +54,7 @@ namespace DRATEREX.Town.Core {
         public static Vector2 FindClosestToPolygonCollider2d(PolygonCollider2D poly, Vector2 point) {
             int c = poly.pathCount;
             Vector2 closest = Vector2.zero;
-            float minSqrDist = float.MaxValue;
+            float minDist = float.MaxValue;
 
             for (int idx = 0; idx < c; idx++) {
                 var rawPath = poly.GetPath(idx);
@@ -68,17 +68,17 @@ namespace DRATEREX.Town.Core {
 
                     closest = ClosestPointToPolygon(path, point);
                     if (c > 1) {
-                        minSqrDist = Vector2.Distance(closest, point);
+                        minDist = Vector2.Distance(closest, point);
                     }
 
                 } else {
 
                     Vector2 tempClosest = ClosestPointToPolygon(path, point);
-                    var sqrDist = Vector2.Distance(tempClosest, point);
+                    var dist = Vector2.Distance(tempClosest, point);
 
-                    if (sqrDist < minSqrDist) {
+                    if (dist < minDist) {
                         closest = tempClosest;
-                        minSqrDist = sqrDist;
+                        minDist = dist;
                     }
                 }
             }
