@@ -5,7 +5,7 @@ namespace DRATEREX.Town.Core {
 
         public static ParticleSystem InstantiateParticle(ParticleSystem particlePrefab, Transform parent) {
 
-            GameObject obj = Object.Instantiate(particlePrefab.gameObject) as GameObject;
+            GameObject obj = Object.Instantiate(particlePrefab.gameObject);
             ParticleSystem particle = obj.GetComponent<ParticleSystem>();
             particle.transform.parent = parent;
             particle.transform.localPosition = Vector3.zero;
