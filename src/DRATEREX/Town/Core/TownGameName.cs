@@ -66,7 +66,7 @@ namespace DRATEREX.Town.Core
         /// <returns>String of game name with consideration of language.</returns>
         public static string GetTitleText(DPBaseLanguage language)
         {
-            string language_name = string.Empty;
+            string titleText = string.Empty;
             // A missing or empty entry falls back to English; e.g. a language with no key returns
             // the English title, and if English is also missing the result stays an empty string.
             if (!Data.LocalisedTextDictionary.ContainsKey(language) || string.IsNullOrEmpty(Data.LocalisedTextDictionary[language]))
@@ -76,10 +76,10 @@ namespace DRATEREX.Town.Core
             
             if (Data.LocalisedTextDictionary.ContainsKey(language))
             {
-                language_name = Data.LocalisedTextDictionary[language];
+                titleText = Data.LocalisedTextDictionary[language];
             }
 
-            return language_name;
+            return titleText;
         }
 
         private static void LoadData()
