@@ -63,19 +63,14 @@ namespace DRATEREX.Town.Core
 
 		public static int GetAreaSortingOrderRange( Bounds areabounds )
 		{
-			float yMin;
-
-			Vector2 vpMin = LocalSceneManager.Instance.CameraController.WorldToClosestFloorportPoint( areabounds.min );
-			yMin = vpMin.y;
+			float yMin = LocalSceneManager.Instance.CameraController.WorldToClosestFloorportPoint( areabounds.min ).y;
 
 			float yMax = LocalSceneManager.Instance.CameraController.WorldToClosestFloorportPoint( areabounds.max ).y;
 
 			int orderMax = GetSortingOrder( yMax );
 			int orderMin = GetSortingOrder( yMin );
 
-			int range = Mathf.Abs( orderMin - orderMax );
-
-			return range;
+			return Mathf.Abs( orderMin - orderMax );
 		}
 	}
 }
