@@ -98,9 +98,7 @@ namespace DRATEREX.Town.Core
 
 		public static bool TryGetTownSeason(out TownSeason season)
 		{
-			string str = UnityEngine.RemoteSettings.GetString("TownSeason", string.Empty);
-
-			return TryConvertStringToTownSeason(str, out season);
+			return TryConvertStringToTownSeason(UnityEngine.RemoteSettings.GetString("TownSeason", string.Empty), out season);
 		}
 
 		private static bool TryConvertStringToTownSeason(string seasonString, out TownSeason season)
@@ -109,9 +107,7 @@ namespace DRATEREX.Town.Core
 
 			try
 			{
-				TownSeason remoteSeason = (TownSeason) System.Enum.Parse(typeof(TownSeason), seasonString, true);
-
-				season = remoteSeason;
+				season = (TownSeason) System.Enum.Parse(typeof(TownSeason), seasonString, true);
 				result = true;
 			}
 			catch (System.Exception)
