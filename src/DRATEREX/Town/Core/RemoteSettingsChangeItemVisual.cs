@@ -12,9 +12,7 @@ namespace DRATEREX.Town.Core
 
 		public void Initialize()
 		{
-			TownSeason season = LinkerGameGlobalManager.CurrentSeason;
-
-			SetSeasonalVisual(season);
+			SetSeasonalVisual(LinkerGameGlobalManager.CurrentSeason);
 		}
 
 		private void SetSeasonalVisual(TownSeason season)

@@ -22,7 +22,7 @@ namespace DRATEREX.Town.Core
 
         public SaveDataSignature Clone()
         {
-            SaveDataSignature clonedSignature = new SaveDataSignature()
+            return new SaveDataSignature()
             {
                 game = this.game,
                 modifier = this.modifier,
@@ -30,8 +30,6 @@ namespace DRATEREX.Town.Core
                 dataVersionNo = this.dataVersionNo,
                 gameDataVersionDictionary = this.gameDataVersionDictionary != null ? new Dictionary<Games, int>(this.gameDataVersionDictionary) : null,
             };
-
-            return clonedSignature;
         }
 
         public void ApplySignature(SaveDataSignature signature)
