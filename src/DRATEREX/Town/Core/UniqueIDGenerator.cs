@@ -19,8 +19,7 @@ namespace DRATEREX.Town.Core
         {
             if (!initialized)
             {
-                SaveDatabase db = SaveDataManager.LoadData(true);
-                Initialize(db);
+                Initialize(SaveDataManager.LoadData(true));
             }
 
             string newId = string.Empty;
