@@ -37,12 +37,12 @@ namespace DRATEREX.Town.Core
 
             #region Build hierarchy for static areas
             int curSceneId = LocationTypeHelper.GetCurrentLocationId();
-            Dictionary<string, SaveData> sceneDefaultDatabase = database.GetSceneItemData( curSceneId );
+            Dictionary<string, SaveData> sceneItemData = database.GetSceneItemData( curSceneId );
             HierarchyData sceneHierarchyData = database.GetSceneHierarchyData( curSceneId );
 
             if( sceneHierarchyData != null )
             {
-                SetUpHierarchy( localSceneManager, sceneHierarchyData, sceneDefaultDatabase );
+                SetUpHierarchy( localSceneManager, sceneHierarchyData, sceneItemData );
             }
             #endregion
 
@@ -50,11 +50,11 @@ namespace DRATEREX.Town.Core
             if( Application.isPlaying ) //only initialize in scene
             {
                 #region Init Dock
-                Dictionary<string, SaveData> dockDefaultDatabase = database.GetDockItemData();
+                Dictionary<string, SaveData> dockItemData = database.GetDockItemData();
 
-                if( dockDefaultDatabase != null && dockDefaultDatabase.ContainsKey( animalDock.UniqueDataID ) )
+                if( dockItemData != null && dockItemData.ContainsKey( animalDock.UniqueDataID ) )
                 {
-                    animalDock.ApplySaveData( dockDefaultDatabase[animalDock.UniqueDataID] );
+                    animalDock.ApplySaveData( dockItemData[animalDock.UniqueDataID] );
                 }
 
                 Dictionary<string,SaveData> dockSaveData = new Dictionary<string, SaveData>();
