@@ -5,7 +5,7 @@ namespace DRATEREX.Town.Core {
 
         public static ParticleSystem InstantiateParticle(ParticleSystem particlePrefab, Transform parent) {
 
-            GameObject obj = Object.Instantiate(particlePrefab.gameObject) as GameObject;
+            GameObject obj = Object.Instantiate(particlePrefab.gameObject);
             ParticleSystem particle = obj.GetComponent<ParticleSystem>();
             particle.transform.parent = parent;
             particle.transform.localPosition = Vector3.zero;
@@ -54,7 +54,7 @@ namespace DRATEREX.Town.Core {
         public static Vector2 FindClosestToPolygonCollider2d(PolygonCollider2D poly, Vector2 point) {
             int c = poly.pathCount;
             Vector2 closest = Vector2.zero;
-            float minSqrDist = float.MaxValue;
+            float minDist = float.MaxValue;
 
             for (int idx = 0; idx < c; idx++) {
                 var rawPath = poly.GetPath(idx);
@@ -68,17 +68,17 @@ namespace DRATEREX.Town.Core {
 
                     closest = ClosestPointToPolygon(path, point);
                     if (c > 1) {
-                        minSqrDist = Vector2.Distance(closest, point);
+                        minDist = Vector2.Distance(closest, point);
                     }
 
                 } else {
 
                     Vector2 tempClosest = ClosestPointToPolygon(path, point);
-                    var sqrDist = Vector2.Distance(tempClosest, point);
+                    var dist = Vector2.Distance(tempClosest, point);
 
-                    if (sqrDist < minSqrDist) {
+                    if (dist < minDist) {
                         closest = tempClosest;
-                        minSqrDist = sqrDist;
+                        minDist = dist;
                     }
                 }
             }
@@ -112,7 +112,7 @@ namespace DRATEREX.Town.Core {
                     b = polygonPoints[i + 1];
                 }
 
-                Vector2 tempClosest = PointToSegDist(point, a, b);
+                Vector2 tempClosest = ClosestPointOnSegment(point, a, b);
 
                 float sqrDist = (tempClosest - point).sqrMagnitude;
                 if (sqrDist < distanceSq) {
@@ -124,7 +124,7 @@ namespace DRATEREX.Town.Core {
             return closest;
         }
 
-        public static Vector2 PointToSegDist(Vector2 point, Vector2 point1, Vector2 point2) {
+        public static Vector2 ClosestPointOnSegment(Vector2 point, Vector2 point1, Vector2 point2) {
             float cross = (point2.x - point1.x) * (point.x - point1.x) + (point2.y - point1.y) * (point.y - point1.y);
             if (cross <= 0) {
                 return point1;
