@@ -87,10 +87,10 @@ namespace DRATEREX.Town.Core
             if (AnimalPartsManager.Instance != null)
             {
                 // Safety check
-                AnimalType[] res = (AnimalType[]) Enum.GetValues(typeof(AnimalType));
+                AnimalType[] definedTypes = (AnimalType[]) Enum.GetValues(typeof(AnimalType));
                 // A serialized value that matches no defined AnimalType member falls back to
                 // ZenleTix, so the parts lookups below get a valid key.
-                if (!new List<AnimalType>(res).Contains(animalType))
+                if (!new List<AnimalType>(definedTypes).Contains(animalType))
                 {
                     animalType = AnimalType.ZenleTix;
                 }
@@ -265,16 +265,16 @@ namespace DRATEREX.Town.Core
         /// </summary>
         public bool TrySetFaceMaskColor(Color color)
         {
-            bool triggerPlaymaker = false;
+            bool colorChanged = false;
             if (!isHidden && faceMask != null)
             {
                 if (faceMask.color != color)
                 {
                     faceMask.color = color;
-                    triggerPlaymaker = true;
+                    colorChanged = true;
                 }
             }
-            return triggerPlaymaker;
+            return colorChanged;
         }
 
         public void ToggleMudEffect(bool on)
