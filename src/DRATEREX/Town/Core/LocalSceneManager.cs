@@ -381,9 +381,7 @@ namespace DRATEREX.Town.Core
 
         void AssertMusicPlayerPresent()
         {
-            Games inCur = LinkerGameGlobalManager.GameName;
-
-            string musicPlayerPath = inCur.ToString() + "MusicPlayer";
+            string musicPlayerPath = LinkerGameGlobalManager.GameName.ToString() + "MusicPlayer";
 
             GameObject go = ResourceManager.GetGameObject( musicPlayerPath );
             if( go != null )
