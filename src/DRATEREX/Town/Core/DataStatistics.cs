@@ -32,11 +32,9 @@ namespace DRATEREX.Town.Core
         public float Average()
         {
             float result = 0;
-            float num;
             foreach (var elem in floatQueue)
             {
-                num = (float)elem;
-                result += num;
+                result += elem;
             }
             if (floatQueue.Count > 0)
             {
