@@ -29,28 +29,20 @@ namespace DRATEREX.Town.Core
 
         public static bool LoadObjectFromFile(string storageLocation, Type objectType, out object objData) 
         {
-            var returnValue = true;
-
             objData = null;
 
             fsData data = LoadJSONDataFromFile(storageLocation);
 
-            returnValue = LoadObjectFromJSONData(data, objectType, out objData);
-
-            return returnValue;
+            return LoadObjectFromJSONData(data, objectType, out objData);
         }
 
         public static bool LoadObjectFromString(string json, Type objectType, out object objData)
         {
-            var returnValue = true;
-
             objData = null;
 
             fsData data = LoadJSONDataFromString(json);
 
-            returnValue = LoadObjectFromJSONData(data, objectType, out objData);
-
-            return returnValue;
+            return LoadObjectFromJSONData(data, objectType, out objData);
         }
 
         private static fsData LoadJSONDataFromFile( string storageLocation )
