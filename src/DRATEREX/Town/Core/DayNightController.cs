@@ -84,7 +84,7 @@ namespace DRATEREX.Town.Core
             // Animate world.
             if (withTween)
             {
-                rotateTween = worldCenter.DOLocalRotate(new Vector3(0, 0, -180), DRATEREX.Town.Core.DayNightController.DAY_NIGHT_TRANSITION_TIME, RotateMode.LocalAxisAdd)
+                rotateTween = worldCenter.DOLocalRotate(new Vector3(0, 0, -180), DAY_NIGHT_TRANSITION_TIME, RotateMode.LocalAxisAdd)
                                 .SetEase(Ease.Linear);
             }
             else
@@ -109,7 +109,7 @@ namespace DRATEREX.Town.Core
                 }
 
 
-                tween = DOTween.To(x => UpdateAlpha(x), from, to, DRATEREX.Town.Core.DayNightController.DAY_NIGHT_TRANSITION_TIME)
+                tween = DOTween.To(x => UpdateAlpha(x), from, to, DAY_NIGHT_TRANSITION_TIME)
                     .SetDelay(0.2f)
                     .SetEase(Ease.Linear)
                     .OnComplete(OnDayNightTweenSwitchComplete);
@@ -133,7 +133,7 @@ namespace DRATEREX.Town.Core
             {
                 for (int i = 0; i < lightingControllers.Length; i++)
                 {
-                    lightingControllers[i].ToggleDayNight(isDay, withTween ? DRATEREX.Town.Core.DayNightController.DAY_NIGHT_TRANSITION_TIME : 0f);
+                    lightingControllers[i].ToggleDayNight(isDay, withTween ? DAY_NIGHT_TRANSITION_TIME : 0f);
                 }
             }
 
