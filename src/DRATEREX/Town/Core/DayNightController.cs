@@ -46,8 +46,8 @@ namespace DRATEREX.Town.Core
             Initialize();
             if (Application.isPlaying)
             {
-                LocalSceneManager.Instance.OnSceneInitialized -= new System.Action(this.OnSceneInitialized); 
-                LocalSceneManager.Instance.OnSceneInitialized += new System.Action(this.OnSceneInitialized);
+                LocalSceneManager.Instance.OnSceneInitialized -= this.OnSceneInitialized; 
+                LocalSceneManager.Instance.OnSceneInitialized += this.OnSceneInitialized;
             }
         }
 

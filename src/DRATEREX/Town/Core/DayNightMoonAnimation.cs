@@ -52,7 +52,7 @@ namespace DRATEREX.Town.Core
 
         public void OnBlinkAnimationComplete()
         {
-            blinkInvoke = InvokeHelper.Invoke(new System.Action(PlayBlinkAnimation), Random.Range(1f, 5f));
+            blinkInvoke = InvokeHelper.Invoke(PlayBlinkAnimation, Random.Range(1f, 5f));
         }
 
         private void PlayRotateAnimation()
@@ -111,7 +111,7 @@ namespace DRATEREX.Town.Core
             sequence = null;
 
             rotateInvoke = InvokeHelper.
-                Invoke(new System.Action(PlayRotateAnimation), Random.Range(2f, 5f));
+                Invoke(PlayRotateAnimation, Random.Range(2f, 5f));
         }
     }
 }

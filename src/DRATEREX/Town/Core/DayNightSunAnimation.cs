@@ -60,7 +60,7 @@ namespace DRATEREX.Town.Core
         private void OnBorderRotateAnimationComplete()
         {
             borderRotateInvoke = InvokeHelper.
-                Invoke(new System.Action(PlayBorderRotateAniamtion), GetRandomDelayTime());
+                Invoke(PlayBorderRotateAniamtion, GetRandomDelayTime());
         }
 
         private void PlayRandomBodyAnimation()
@@ -72,7 +72,7 @@ namespace DRATEREX.Town.Core
         public void OnBodyAnimationComplete()
         {
             bodyAnimationInvoke = InvokeHelper.
-                Invoke(new System.Action(PlayRandomBodyAnimation), GetRandomDelayTime());
+                Invoke(PlayRandomBodyAnimation, GetRandomDelayTime());
         }
 
         #endregion
