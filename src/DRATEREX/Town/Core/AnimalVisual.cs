@@ -295,7 +295,7 @@ namespace DRATEREX.Town.Core
 
         private void Blink()
         {
-            if (faceType == (AnimalFaceType.Normal))
+            if (faceType == AnimalFaceType.Normal)
             {
                 // The 0.2 second Sleeping face serves as the closed-eye frame. Its revert to
                 // Normal goes through SetFace, which schedules the next blink.

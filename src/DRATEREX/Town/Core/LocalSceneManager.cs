@@ -104,7 +104,7 @@ namespace DRATEREX.Town.Core
             if( Application.isPlaying )
             {
                 //only initialize in scene
-                if( ( soundPlayer != null ) )
+                if( soundPlayer != null )
                     soundPlayer.Initialize();
                 MainUI.Instance.Show();
 
