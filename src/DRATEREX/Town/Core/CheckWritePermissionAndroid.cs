@@ -21,7 +21,7 @@ namespace DRATEREX.Town.Core
             if (!permissionsIsGranted)
             {
                 bool shouldAskAgainAfterInception = true;
-                if (AskPermissionOnce())
+                if (HasAskedPermissionOnce())
                 {
                     shouldAskAgainAfterInception = DPApplicationLinkerManager.ShouldShowExternalStoragePermissionRationale();
                 }
@@ -54,7 +54,7 @@ namespace DRATEREX.Town.Core
             DontDestroyOnLoad(gameObject);
         }
 
-        private bool AskPermissionOnce()
+        private bool HasAskedPermissionOnce()
         {
             return PlayerPrefs.GetInt(askPermissionOnceKey, 0) != 0;
         }
