@@ -104,7 +104,7 @@ namespace DRATEREX.Town.Core
             if( Application.isPlaying )
             {
                 //only initialize in scene
-                if( ( soundPlayer != null ) )
+                if( soundPlayer != null )
                     soundPlayer.Initialize();
                 MainUI.Instance.Show();
 
@@ -381,9 +381,7 @@ namespace DRATEREX.Town.Core
 
         void AssertMusicPlayerPresent()
         {
-            Games inCur = LinkerGameGlobalManager.GameName;
-
-            string musicPlayerPath = inCur.ToString() + "MusicPlayer";
+            string musicPlayerPath = LinkerGameGlobalManager.GameName.ToString() + "MusicPlayer";
 
             GameObject go = ResourceManager.GetGameObject( musicPlayerPath );
             if( go != null )
