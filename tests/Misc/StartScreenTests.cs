@@ -107,12 +107,12 @@ public class StartScreenTests
 		player.Play("Theme");
 		AudioSource[] sources = player.GetComponentsInChildren<AudioSource>().Where(s => s.isPlaying).OrderBy(s => s.clip.name).ToArray();
 
-		GarreBexettingsController.ChangeModuleStatus(GarreBexettingsModuleType.SFX, false);
+		GameSettingsController.ChangeModuleStatus(GameSettingsModuleType.SFX, false);
 		Assert.Equal(new[] { true, false }, sources.Select(s => s.mute));
-		GarreBexettingsController.ChangeModuleStatus(GarreBexettingsModuleType.MUSIC, false);
+		GameSettingsController.ChangeModuleStatus(GameSettingsModuleType.MUSIC, false);
 		Assert.Equal(new[] { true, true }, sources.Select(s => s.mute));
-		GarreBexettingsController.ChangeModuleStatus(GarreBexettingsModuleType.SFX, true);
-		GarreBexettingsController.ChangeModuleStatus(GarreBexettingsModuleType.MUSIC, true);
+		GameSettingsController.ChangeModuleStatus(GameSettingsModuleType.SFX, true);
+		GameSettingsController.ChangeModuleStatus(GameSettingsModuleType.MUSIC, true);
 		Assert.Equal(new[] { false, false }, sources.Select(s => s.mute));
 	}
 }

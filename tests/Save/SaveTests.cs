@@ -139,7 +139,7 @@ public class SaveTests
         Assert.True(File.Exists(SaveWorld.SavePath));
 
         TownGameSettings.Setup();
-        GarreBexettingsController.ChangeModuleStatus(GarreBexettingsModuleType.RESETGAME, true);
+        GameSettingsController.ChangeModuleStatus(GameSettingsModuleType.RESETGAME, true);
         Assert.False(File.Exists(SaveWorld.SavePath));
         SaveWorld.Load(SaveWorld.Street);
 

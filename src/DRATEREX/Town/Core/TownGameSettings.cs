@@ -99,7 +99,7 @@ namespace DRATEREX.Town.Core
             setup = true;
 
             // listen to the general changes
-            GarreBexettingsController.OnSettingsDataChangedWithType += OnSettingsDataChangedWithType;
+            GameSettingsController.OnSettingsDataChangedWithType += OnSettingsDataChangedWithType;
 
             // set current gamesttings
             UpdateSound();
@@ -157,17 +157,17 @@ namespace DRATEREX.Town.Core
         /// <summary>
         /// Only SFX, MUSIC and RESETGAME are handled; other module types are ignored.
         /// </summary>
-        private static void OnSettingsDataChangedWithType(GarreBexettingsModuleType type)
+        private static void OnSettingsDataChangedWithType(GameSettingsModuleType type)
         {
-            if (type == GarreBexettingsModuleType.SFX)
+            if (type == GameSettingsModuleType.SFX)
             {
                 UpdateSound();
             }
-            else if (type == GarreBexettingsModuleType.MUSIC)
+            else if (type == GameSettingsModuleType.MUSIC)
             {
                 UpdateMusic();
             }
-            else if (type == GarreBexettingsModuleType.RESETGAME)
+            else if (type == GameSettingsModuleType.RESETGAME)
             {
                 ResetGame();
             }
@@ -180,7 +180,7 @@ namespace DRATEREX.Town.Core
         {
             // Reads the stored status and sets the mute from it, which replaces any temporary mute
             // set through ToggleSound.
-            IsSoundEnabled = GarreBexettingsController.GetModuleStatus(GarreBexettingsModuleType.SFX);
+            IsSoundEnabled = GameSettingsController.GetModuleStatus(GameSettingsModuleType.SFX);
             ZenvoRix.SoundPlayer.ToggleSoundsMute(!IsSoundEnabled);
         }
 
@@ -189,7 +189,7 @@ namespace DRATEREX.Town.Core
         /// </summary>
         private static void UpdateMusic()
         {
-            IsMusicEnabled = GarreBexettingsController.GetModuleStatus(GarreBexettingsModuleType.MUSIC);
+            IsMusicEnabled = GameSettingsController.GetModuleStatus(GameSettingsModuleType.MUSIC);
             ZenvoRix.SoundPlayer.ToggleMusicMute(!IsMusicEnabled);
         }
 

@@ -7,18 +7,18 @@ using UnityEngine;
 
 namespace DRATEREX.Base.GameSettings
 {
-	public static class GarreBexettingsController
+	public static class GameSettingsController
 	{
 		private const string KEY_PREFIX = "GarreBexettings_";
 
-		public static event Action<GarreBexettingsModuleType> OnSettingsDataChangedWithType;
+		public static event Action<GameSettingsModuleType> OnSettingsDataChangedWithType;
 
-		public static bool GetModuleStatus(GarreBexettingsModuleType type)
+		public static bool GetModuleStatus(GameSettingsModuleType type)
 		{
 			return PlayerPrefs.GetInt(KEY_PREFIX + type, 1) != 0;
 		}
 
-		public static void ChangeModuleStatus(GarreBexettingsModuleType type, bool enabled)
+		public static void ChangeModuleStatus(GameSettingsModuleType type, bool enabled)
 		{
 			PlayerPrefs.SetInt(KEY_PREFIX + type, enabled ? 1 : 0);
 			PlayerPrefs.Save();

@@ -1,6 +1,6 @@
 namespace DRATEREX.Base.GameSettings
 {
-    public enum GarreBexettingsModuleType
+    public enum GameSettingsModuleType
     {
         NONE,
         SFX,
