@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using ZenvoRix;
 using SVGImporter;
-using TownProject.Battle;
 using UnityEngine;
 
 namespace DRATEREX.Town.Core

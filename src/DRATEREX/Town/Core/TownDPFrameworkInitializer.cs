@@ -11,11 +11,7 @@ using System;
 using UnityEngine;
 
 using DRATEREX.Base;
-using DRATEREX.Base.Module.iOSAppTrackAuthorization;
 using DRATEREX.Starter2;
-using PopupModels.Popups.Locked.Common.Data;
-using TinyCell.DebugSystem;
-using TinyCell.DebugSystem.Console;
 
 namespace DRATEREX.Town.Core
 {

@@ -13,7 +13,6 @@ using DRATEREX.Base.DPConsole;
 using DRATEREX.Base.GameSettings;
 using DRATEREX.Base.IAP;
 using DRATEREX.Base.TestMode;
-using DRATEREX.Town.Street.Settings;
 
 namespace DRATEREX.Town.Core
 {

@@ -11,14 +11,10 @@ using DRATEREX.Base.GameSettings;
 using DRATEREX.Base.IAP;
 using DRATEREX.Base.Language;
 using DRATEREX.Base.Language.Services;
-using DRATEREX.Base.Module.iOSAppTrackAuthorization;
-using DRATEREX.Base.SaveLoadService;
-using DRATEREX.Base.Services.SceneLoader;
 using DRATEREX.Base.TestMode;
 using DRATEREX.CrossPromotion;
 using DRATEREX.Deploy;
 using DRATEREX.Starter2;
-using PopupModels.Popups.Locked.Common.Data;
 
 namespace DRATEREX.Town.Core
 {

@@ -10,9 +10,7 @@ using System;
 
 using UnityEngine;
 
-using DRATEREX.Abtest;
 using DRATEREX.Base.DPConsole;
-using TUI.Remake;
 
 namespace DRATEREX.Town.Core
 {

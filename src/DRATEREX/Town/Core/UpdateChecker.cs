@@ -13,11 +13,8 @@ using UnityEngine;
 using DRATEREX.Base;
 using DRATEREX.Base.DPConsole;
 using DRATEREX.Base.Language.Services;
-using DRATEREX.Base.RemoteConfig;
 using ZenvoRix;
 using DRATEREX.Town.Core;
-using DRATEREX.Town.Store.CommonController.Singletons;
-using DRATEREX.Town.Street.Dialog;
 
 namespace DRATEREX.Town.Core
 {

@@ -1,7 +1,5 @@
 using DRATEREX.Town.Core;
-using SRF;
 using UnityEngine;
-using SovereignSource;
 
 namespace DRATEREX.Town.Street
 {

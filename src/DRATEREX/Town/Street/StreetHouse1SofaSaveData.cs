@@ -1,6 +1,5 @@
 using DRATEREX.Town.Core;
 using UnityEngine;
-using DRATEREX.Town.Core.Velg;
 using EasyEditor;
 
 namespace DRATEREX.Town.Street

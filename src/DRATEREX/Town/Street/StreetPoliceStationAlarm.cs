@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using DRATEREX.Town.Core;
-using DRATEREX.Town.Player;
 using SVGImporter;
 
 namespace DRATEREX.Town.Street
