@@ -23,13 +23,13 @@ public class StoreLink : MonoBehaviour
 
 	public void GoToLink()
 	{
-		bool flag = false;
+		bool opened = false;
 		if (DPApplicationLinkerManager.HasApplicationInstalled(game))
 		{
-			flag = DPApplicationLinkerManager.TryOpenApplication(game, 0);
+			opened = DPApplicationLinkerManager.TryOpenApplication(game, 0);
 		}
 
-		if (!flag)
+		if (!opened)
 		{
 			DPParentsLockManager.Show(unlocked => { if (unlocked) OnUnlockingSucceeded(); else OnUnlockingFailed(); }, false, false);
 		}
