@@ -79,7 +79,6 @@ public class SVGTestTwo : MonoBehaviour
 
     private void UpdateText()
     {
-        string result = "Total panda's : " + pandacount + "\n" + "Total balls : " + ballcount + "\n" + "Total svg count : " + ((ballcount + pandacount * 10)) + "\n" + "Total vertices count : " + (ballcount * 163 + pandacount * 564);
-        text.text = result;
+        text.text = "Total panda's : " + pandacount + "\n" + "Total balls : " + ballcount + "\n" + "Total svg count : " + ((ballcount + pandacount * 10)) + "\n" + "Total vertices count : " + (ballcount * 163 + pandacount * 564);
     }
 }

@@ -50,8 +50,7 @@ namespace TypeReferences
         {
             if (base.IsConstraintSatisfied(type))
             {
-                var interfaces = type.GetInterfaces();
-                foreach (var intf in interfaces)
+                foreach (var intf in type.GetInterfaces())
                 {
                     if (intf == InterfaceType)
                         return true;
