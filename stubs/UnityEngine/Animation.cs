@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 15: Animation, Animator, ParticleSystem, AudioSource; they only keep time,
+// Stand-in for the Unity engine (Animation, Animator, ParticleSystem, AudioSource; they only keep time,
 // and an Animation sends its clips' events to its object as their times pass).
 using System;
 using System.Collections.Generic;

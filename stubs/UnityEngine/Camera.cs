@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 13: Camera, Screen, Ray).
+// Stand-in for the Unity engine (Camera, Screen, Ray).
 using System;
 using System.Collections.Generic;
 using System.Linq;

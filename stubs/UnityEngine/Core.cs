@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 5: Time, Debug, Application, attributes, yield instructions).
+// Stand-in for the Unity engine (Time, Debug, Application, attributes, yield instructions).
 using System;
 using System.Collections;
 

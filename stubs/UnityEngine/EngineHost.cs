@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 6: the host-driven frame loop, lifecycle calls, coroutines, Invoke, Destroy, scene loads,
+// Stand-in for the Unity engine (the host-driven frame loop, lifecycle calls, coroutines, Invoke, Destroy, scene loads,
 // visibility messages).
 using System;
 using System.Collections;

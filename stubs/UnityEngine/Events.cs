@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 7: UnityEvent and UnityAction).
+// Stand-in for the Unity engine (UnityEvent and UnityAction).
 using System;
 using System.Collections.Generic;
 

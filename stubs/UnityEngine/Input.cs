@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 9: Input; touches and keys are queued by the host and handed out one frame at a time).
+// Stand-in for the Unity engine (Input; touches and keys are queued by the host and handed out one frame at a time).
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 1: objects, game objects, components, behaviours).
+// Stand-in for the Unity engine (objects, game objects, components, behaviours).
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 14: 2D colliders, layer masks and Physics2D queries in world space).
+// Stand-in for the Unity engine (2D colliders, layer masks and Physics2D queries in world space).
 using System;
 using System.Collections.Generic;
 using System.Linq;

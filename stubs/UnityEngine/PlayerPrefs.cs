@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 10: PlayerPrefs, kept in a JSON file under persistentDataPath).
+// Stand-in for the Unity engine (PlayerPrefs, kept in a JSON file under persistentDataPath).
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;

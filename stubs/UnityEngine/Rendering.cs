@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 12: renderers, sprites, textures, materials, canvases; plain data holders).
+// Stand-in for the Unity engine (renderers, sprites, textures, materials, canvases; plain data holders).
 using System;
 using System.Collections.Generic;
 using System.IO;

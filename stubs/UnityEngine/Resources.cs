@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 11: Resources, TextAsset and the JSON prefab format).
+// Stand-in for the Unity engine (Resources, TextAsset and the JSON prefab format).
 //
 // Resources live in the folder Resources/ beside the program (src/Resources is copied there).
 //  - Text assets: any file "<path>.txt|.json|.bytes|.csv|.xml" -> TextAsset.

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 8: SceneManager; scenes are built by builders the host registers).
+// Stand-in for the Unity engine (SceneManager; scenes are built by builders the host registers).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 17: JsonUtility, RemoteSettings, SystemInfo, QualitySettings, Handheld, Android bridge).
+// Stand-in for the Unity engine (JsonUtility, RemoteSettings, SystemInfo, QualitySettings, Handheld, Android bridge).
 using System;
 using System.Collections;
 using System.Collections.Generic;

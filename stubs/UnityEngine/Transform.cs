@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 2: Transform hierarchy and RectTransform).
+// Stand-in for the Unity engine (Transform hierarchy and RectTransform).
 using System.Collections;
 using System.Collections.Generic;
 

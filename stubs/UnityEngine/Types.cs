@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 4: colours, rects, bounds, random).
+// Stand-in for the Unity engine (colours, rects, bounds, random).
 using System;
 using System.Globalization;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 16: EventSystems and UI; touches on UI graphics reach pointer handlers).
+// Stand-in for the Unity engine (EventSystems and UI; touches on UI graphics reach pointer handlers).
 using System;
 using System.Collections.Generic;
 using System.Linq;

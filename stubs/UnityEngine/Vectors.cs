@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (part 3: vectors, quaternions, Mathf).
+// Stand-in for the Unity engine (vectors, quaternions, Mathf).
 using System;
 using System.Globalization;
 
